@@ -1,0 +1,223 @@
+using UnityEngine;
+using UnityEngine.AI;
+using DG.Tweening;
+
+/// <summary>
+/// Walks a breeder through the children of moveRoot in order and, after the last one, ends up
+/// heading to a target from IndicatorMgr.
+/// </summary>
+public class BreederProxy : MonoBehaviour
+{
+    private NavMeshAgent nav;
+    private Animator anim;
+    private Transform moveRoot;
+    private Transform chickenRoot;
+    private BreederState state;
+    private int curIndex;
+    private Transform navTarget;
+    private float stopDis;
+
+    private AnimEventMgr eventMgr;
+
+    private void Awake()
+    {
+        nav = transform.GetComponent<NavMeshAgent>();
+        anim = transform.Find("animRoot/aliens_bory_market").GetComponent<Animator>();
+        eventMgr = transform.Find("animRoot/aliens_bory_market").GetComponent<AnimEventMgr>();
+
+        // Arrival is judged by this class's own distance test against the agent's configured
+        // stopping distance, cached once here.
+        stopDis = nav.stoppingDistance;
+
+        // The string keys tie these handlers to animation events, so renaming an event in the clip
+        // silently unbinds its handler.
+        eventMgr.AddAnimEvent("ArriveText", ArriveText);
+        eventMgr.AddAnimEvent("ChangeChicken", ChangeChicken);
+    }
+
+    /// <summary>
+    /// 清除
+    /// </summary>
+    public void Clear()
+    {
+        // Reactivates only direct children; deeper descendants keep their current active state.
+        for (var i = 0; i < transform.childCount; ++i)
+        {
+            transform.GetChild(i).gameObject.SetActive(true);
+        }
+    }
+
+    public void Update()
+    {
+        // Only MOVE is driven per frame; every other state leaves the agent as SwitchState last
+        // set it.
+        if(state == BreederState.MOVE)
+        {
+            if (nav.enabled)
+            {
+                if (nav.isStopped)
+                {
+                    anim.SetFloat("forward", 0);
+                    anim.SetFloat("turn", 0);
+                }
+                else
+                {
+                    // A target tagged "CusIndicator" is a final stop: the agent halts, and on the
+                    // next frame the stopped branch zeroes the animation. No waypoint index
+                    // advances.
+                    if (navTarget.transform.CompareTag("CusIndicator"))
+                    {
+                        if (Vector3.Distance(transform.position, navTarget.position) < stopDis)
+                        {
+                            nav.isStopped = true;
+                        }
+                        else
+                        {
+                            anim.SetFloat("forward", 0.5f);
+                            anim.SetFloat("turn", 0f);
+                        }
+                    }
+                    else
+                    {
+
+                        // Reaching a waypoint moves to the next child. Past the last child, the
+                        // state field is set to END directly, so the agent keeps its current
+                        // destination instead of getting the one SwitchState(END) would set.
+                        if (Vector3.Distance(transform.position, navTarget.position) < stopDis)
+                        {
+                            curIndex += 1;
+                            if (curIndex >= moveRoot.childCount)
+                            {
+                                transform.root.GetComponentInChildren<BreederMgr>().RefreshIndicatorPoint();
+                                state = BreederState.END;
+                                anim.SetFloat("forward", 0.5f);
+                                anim.SetFloat("turn", 0f);
+                            }
+                            else
+                            {
+                                navTarget = moveRoot.GetChild(curIndex);
+                                nav.SetDestination(navTarget.position);
+                                anim.SetFloat("forward", 0.5f);
+                                anim.SetFloat("turn", 0f);
+                            }
+                        }
+                        else
+                        {
+                            anim.SetFloat("forward", 0.5f);
+                            anim.SetFloat("turn", 0f);
+                        }
+                    }
+                   
+                }
+            }
+           
+        }
+    }
+
+    /// <summary>
+    /// Stops in place and advances the waypoint index. WAIT is chosen while waypoints remain, END
+    /// once the index runs past the last child.
+    /// </summary>
+    private void ArriveNav()
+    {
+        nav.isStopped = true;
+        anim.SetFloat("forward", 0f);
+        anim.SetFloat("turn", 0);
+
+        transform.root.GetComponentInChildren<BreederMgr>().RefreshIndicatorPoint();
+
+        curIndex += 1;
+        if (curIndex >= moveRoot.childCount)
+        {
+            state = BreederState.END;
+        }
+        else
+        {
+            state = BreederState.WAIT;
+        }
+    }
+
+    /// <summary>
+    /// A null root is ignored and the previous root is kept.
+    /// </summary>
+    public void SetMoveRoot(Transform _moveRoot)
+    {
+        if(_moveRoot != null)
+        {
+            moveRoot = _moveRoot;
+        }
+    }
+
+    /// <summary>
+    /// Guards SwitchState(MOVE), which reads moveRoot.GetChild and would throw without a root.
+    /// </summary>
+    private void StartMove()
+    {
+        if(moveRoot != null)
+        {
+            SwitchState(BreederState.MOVE);
+        }
+    }
+
+    private void GetChicken()
+    {
+
+    }
+
+    public void SwitchState(BreederState _state)
+    {
+        switch (_state)
+        {
+            case BreederState.NONE:
+                {
+                    state = BreederState.NONE;
+                }
+                break;
+            case BreederState.IDLE:
+                {
+                    state = BreederState.IDLE;
+
+                    // Disabling, resetting and re-enabling drops any pending path, so the agent
+                    // stands still instead of resuming its old route.
+                    nav.enabled = false;
+                    nav.ResetPath();
+                    nav.enabled = true;
+                    anim.SetFloat("forward", 0);
+                    anim.SetFloat("turn", 0);
+                    
+                }
+                break;
+            case BreederState.MOVE:
+                {
+                    state = BreederState.MOVE;
+
+                    // MOVE always restarts from the first child, so moveRoot needs at least one
+                    // child or GetChild throws.
+                    curIndex = 0;
+                    navTarget = moveRoot.GetChild(curIndex);
+                    nav.enabled = true;
+                    nav.SetDestination(navTarget.position);
+                }
+                break;
+            case BreederState.WAIT:
+                {
+                    state = BreederState.WAIT;
+
+                    nav.enabled = false;
+                    nav.ResetPath();
+                    nav.enabled = true;
+                    anim.SetFloat("forward", 0);
+                    anim.SetFloat("turn", 0);
+                }
+                break;
+            case BreederState.END:
+                {
+                    state = BreederState.END;
+                    // END asks IndicatorMgr for a fresh target every time it is entered.
+                    nav.SetDestination(transform.root.GetComponentInChildren<IndicatorMgr>().RefreshTarget().position);
+                }
+                break;
+
+        }
+    }
+}

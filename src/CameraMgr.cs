@@ -1,0 +1,306 @@
+using System.Collections;
+using UnityEngine;
+
+public class CameraMgr : Singleton<CameraMgr>
+{
+	public void Init()
+	{
+		this.mainCamera = Camera.main;
+		this.lastPos = new Vector3((float)this.mainCamera.pixelWidth * 0.5f, (float)this.mainCamera.pixelHeight * 0.5f);
+		this.moveMul = 0.0025f;
+		this.smoothTime = 0.025f;
+		this.InitFOV();
+		this.InitMsg();
+	}
+
+	private void InitFOV()
+	{
+		// Picks the FOV from width / height in steps of 0.05. Each narrower band adds 5 degrees:
+		// 1080x2400 (ratio 0.45) falls in the < 0.5 band and gets 75; a ratio of 0.95 or more gets
+		// 25.
+		if ((float)this.mainCamera.pixelWidth < (float)this.mainCamera.pixelHeight * 0.4f)
+		{
+			this.mainCamera.fieldOfView = 85f;
+		}
+		else if ((float)this.mainCamera.pixelWidth < (float)this.mainCamera.pixelHeight * 0.45f)
+		{
+			this.mainCamera.fieldOfView = 80f;
+		}
+		else if ((float)this.mainCamera.pixelWidth < (float)this.mainCamera.pixelHeight * 0.5f)
+		{
+			this.mainCamera.fieldOfView = 75f;
+		}
+		else if ((float)this.mainCamera.pixelWidth < (float)this.mainCamera.pixelHeight * 0.55f)
+		{
+			this.mainCamera.fieldOfView = 70f;
+		}
+		else if ((float)this.mainCamera.pixelWidth < (float)this.mainCamera.pixelHeight * 0.6f)
+		{
+			this.mainCamera.fieldOfView = 65f;
+		}
+		else if ((float)this.mainCamera.pixelWidth < (float)this.mainCamera.pixelHeight * 0.65f)
+		{
+			this.mainCamera.fieldOfView = 60f;
+		}
+		else if ((float)this.mainCamera.pixelWidth < (float)this.mainCamera.pixelHeight * 0.7f)
+		{
+			this.mainCamera.fieldOfView = 55f;
+		}
+		else if ((float)this.mainCamera.pixelWidth < (float)this.mainCamera.pixelHeight * 0.75f)
+		{
+			this.mainCamera.fieldOfView = 50f;
+		}
+		else if ((float)this.mainCamera.pixelWidth < (float)this.mainCamera.pixelHeight * 0.8f)
+		{
+			this.mainCamera.fieldOfView = 45f;
+		}
+		else if ((float)this.mainCamera.pixelWidth < (float)this.mainCamera.pixelHeight * 0.85f)
+		{
+			this.mainCamera.fieldOfView = 40f;
+		}
+		else if ((float)this.mainCamera.pixelWidth < (float)this.mainCamera.pixelHeight * 0.9f)
+		{
+			this.mainCamera.fieldOfView = 35f;
+		}
+		else if ((float)this.mainCamera.pixelWidth < (float)this.mainCamera.pixelHeight * 0.95f)
+		{
+			this.mainCamera.fieldOfView = 30f;
+		}
+		else
+		{
+			this.mainCamera.fieldOfView = 25f;
+		}
+	}
+
+	public void Clear()
+	{
+		this.mainCamera = null;
+		this.ClearMsg();
+	}
+
+	private void InitMsg()
+	{
+	}
+
+	private void ClearMsg()
+	{
+	}
+
+	private void FocusOn(object[] _objs)
+	{
+		this.focusLock = true;
+		this.canCtrl = false;
+		this.startPos = this.mainCamera.transform.position;
+		this.focusPos = (Vector3)_objs[0];
+	}
+
+	private void FinishGuide(object[] _objs)
+	{
+		this.focusLock = false;
+	}
+
+	private void RefreshWorld(object[] _objs)
+	{
+		this.floorHeight = (int)_objs[0];
+		if (Player.GetEnum<E_GRID_NAME>(ProtoBuf<Protocol.Grid>.GetProperty<E_GRID_NAME>("name")) == E_GRID_NAME.FACTORY)
+		{
+			// The lower z bound moves down 0.45 per floor: a height of 4 gives -3.82 - 1.8 =
+			// -5.62.
+			this.factory_min_z = -3.82f - (float)this.floorHeight * 0.45f;
+		}
+	}
+
+	private void OnPointDown(object[] _objs)
+	{
+		this.canCtrl = true;
+		this.downPoint = ((UIEvent)_objs[0]).pointerPressRaycast.screenPosition;
+		Ray ray = this.mainCamera.ScreenPointToRay((Vector3)this.downPoint);
+		RaycastHit raycastHit;
+		if (Physics.Raycast(ray, out raycastHit, 100f))
+		{
+			float x = raycastHit.point.x;
+			float z = raycastHit.point.z;
+			float num = x + z;
+			this.velocity.y = 0f;
+			// The hit point splits into a region where x + z is below 3.5 and everything else;
+			// only the first region sets a pan direction, and any hit outside it stops panning. A
+			// miss leaves the velocity unchanged.
+			if (num < 3.5f)
+			{
+				if (x < -1.75f)
+				{
+					this.velocity.x = -1f;
+				}
+				else if (x > 1.75f)
+				{
+					this.velocity.x = 1f;
+				}
+				if (z < -1.75f)
+				{
+					this.velocity.z = -1f;
+					// Returning here skips the positive-z test. The x direction set above
+					// survives, so a hit at x = 2, z = -2 pans diagonally.
+					return;
+				}
+				if (z > 1.75f)
+				{
+					this.velocity.z = 1f;
+					return;
+				}
+			}
+			else
+			{
+				this.velocity.x = 0f;
+				this.velocity.z = 0f;
+			}
+		}
+	}
+
+	private void OnDrag(object[] _objs)
+	{
+		if (this.focusLock)
+		{
+			return;
+		}
+		// A drag cancels any pending delayed focus before the tutorial check. A drag during a
+		// tutorial still stops that coroutine.
+		this.canCtrl = false;
+		if (this.delayFocus != null)
+		{
+			base.StopCoroutine(this.delayFocus);
+			this.delayFocus = null;
+		}
+		if (Tutorial.GetLevel() != null)
+		{
+			return;
+		}
+		Vector3 screenPosition = ((UIEventDrag)_objs[0]).cumulativeMoveDelta;
+		Ray ray = this.mainCamera.ScreenPointToRay(screenPosition);
+		RaycastHit raycastHit;
+		if (Physics.Raycast(ray, out raycastHit, 100f))
+		{
+			float x = raycastHit.point.x;
+			float z = raycastHit.point.z;
+			float num = x + z;
+			this.velocity.y = 0f;
+			// This uses <= where OnPointDown uses <, so a hit with x + z exactly 3.5 stops panning
+			// on press but still sets a direction while dragging.
+			if (num <= 3.5f)
+			{
+				if (x < -1.75f)
+				{
+					this.velocity.x = -1f;
+				}
+				else if (x > 1.75f)
+				{
+					this.velocity.x = 1f;
+				}
+				if (z < -1.75f)
+				{
+					this.velocity.z = -1f;
+					return;
+				}
+				if (z > 1.75f)
+				{
+					this.velocity.z = 1f;
+					return;
+				}
+			}
+			else
+			{
+				this.velocity.x = 0f;
+				this.velocity.z = 0f;
+			}
+		}
+	}
+
+	private void OnPointUp(object[] _objs)
+	{
+		this.velocity.x = 0f;
+		this.velocity.z = 0f;
+		this.canCtrl = false;
+	}
+
+	private void RefreshBorder(object[] _objs)
+	{
+		// This bound is written first from the player data. With case 0 it is then overwritten
+		// from the factory grid's HEIGHT entry.
+		this.floorHeight = (int)Player.datas[PlayerProperty.FactoryFloorHeight];
+		this.factory_min_z = -3.82f - (float)this.floorHeight * 0.45f;
+		int num = (int)_objs[0];
+		switch (num)
+		{
+		case 0:
+		{
+			GameGrid grid = Player.GetGrid(E_GRID_NAME.FACTORY);
+			this.floorHeight = grid.ints[E_GRID_INDEX.HEIGHT];
+			this.factory_min_z = -3.82f - (float)this.floorHeight * 0.45f;
+			break;
+		}
+		}
+	}
+
+	private void LookAtTarget(object[] _objs)
+	{
+		this.focusLock = false;
+		if (this.delayFocus != null)
+		{
+			base.StopCoroutine(this.delayFocus);
+		}
+		// Only one delayed focus runs at a time. A new request restarts the 0.25 s wait.
+		this.delayFocus = this.StartCoroutine(this.DelayFocus());
+	}
+
+	private IEnumerator DelayFocus()
+	{
+		yield return new WaitForSeconds(0.25f);
+		this.canCtrl = false;
+		yield break;
+	}
+
+	public void Update()
+	{
+		if (!this.canCtrl)
+		{
+			return;
+		}
+		// The position snaps to targetPos with no smoothing, and only while canCtrl is set.
+		this.mainCamera.transform.position = this.targetPos;
+	}
+
+	private const float FACTORY_MAX_Z = 13.22f;
+
+	private const float FACTORY_MIN_Z = -3.82f;
+
+	private const float RESRURANT_MAX_X = 15.5f;
+
+	private const float RESRURANT_MAX_Z = -9.5f;
+
+	private float moveMul;
+
+	private Camera mainCamera;
+
+	private float factory_min_z;
+
+	private Vector2 downPoint;
+
+	private Vector3 lastPos;
+
+	private Vector3 targetPos;
+
+	private int floorHeight;
+
+	private Vector3 velocity;
+
+	private float smoothTime;
+
+	private bool canCtrl;
+
+	private Vector3 startPos;
+
+	private Vector3 focusPos;
+
+	private Coroutine delayFocus;
+
+	private bool focusLock;
+}

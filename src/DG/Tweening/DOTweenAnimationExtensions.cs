@@ -1,0 +1,17 @@
+using DG.Tweening;
+
+namespace DG.Tweening
+{
+    /// <summary>
+    /// Declared inside DOTween's namespace, so any file importing DG.Tweening sees these
+    /// extensions.
+    /// </summary>
+    public static class DOTweenAnimationExtensions
+    {
+        public static bool IsSameOrSubclassOf<T>(this UnityEngine.Component t)
+        {
+            bool a = default(bool);
+            return a;
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using System;
+using I2.Loc;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class LangProxy : MonoBehaviour
+{
+    public string key;
+
+    private string langKey;
+
+    private Text txt;
+
+    private void Awake()
+    {
+        this.txt = base.GetComponent<Text>();
+        // An empty key falls back to the label's current text as the key.
+        if (string.IsNullOrEmpty(this.key))
+        {
+            this.key = this.txt.text;
+        }
+        this.langKey = LocalizationManager.GetTranslation(this.key).Trim();
+        this.txt.text = this.langKey;
+    }
+
+    private void OnLangChange(object[] objs)
+    {
+        // Re-reads the translation for the same key; Trim drops surrounding whitespace.
+        this.langKey = LocalizationManager.GetTranslation(this.key).Trim();
+        this.txt.text = this.langKey;
+    }
+}

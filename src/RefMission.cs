@@ -1,0 +1,32 @@
+using System;
+using System.Collections.Generic;
+
+public class RefMission : RefBase
+{
+    public static Dictionary<int, RefMission> cacheMap = new Dictionary<int, RefMission>();
+
+    public int Index;
+
+    public CurrencyType CurrencyType;
+
+    public string Desc;
+
+    public int TargetNum;
+
+    public MissionType MissionType;
+
+    public int TargetLine;
+
+    public override string GetFirstKeyName()
+    {
+        return "Index";
+    }
+
+    public override void LoadByLine(Dictionary<string, string> _value, int _line)
+    {
+        if (_line == 0)
+        {
+            cacheMap.Add(RefBase.GetInt(ref _value, "Index"), this);
+        }
+    }
+}

@@ -1,0 +1,111 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Renders one shop entry. giftType 0 is the VIP card purchase; any other type shows a gift amount
+/// and starts no purchase.
+/// </summary>
+public class ShopItemView
+{
+	// RVA: 0x4000413 Offset: 0x8 VA: 0x8
+	private GameObject itemGo;
+	// RVA: 0x4000414 Offset: 0xC VA: 0xC
+	private ShopItemInfo shopItemInfo;
+	// RVA: 0x4000415 Offset: 0x10 VA: 0x10
+	private Button btnClick;
+
+	// RVA: 0xCC393C Offset: 0xCC393C VA: 0xCC393C
+	public void SetData(ShopItemInfo itemInfo)
+	{
+		shopItemInfo = itemInfo;
+		itemGo.transform.Find("Bg").GetComponent<Image>().sprite
+			= ResCenter.GetSprite(itemInfo.icon, false);
+		itemGo.transform.Find("Name").GetComponent<Text>().text
+			= itemInfo.text;
+		Refresh();
+		// Listeners are cleared so that calling SetData again on the same view does not stack
+		// OnClick.
+		btnClick.onClick.RemoveAllListeners();
+		btnClick.onClick.AddListener(OnClick);
+	}
+
+	// RVA: 0xCC397C Offset: 0xCC397C VA: 0xCC397C
+	public void ClearData()
+	{
+		// The listener is detached before the references are dropped. After this call, SetData and
+		// Refresh can no longer be used, because itemGo and btnClick are null.
+		btnClick.onClick.RemoveAllListeners();
+		itemGo = null;
+		shopItemInfo = null;
+		btnClick = null;
+	}
+
+	// RVA: 0xCC3978 Offset: 0xCC3978 VA: 0xCC3978
+	private void Refresh()
+	{
+		if (shopItemInfo.giftType == 0)
+		{
+			btnClick.transform.Find("Info1").gameObject.SetActive(true);
+			btnClick.transform.Find("Info0").gameObject.SetActive(false);
+			// While VIP days remain, both texts show the count with a "d" suffix (5 becomes "5d").
+			// Otherwise fixed price strings are shown.
+			if (UserInfo.vipCardSurplus > 0)
+			{
+				btnClick.transform.Find("Info1/Text1").GetComponent<Text>().text
+					= btnClick.transform.Find("Info1/Text2").GetComponent<Text>().text
+					= UserInfo.vipCardSurplus + "d";
+			}
+			else
+			{
+				Transform transform = btnClick.transform;
+				string text = "$";
+				transform.Find("Info1/Text1").GetComponent<Text>().text
+					= text + "2.99";
+				transform.Find("Info1/Text2").GetComponent<Text>().text
+					= text + "0.00";
+			}
+		}
+		else
+		{
+			btnClick.transform.Find("Info1").gameObject.SetActive(false);
+			btnClick.transform.Find("Info0").gameObject.SetActive(true);
+			Transform transform = btnClick.transform;
+			// Type 1 shows Icon2 with a "＋$" prefix. Every other nonzero type shows Icon1 with "＋"
+			// (giftValue 500 becomes "＋500").
+			if (shopItemInfo.giftType == 1)
+			{
+				transform.Find("Info0/Icon2").gameObject.SetActive(true);
+				transform.Find("Info0/Icon1").gameObject.SetActive(false);
+				transform.Find("Info0/Text")
+					.GetComponent<Text>().text = "＋$" + shopItemInfo.giftValue;
+			}
+			else
+			{
+				transform.Find("Info0/Icon2").gameObject.SetActive(false);
+				transform.Find("Info0/Icon1").gameObject.SetActive(true);
+				transform.Find("Info0/Text")
+					.GetComponent<Text>().text = "＋" + shopItemInfo.giftValue;
+			}
+		}
+	}
+
+	// RVA: 0xCC39C0 Offset: 0xCC39C0 VA: 0xCC39C0
+	private void OnClick()
+	{
+		MsgCenter.SendMsg("Play_Music_Effect", "Btn");
+		if (shopItemInfo.giftType == 0)
+		{
+			// giftValue is passed to PlayIAP. The callback refreshes VIP state listeners and flies
+			// coin icons toward a fixed screen point.
+			ADManager.instance.PlayIAP(shopItemInfo.giftValue,
+				delegate
+				{
+					MsgCenter.SendMsg("VipCardChange", null, false);
+					new FlyDoTweenEffect().FlyByType(
+						btnClick.transform.position,
+						new Vector3(-506f, 1253f, 0f),
+						"coin32");
+				});
+		}
+	}
+}

@@ -1,0 +1,237 @@
+using System;
+
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Top bar window: animates the coin and diamond counters, positions the tutorial hand and flies
+/// reward icons from the FlyHelp pool.
+/// </summary>
+public class TopDataWindow : BaseWindowWrapper<TopDataWindow>
+{
+	// RVA: 0x4000421 Offset: 0x24 VA: 0x24
+	private Text txtMoney;
+	// RVA: 0x4000422 Offset: 0x28 VA: 0x28
+	private Image imgMoney;
+	// RVA: 0x4000423 Offset: 0x2C VA: 0x2C
+	private Transform guide;
+	// RVA: 0x4000424 Offset: 0x30 VA: 0x30
+	private Text txtDiamond;
+	// RVA: 0x4000425 Offset: 0x34 VA: 0x34
+	private Image imgDiamond;
+	// RVA: 0x4000426 Offset: 0x38 VA: 0x38
+	private Transform flyHelp;
+
+	// RVA: 0xCF2754 Offset: 0xCF2754 VA: 0xCF2754 Slot: 4
+	protected override void InitCtrl()
+	{
+		txtMoney = transform.Find("BgCoin/TxtCoin").GetComponent<Text>();
+		imgMoney = transform.Find("BgCoin/ImgCoin").GetComponent<Image>();
+		txtDiamond = transform.Find("BgDiamond/TxtDiamond").GetComponent<Text>();
+		imgDiamond = transform.Find("BgDiamond/ImgDiamond").GetComponent<Image>();
+		guide = transform.Find("Guide");
+		flyHelp = transform.Find("FlyHelp");
+	}
+
+	// RVA: 0xCF2970 Offset: 0xCF2970 VA: 0xCF2970 Slot: 6
+	protected override void OnPreOpen()
+	{
+		base.OnPreOpen();
+		MsgCenter.SendMsg("Play_Music_Effect", "OpenScreen");
+	}
+
+	// RVA: 0xCF2C10 Offset: 0xCF2C10 VA: 0xCF2C10 Slot: 7
+	protected override void OnOpen()
+	{
+		// Sending Money_Change on open makes the coin counter tween from its displayed text to
+		// UserInfo.money.
+		MsgCenter.SendMsg("Money_Change");
+	}
+
+	// RVA: 0xCF2C14 Offset: 0xCF2C14 VA: 0xCF2C14 Slot: 10
+	protected override void InitMsg()
+	{
+		// Every AddMsg here has a matching RemoveMsg in ClearMsg with the same handler. Keep both
+		// lists in step.
+		MsgCenter.AddMsg("Money_Change", GoldChange);
+		MsgCenter.AddMsg("New_Guide_State", SetGuide);
+		MsgCenter.AddMsg("Diamond_Change", DiamondChange);
+	}
+
+	// RVA: 0xCF2D90 Offset: 0xCF2D90 VA: 0xCF2D90 Slot: 11
+	protected override void ClearMsg()
+	{
+		MsgCenter.RemoveMsg("Money_Change", GoldChange);
+		MsgCenter.RemoveMsg("New_Guide_State", SetGuide);
+		MsgCenter.RemoveMsg("Diamond_Change", DiamondChange);
+	}
+
+	// RVA: 0xCF2F0C Offset: 0xCF2F0C VA: 0xCF2F0C
+	private void DiamondChange(object[] _objs)
+	{
+		// The counter starts from the number currently shown, so the text must always parse as an
+		// Int32; Convert.ToInt32 throws otherwise.
+		DOTween.To(
+			() => Convert.ToInt32(txtDiamond.text),
+			val => txtDiamond.text = val.ToString(),
+			UserInfo.diamond, 0.5f);
+		// After 0.3s the icon grows to 1.2 over 0.2s. The curve starts with slope 2 and flattens
+		// at the end, so the growth eases out.
+		imgDiamond.transform.DOScale(1.2f, 0.2f)
+			.SetEase(new AnimationCurve(
+				new Keyframe(0f, 0f, 2f, 2f),
+				new Keyframe(1f, 1f, 0f, 0f)))
+			.SetDelay(0.3f)
+			.SetUpdate(true);
+	}
+
+	// RVA: 0xCF3078 Offset: 0xCF3078 VA: 0xCF3078
+	private void SetGuide(object[] _objs)
+	{
+		// The hand is hidden first, so any step outside 1–6 leaves it hidden.
+		guide.gameObject.SetActive(false);
+		// _objs[0] must be a boxed int, because unboxing any other type throws.
+		int num = (int)_objs[0];
+		// Step targets: 1 and 6 point at build row 1's PayContent, 2 at Bottom/Car, 3 at
+		// Bottom/Worker, 4 at car row 1's PayContent and 5 at car row 1 itself. All paths are
+		// resolved from guide.parent.
+		if (num != 1)
+		{
+			if (num != 2)
+			{
+				if (num != 3)
+				{
+					if (num != 4)
+					{
+						if (num != 5)
+						{
+							if (num == 6)
+							{
+								if (guide.position != guide.parent.
+									Find("TopInfo/Top/BuildContent/BuildLayout/Scroll View/"
+									+ "Viewport/Content/1").
+									Find("PayContent").transform.position)
+								{
+									guide.position = guide.parent.Find("TopInfo/Top/BuildContent/" +
+										"BuildLayout/Scroll View/Viewport/Content/1")
+										.Find("PayContent").transform.position;
+								}
+								guide.gameObject.SetActive(true);
+							}
+						}
+						else
+						{
+							if (guide.position != guide.parent.Find("TopInfo/Top/CarContent/" +
+								"CarLayout/Scroll View/Viewport/Content/1").transform.position)
+							{
+								guide.position = guide.parent.Find("TopInfo/Top/CarContent/" +
+									"CarLayout/Scroll View/Viewport/Content/1").transform.position;
+							}
+							guide.gameObject.SetActive(true);
+						}
+					}
+					else
+					{
+						if (guide.position != guide.parent.Find("TopInfo/Top/CarContent/" +
+							"CarLayout/Scroll View/Viewport/Content/1/PayContent").position)
+						{
+							guide.position = guide.parent.Find("TopInfo/Top/CarContent/" +
+								"CarLayout/Scroll View/Viewport/Content/1/PayContent").position;
+						}
+						guide.gameObject.SetActive(true);
+					}
+				}
+				else
+				{
+					if (guide.position != guide.parent.Find("Bottom/Worker").transform.position)
+					{
+						guide.position = guide.parent.Find("Bottom/Worker").transform.position;
+					}
+					guide.gameObject.SetActive(true);
+				}
+			}
+			else
+			{
+				if (guide.position != guide.parent.Find("Bottom/Car").transform.position)
+				{
+					guide.position = guide.parent.Find("Bottom/Car").transform.position;
+				}
+				guide.gameObject.SetActive(true);
+			}
+		}
+		else
+		{
+			if (guide.position != guide.parent.Find("TopInfo/Top/BuildContent" +
+				"/BuildLayout/Scroll View/Viewport/Content/1/PayContent").transform.position)
+			{
+				guide.position = guide.parent.Find("TopInfo/Top/BuildContent" +
+					"/BuildLayout/Scroll View/Viewport/Content/1/PayContent").transform.position;
+			}
+			guide.gameObject.SetActive(true);
+		}
+	}
+
+	// RVA: 0xCF342C Offset: 0xCF342C VA: 0xCF342C
+	private void GoldChange(object[] _objs)
+	{
+		DOTween.To(
+			() => Convert.ToInt32(txtMoney.text),
+			val => txtMoney.text = val.ToString(),
+			UserInfo.money, 0.5f);
+		imgMoney.transform.DOScale(1.2f, 0.2f)
+			.SetEase(new AnimationCurve(
+				new Keyframe(0f, 0f, 2f, 2f),
+				new Keyframe(1f, 1f, 0f, 0f)))
+			.SetDelay(0.3f)
+			.SetUpdate(true);
+	}
+
+	// RVA: 0xCF3598 Offset: 0xCF3598 VA: 0xCF3598
+	private void ShowFlyCoin(object[] objs)
+	{
+		// Sends one Get_Coin message per 15 units of objs[1], using integer division: 44 gives 2
+		// messages, and anything under 15 gives none.
+		for (int i = 0; i < (int)objs[1] / 15; i++)
+		{
+			MsgCenter.SendMsg("Get_Coin",
+				new Vector3(UnityEngine.Random.Range(-50, 50), UnityEngine.Random.Range(0, 50), 0f)
+				+ (Vector3)objs[0]);
+		}
+	}
+
+	// RVA: 0xCF39A8 Offset: 0xCF39A8 VA: 0xCF39A8
+	private void ShowFlyEffect(Vector3 start, Vector3 final, int count = 15, string iconStr = "money2")
+	{
+		// GetChild(i) needs at least count children under flyHelp, but only an empty pool returns
+		// early.
+		if (flyHelp.childCount <= 0)
+		{
+			return;
+		}
+		for (int i = 0; i < count; i++)
+		{
+			Transform child = flyHelp.GetChild(i);
+			// Integer Random.Range excludes its max, so the x offset is -50..49 and the y offset
+			// is 0..49.
+			Vector3 start2 = new Vector3(UnityEngine.Random.Range(-50, 50), UnityEngine.Random.Range(0, 50), 0f) + start;
+			Vector3 vector = new Vector3(UnityEngine.Random.Range(-1, 1), UnityEngine.Random.Range(-1, 1), 0f);
+			Action<float> updateCallback = delegate (float t)
+			{
+				// Each update moves the icon 20 units toward final along the current direction,
+				// regardless of the tween time t.
+				vector = (final - ((RectTransform)child).position).normalized;
+				((RectTransform)child).position += 20f * vector;
+			};
+			Action completeCallback = delegate ()
+			{
+				// A finished icon is moved to the end of the pool and hidden.
+				child.SetAsLastSibling();
+				child.gameObject.SetActive(false);
+			};
+			((RectTransform)child).sizeDelta = new Vector2(20f, 20f);
+			new FlyDoTweenEffect().Fly(start2, final, default(Rect),
+				null, true, true, updateCallback, completeCallback, iconStr);
+		}
+	}
+}

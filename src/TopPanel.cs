@@ -1,0 +1,132 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// 顶部界面管理
+/// </summary>
+public class TopPanel
+{
+    /// <summary>
+    /// itemGO must be assigned before OnPreOpen or InitMsg, since both look up children under it.
+    /// </summary>
+    private GameObject itemGO;                              //界面
+    private Button btnDouble;                               //双倍按钮
+    private GameObject boostGO;                             //进货加速按钮
+    private Text txtBoost;                                  //进货加速文本
+    private GameObject doubleGO;                            //双倍按钮
+    private Text txtDouble;                                 //双倍文本
+    private Button btnMap;                                  //地图按钮
+    private Button btnTip;                                  //提示按钮
+
+    //打开界面时执行
+    public void OnPreOpen()
+    {
+        // The panel must have children BoostBtn, DoubleBtn, MapBtn, TipBtn and
+        // "DoubleBtn/Counter/Num", or these lookups throw.
+        boostGO = this.itemGO.transform.Find("BoostBtn").gameObject;
+        doubleGO = this.itemGO.transform.Find("DoubleBtn").gameObject;
+        btnMap = this.itemGO.transform.Find("MapBtn").GetComponent<Button>();
+        btnTip = this.itemGO.transform.Find("TipBtn").GetComponent<Button>();
+        // The tip handler is attached here and the double handler in InitMsg. ClearMsg detaches
+        // only the double handler.
+        EventTriggerListener.Get(btnTip.gameObject).onClick = OnTipClick;
+        txtDouble = this.itemGO.transform.Find("DoubleBtn/Counter/Num").GetComponent<Text>();
+
+        // Each pair of notification names goes to the same handler, so either event has the same
+        // effect.
+        NotificationMgr.AddListener(NotificationNames.UI_BIANHUAN, RefreshWorld);
+        NotificationMgr.AddListener(NotificationNames.UI_CHENGONG, RefreshWorld);
+        NotificationMgr.AddListener(NotificationNames.TIP_BEGINCOUNTER, EnableTip);
+        NotificationMgr.AddListener(NotificationNames.TIP_BEGINCOUNTER2, EnableTip);
+        NotificationMgr.AddListener(NotificationNames.MAP_BEGINCOUNTER, EnableMapBtn);
+        NotificationMgr.AddListener(NotificationNames.MAP_BEGINCOUNTER2, EnableMapBtn);
+        NotificationMgr.AddListener(NotificationNames.DOUBLEREWARDS_BEGINCOUNTER, EnableDoubleBtn);
+        NotificationMgr.AddListener(NotificationNames.DOUBLEREWARDS_BEGINCOUNTER2, EnableDoubleBtn);
+        // This counter handler is distinct from EnableDoubleBtn, which the two BEGINCOUNTER names
+        // use.
+        NotificationMgr.AddListener(NotificationNames.DOUBLEREWARDS_BEGINCOUNTER3, EnableCounter);   //继续计时
+        NotificationMgr.AddListener(NotificationNames.DOUBLEREWARDS_REFRESHCOUNTER, RefreshCounter);
+
+        // Called once directly with null, so RefreshWorld must cope with a null payload.
+        RefreshWorld(null);
+
+        if (DeviceHelper.IsIOSDevice())
+        {
+            RectTransform rt = itemGO.transform.GetComponent<RectTransform>();
+            // The offset is applied to the current anchored position, so each OnPreOpen on an iOS
+            // device moves the panel another 50 units down.
+            rt.anchoredPosition = new Vector2(rt.anchoredPosition.x, rt.anchoredPosition.y - 50);
+        }
+    }
+
+    //初始化界面
+    public void InitMsg()
+    {
+        btnDouble = this.itemGO.transform.Find("DoubleBtn").GetComponent<Button>();
+        EventTriggerListener.Get(btnDouble.gameObject).onClick = OnDoubleClick;
+    }
+
+    //清理界面
+    public void ClearMsg()
+    {
+        // The null check lets ClearMsg run before InitMsg.
+        if (btnDouble != null)
+        {
+            EventTriggerListener.Get(btnDouble.gameObject).onClick = null;
+        }
+    }
+
+    //响应变换事件
+    private void RefreshWorld(object[] _objs)
+    {
+    }
+
+    //响应提示按钮
+    private void OnTipClick()
+    {
+        AudioMgr.PlayAudio("default_click");
+
+        //对钻石，体力消耗进行验证
+        if (GameMgr.instance.diamond < GameMgr.instance.tipCost)
+        {
+            TipMgr.ShowGoShop(Constants.magicID);
+            return;
+        }
+    }
+
+    //用以响应激活提示按钮
+    private void EnableTip(object[] _objs)
+    {
+    }
+
+    //响应地图按钮显示
+    private void OnMapClick()
+    {
+
+    }
+
+    //用以响应激活地图按钮
+    private void EnableMapBtn(object[] _objs)
+    {
+    }
+
+    //用以响应激活双倍按钮
+    private void EnableDoubleBtn(object[] _objs)
+    {
+    }
+
+    //用以响应双倍开始计数
+    private void EnableCounter(object[] _objs)
+    {
+    }
+
+    //响应刷新计数器
+    private void RefreshCounter(object[] _objs)
+    {
+    }
+
+    //响应双倍奖励按钮
+    private void OnDoubleClick()
+    {
+    }
+}

@@ -1,0 +1,19 @@
+using System;
+using UnityEngine;
+
+public class TriggerProxy : MonoBehaviour
+{
+	public Action clickAction;
+
+	/// <summary>
+	/// Runs only when a press and release happen on the same collider.
+	/// </summary>
+	private void OnMouseUpAsButton()
+	{
+		Action action = this.clickAction;
+		if (action != null)
+		{
+			action();
+		}
+	}
+}

@@ -1,0 +1,193 @@
+using UnityEngine;
+
+/// <summary>
+/// 升级数据
+/// </summary>
+public class UpgradeInfo
+{
+    /// <summary>
+    /// 世界下标
+    /// </summary>
+    private int worldIndex;
+
+    /// <summary>
+    /// 升级参数
+    /// </summary>
+    public RefUpgrade refUpgrade { get; private set; }
+
+    /// <summary>
+    /// LEVEL key值
+    /// </summary>
+    private const string LEVEL = "LEVEL";
+
+    /// <summary>
+    /// 等级
+    /// </summary>
+    private int m_level;
+
+    public int Level
+    {
+        get
+        {
+            return m_level;
+        }
+
+        private set
+        {
+            m_level = value;
+            // Every assignment writes straight to PlayerPrefs, so the level is saved on each
+            // change, including the increment in Upgrade.
+            PlayerPrefs.SetInt(GetKey(LEVEL), m_level);
+        }
+    }
+
+    /// <summary>
+    /// 获取key值
+    /// </summary>
+    private string GetKey(string key)
+    {
+        // The key depends only on linkId, so two upgrades sharing a linkId would read and write
+        // the same saved level.
+        return key + "_" + refUpgrade.linkId.ToString();
+    }
+
+    /// <summary>
+    /// 获取升级数值
+    /// </summary>
+    public float GetValue()
+    {
+        // Linear in level: with FirstValue 1 and LevelValue 0.5, level 4 gives 1 + 4 * 0.5 = 3.
+        return DElement.Instance.Upgrade.FirstValue + (Level * DElement.Instance.Upgrade.LevelValue);
+    }
+
+    /// <summary>
+    /// 获取升级花费
+    /// </summary>
+    public double GetCost()
+    {
+        // Exponential in level: with FirstCost 10 and CostGrowth 1.1, level 3 costs 10 * 1.1^3 =
+        // 13.31.
+        return DElement.Instance.Upgrade.FirstCost * System.Math.Pow(DElement.Instance.Upgrade.CostGrowth, Level);
+    }
+
+    /// <summary>
+    /// 升级
+    /// </summary>
+    public void Upgrade(bool isFree)
+    {
+        // The analytics events are sent before Level++, so Level + 1 in them is the level being
+        // reached.
+        switch (refUpgrade.upType)
+        {
+            case UPGRADE_TYPE.WORKER:
+                DTask.Instance.SetTaskValue((long)Level + 1, TaskType.WORKER7, TaskType.WORKER6);
+                // When the cash string contains "B", only the part from "B" onward is logged;
+                // otherwise the whole string is. The suffix records whether the upgrade was paid
+                // for by an ad or with money.
+                UMengMgr.Instance.LogPlayerMoney((MoneyMgr.Instance.StringCash.IndexOf("B") > -1 ?
+                    MoneyMgr.Instance.StringCash.Substring(MoneyMgr.Instance.StringCash.IndexOf("B")) : MoneyMgr.Instance.StringCash)
+                + (isFree ? "ad" : "usd"), "kvssd?" + (Level + 1));
+                UMengMgr.Instance.LogPlayerEvent("levelup", "kvssd?" + (Level + 1));
+                break;
+
+            case UPGRADE_TYPE.BELT:
+                DTask.Instance.SetTaskValue((long)Level + 1, TaskType.FOODCART7, TaskType.FOODCART6);
+                UMengMgr.Instance.LogPlayerMoney((MoneyMgr.Instance.StringCash.IndexOf("B") > -1 ?
+                    MoneyMgr.Instance.StringCash.Substring(MoneyMgr.Instance.StringCash.IndexOf("B")) : MoneyMgr.Instance.StringCash)
+                + (isFree ? "ad" : "usd"), "zxd?" + (Level + 1));
+                UMengMgr.Instance.LogPlayerEvent("levelup", "zxd?" + (Level + 1));
+                break;
+
+            case UPGRADE_TYPE.RESTAURANT_CREATE:
+                DTask.Instance.SetTaskValue((long)Level + 1, TaskType.RESTAURANT7, TaskType.RESTAURANT6);
+                UMengMgr.Instance.LogPlayerMoney((MoneyMgr.Instance.StringCash.IndexOf("B") > -1 ?
+                    MoneyMgr.Instance.StringCash.Substring(MoneyMgr.Instance.StringCash.IndexOf("B")) : MoneyMgr.Instance.StringCash)
+                + (isFree ? "ad" : "usd"), "cy?" + (worldIndex + 1));
+                UMengMgr.Instance.LogPlayerEvent("upmeal", "cy?" + (worldIndex + 1));
+                break;
+
+            case UPGRADE_TYPE.RESTAURANT_UPGRADE:
+                DTask.Instance.SetTaskValue((long)Level + 1, TaskType.RESTAURANT8, TaskType.RESTAURANT6);
+                UMengMgr.Instance.LogPlayerMoney((MoneyMgr.Instance.StringCash.IndexOf("B") > -1 ?
+                    MoneyMgr.Instance.StringCash.Substring(MoneyMgr.Instance.StringCash.IndexOf("B")) : MoneyMgr.Instance.StringCash)
+                + (isFree ? "ad" : "usd"), "cylv?" + (Level + 1));
+                UMengMgr.Instance.LogPlayerEvent("levelup", "cylv?" + (Level + 1));
+                break;
+
+            case UPGRADE_TYPE.WAITER:
+                DTask.Instance.SetTaskValue((long)Level + 1, TaskType.WAITER7, TaskType.WAITER6);
+                UMengMgr.Instance.LogPlayerMoney((MoneyMgr.Instance.StringCash.IndexOf("B") > -1 ?
+                    MoneyMgr.Instance.StringCash.Substring(MoneyMgr.Instance.StringCash.IndexOf("B")) : MoneyMgr.Instance.StringCash)
+                + (isFree ? "ad" : "usd"), "echd?" + (Level + 1));
+                UMengMgr.Instance.LogPlayerEvent("levelup", "echd?" + (Level + 1));
+                break;
+
+            default:
+                break;
+        }
+
+        Level++;
+        // This runs after the increment, so the task tied to this upgrade's Id receives the new
+        // level.
+        DTask.Instance.SetTaskValue((long)Level, refUpgrade.Id);
+
+        switch (refUpgrade.linkId)
+        {
+            case 5:
+            case 6:
+            case 8:
+            case 9:
+                // For these linkIds the world is refreshed and the battle state re-initialised
+                // after the level changes.
+                EventMgr.Instance.Fire(EventID.REFRESH_WORLD);
+                EventMgr.Instance.Fire(EventID.INIT_BATTLE);
+                break;
+
+            default:
+                break;
+        }
+    }
+
+    /// <summary>
+    /// 获取进度百分比
+    /// </summary>
+    public float GetPercent()
+    {
+        // Maps levels 0 to 200 onto 0 to 1 for the progress fill; 200 is the same hard cap that
+        // CheckMax uses.
+        return (float)Level / 200f;
+    }
+
+    /// <summary>
+    /// 检查是否可以升级
+    /// </summary>
+    public bool CheckCanUpgrade()
+    {
+        // Despite its name, CheckMax returns true when the upgrade is below its cap, so both
+        // conditions must hold.
+        return MoneyMgr.Instance.IsEnough(GetCost()) && CheckMax();
+    }
+
+    /// <summary>
+    /// 检查是否满级
+    /// </summary>
+    public bool CheckMax()
+    {
+        // Returns false once the upgrade has reached its cap.
+        if (Level >= 200)
+            return false;
+        switch (refUpgrade.linkId)
+        {
+            case 24:
+            case 25:
+            case 26:
+            case 27:
+                // These linkIds are capped at five levels per world reached: in world index 2, the
+                // cap is (2 + 1) * 5 = 15.
+                if (Level >= (GameMgr.Instance.AtWorld + 1) * 5)
+                    return false;
+                break;
+        }
+        return true;
+    }
+}

@@ -1,0 +1,168 @@
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Binds one worker row prefab to its CarInfo and drives its upgrade button, level text, cost text
+/// and arrow icons.
+/// </summary>
+public class WorkerUI
+{
+	// RVA: 0x40003FC Offset: 0x8 VA: 0x8
+	private GameObject itemGO;
+	// RVA: 0x40003FD Offset: 0xC VA: 0xC
+	private CarInfo info;
+	// RVA: 0x40003FE Offset: 0x10 VA: 0x10
+	private Button btnUpgrade;
+	// RVA: 0x40003FF Offset: 0x14 VA: 0x14
+	private Text txtLevel;
+	// RVA: 0x4000400 Offset: 0x18 VA: 0x18
+	private Text txtCost;
+	// RVA: 0x4000401 Offset: 0x1C VA: 0x1C
+	private GameObject arrow;
+	// RVA: 0x4000402 Offset: 0x20 VA: 0x20
+	private Image imgUpgrade;
+	// RVA: 0x4000403 Offset: 0x24 VA: 0x24
+	private Shadow shaUpgrade;
+	// RVA: 0x4000404 Offset: 0x28 VA: 0x28
+	private ParticleSystem upgradeFX;
+
+	// RVA: 0xD05D30 Offset: 0xD05D30 VA: 0xD05D30
+	public void SetData(GameObject _itemGO, CarInfo _info)
+	{
+		itemGO = _itemGO;
+		info = _info;
+		btnUpgrade = itemGO.transform.Find("PayContent").GetComponent<Button>();
+		txtLevel = itemGO.transform.Find("LevelTxt").GetComponent<Text>();
+		txtCost = itemGO.transform.Find("PayContent/Cost").GetComponent<Text>();
+		arrow = itemGO.transform.Find("PayContent/arrow-up").gameObject;
+		imgUpgrade = btnUpgrade.GetComponent<Image>();
+		shaUpgrade = btnUpgrade.GetComponent<Shadow>();
+		upgradeFX = itemGO.transform.Find("upgradeFX").GetComponent<ParticleSystem>();
+		// Listeners are cleared first so that rebinding a reused row does not stack several
+		// TryUpgrade calls on one click.
+		btnUpgrade.onClick.RemoveAllListeners();
+		btnUpgrade.onClick.AddListener(TryUpgrade);
+	}
+
+	// RVA: 0xD065E0 Offset: 0xD065E0 VA: 0xD065E0
+	private void TryUpgrade()
+	{
+		if (UserInfo.money >= info.workerPrice)
+		{
+			// The price is deducted before LevelUp, so the player pays the current level's price.
+			// The saved level is copied after LevelUp, so it holds the new level.
+			UserInfo.money -= info.workerPrice;
+			info.LevelUp();
+			UserInfo.workers[info.carType] = info.workerLevel;
+			Refresh();
+			MsgCenter.SendMsg("Play_Music_Effect", "UpgradeOK");
+			upgradeFX.Play();
+			PlayerPrefs.SetInt("Play_Guide", 1);
+			MsgCenter.SendMsg("Money_Change");
+			// An upgrade moves the tutorial forward only when it is at step 6, and it moves it to
+			// step 7.
+			if (UserInfo.guideStep == 6)
+			{
+				MsgCenter.SendMsg("New_Guide_State", new object[] { 7 });
+			}
+		}
+		else
+		{
+			MsgCenter.SendMsg("Play_Music_Effect", "NoMoneyBuy");
+			// For the no-money feedback, SetUpdate(true) keeps the tweens running while timeScale
+			// is zero. The final zero-duration tween snaps the image alpha back to 1 after 0.6s.
+			if (btnUpgrade.transform.DOShakePosition(0.84f, new Vector3(2f, 0f, 2f), 19, 90f, false, true, ShakeRandomnessMode.Full) == null)
+			{
+				return;
+			}
+			shaUpgrade.effectColor = new Color(1f, 1f, 1f, 1f);
+			shaUpgrade.DOFade(0f, 0.84f).SetUpdate(true);
+			imgUpgrade.DOFade(0f, 0.24f).SetDelay(0.4f).SetUpdate(true);
+			DOTween.To(() => 0f, value =>
+			{ imgUpgrade.color = new Color(1f, 1f, 1f, value); }, 1f, 0f)
+				.SetUpdate(true).SetDelay(0.6f);
+		}
+	}
+
+	// RVA: 0xD0664C Offset: 0xD0664C VA: 0xD0664C
+	public void Clear()
+	{
+		itemGO.transform.Find("backBtn").GetComponent<Button>().onClick.RemoveAllListeners();
+	}
+
+	// RVA: 0xD06060 Offset: 0xD06060 VA: 0xD06060
+	public void Refresh()
+	{
+		txtLevel.text = "Level " + info.workerLevel;
+		// Arrow tiers: levels 2–4 show one arrow, 5–17 show two and 18 and above show three. Below
+		// level 2 the arrows are left untouched.
+		if (info.workerLevel >= 2)
+		{
+			int num = 1;
+			if (info.workerLevel >= 18)
+			{
+				arrow.transform.GetChild(0).GetComponent<Image>().sprite
+					= ResCenter.GetSprite("Arrow3Icon", false);
+				num = 3;
+			}
+			else if (info.workerLevel >= 5)
+			{
+				arrow.transform.GetChild(0).GetComponent<Image>().sprite
+					= ResCenter.GetSprite("Arrow2Icon", false);
+				num = 2;
+			}
+			else 
+			{
+				arrow.transform.GetChild(0).GetComponent<Image>().sprite
+					= ResCenter.GetSprite("ArrowIcon", false);
+			}
+			for (int i = 0; i < num; i++)
+			{
+				// Missing arrow slots are cloned from child 0 after its sprite is set, so each new
+				// clone copies the current tier's sprite.
+				if (arrow.transform.GetChildCount() <= i)
+				{
+					Transform transform = GameObject.Instantiate(arrow.transform.GetChild(0));
+					transform.SetParent(arrow.transform);
+					transform.localScale = Vector3.one;
+				}
+				arrow.transform.GetChild(i).gameObject.SetActive(true);
+			}
+			for (int j = num; j < arrow.transform.GetChildCount(); j++)
+			{
+				arrow.transform.GetChild(j).gameObject.SetActive(false);
+			}
+		}
+		// A price of 0 or less means the worker is maxed. Returning here leaves any pulse tween as
+		// it is.
+		if (info.workerPrice <= 0L)
+		{
+			txtCost.text = "Max";
+			return;
+		}
+		txtCost.text = info.workerPrice.ToString();
+		if (info.workerPrice <= UserInfo.money)
+		{
+			// info.guide ensures the pulse starts only once, so repeated Refresh calls do not
+			// stack looping tweens. It is cleared below when the price becomes unaffordable, which
+			// lets the pulse restart later.
+			if (!info.guide)
+			{
+				if (!(btnUpgrade.transform.DOScale(1.1f, 0.5f) == null))
+				{
+					btnUpgrade.transform.DOScale(1f, 0.5f).SetDelay(0.5f).SetUpdate(true).SetLoops(-1, LoopType.Restart);
+					info.guide = true;
+					return;
+				}
+			}
+		}
+		else
+		{
+			btnUpgrade.transform.DOKill(false);
+			btnUpgrade.transform.localScale = Vector3.one;
+			info.guide = false;
+		}
+
+	}
+}
