@@ -1,0 +1,58 @@
+// Stand-in for the Google Mobile Ads SDK (namespace GoogleMobileAds.Api); there is no ad network here:
+// a rewarded ad loads at once and is reported as watched when shown.
+using System;
+
+namespace GoogleMobileAds.Api
+{
+    public class InitializationStatus { }
+
+    public static class MobileAds
+    {
+        public static void Initialize(Action<InitializationStatus> initCompleteAction) => initCompleteAction?.Invoke(new InitializationStatus());
+    }
+
+    public class AdRequest { }
+
+    public class AdError
+    {
+        readonly string message;
+        public AdError(string message) { this.message = message; }
+        public string GetMessage() => message;
+    }
+
+    public class LoadAdError : AdError
+    {
+        public LoadAdError(string message) : base(message) { }
+    }
+
+    public class Reward
+    {
+        public string Type { get; set; } = "Reward";
+        public double Amount { get; set; } = 1;
+    }
+
+    public class RewardedAd
+    {
+        bool used;
+        public event Action OnAdFullScreenContentClosed;
+
+        public static void Load(string adUnitId, AdRequest request, Action<RewardedAd, LoadAdError> adLoadCallback)
+            => adLoadCallback?.Invoke(new RewardedAd(), null);
+
+        public bool CanShowAd() => !used;
+
+        public void Show(Action<Reward> userRewardEarnedCallback)
+        {
+            if (used) return;
+            used = true;
+            userRewardEarnedCallback?.Invoke(new Reward());
+            OnAdFullScreenContentClosed?.Invoke();
+        }
+
+        public void Destroy() => used = true;
+    }
+
+    public class InterstitialAd { }
+
+    public class BannerView { }
+}
