@@ -123,14 +123,14 @@ public class BeltInfo
                 cookedWaitList.RemoveAt(i);
                 continue;
             }
-            else if (cookedWaitList[i].Target.Count >= cookedWaitList[i].Target.MAX_COUNT)
+            else if (cookedWaitList[i].CheckSpace() <= 0)
             {
                 return;
             }
 
             cookedCount--;
             cookedWaitList[i].SetTakeMeat();
-            cookedWaitList[i].Target.AddFoodCart();
+            cookedWaitList[i].AddCapacity(true);
             cookedWaitList.RemoveAt(i);
 
             break;
@@ -154,14 +154,14 @@ public class BeltInfo
                 rawWaitList.RemoveAt(i);
                 continue;
             }
-            else if (rawWaitList[i].FoodCart.Count <= 0)
+            else if (rawWaitList[i].curCapacity <= 0)
             {
                 return;
             }
 
             // One raw item is taken off the belt count as the cook's cart gives up one.
             rawCount--;
-            rawWaitList[i].FoodCart.Remove();
+            rawWaitList[i].AddCapacity(false);
             rawWaitList[i].SetPutMeat();
             rawWaitList.RemoveAt(i);
 

@@ -2,8 +2,8 @@ using System;
 using System.Linq;
 using System.Text;
 using System.Collections.Generic;
+using LorraVia.Bundles.Internal;
 using UnityEngine;
-using JsonFx.Json;
 using Random = UnityEngine.Random;
 
 public class BoostTimer
@@ -120,7 +120,7 @@ public class BoostTimer
 /// </summary>
 public class BoostMgr : Singleton<BoostMgr>
 {
-    private List<BoostInfo> infoList;
+    private List<RefBoost> infoList;
     private List<BoostTimer> timerList;
 
     public bool IsShowFly { get; private set; }
@@ -174,8 +174,8 @@ public class BoostMgr : Singleton<BoostMgr>
     /// </summary>
     private void ClearMsg()
     {
-        Facade.RemoveView(MsgDefine.BOOST_HIDE_FLY_REWARD);
-        Facade.RemoveView(MsgDefine.CORE_SAVE_GAME);
+        Facade.RemoveView(MsgDefine.BOOST_HIDE_FLY_REWARD, this.OnHideFlyReward);
+        Facade.RemoveView(MsgDefine.CORE_SAVE_GAME, this.OnSaveGame);
     }
 
     /// <summary>
@@ -215,31 +215,16 @@ public class BoostMgr : Singleton<BoostMgr>
     /// </summary>
     void InitList()
     {
-        this.infoList = new List<BoostInfo>();
-        TextAsset txt = ResMgr.Instance.Load<TextAsset>("Bundle/UIBundle/TexPrefab/BoostData");
-        string str = txt.text;
-        ResMgr.Instance.UnloadFromRes(txt);
-        object obj = JsonReader.Deserialize(str);
-        object[] array = obj as object[];
-        int count = array.Length;
-        // Starts at 1, so the first row of the data array is skipped.
-        for (int i = 1; i < count; ++i)
-        {
-            Dictionary<string, object> row = array[i] as Dictionary<string, object>;
-            BoostInfo info = StaticDataMgr.Instance.GetFileInfo<BoostInfo>(row);
-            this.infoList.Add(info);
-        }
+        RefManager.Instance.LoadTable(ref RefBoost.cacheMap);
+        this.infoList = new List<RefBoost>(RefBoost.cacheMap.Values);
 
         var boosttypearray = System.Enum.GetValues(typeof(BoostType));
         this.timerList = new List<BoostTimer>();
-        // Slot 0 holds BoostType.None and each later slot i is cast from i. This assumes the enum
-        // values run 0,1,2,... with no gaps; GetTimer searches by type, so the order only matters
-        // for that cast.
-        this.timerList.Add(new BoostTimer() { type = BoostType.None });
-        for (int i = 1; i < boosttypearray.Length; i++)
+        // One timer per BoostType.
+        foreach (BoostType type in boosttypearray)
         {
             BoostTimer timer = new BoostTimer();
-            timer.type = (BoostType)i;
+            timer.type = type;
             this.timerList.Add(timer);
         }
     }
@@ -301,22 +286,25 @@ public class BoostMgr : Singleton<BoostMgr>
     /// </summary>
     public void AddBoost(int index, bool use = true, bool showTip = true)
     {
-        BoostInfo info = this.GetInfo(index);
-        // Converts the configured duration to seconds; for example, 1 h 5 min 0 s gives 3900.
-        // GetInfo returns null for an unknown index, and this line then throws.
-        long sec = info.hour * 3600 + info.min * 60 + info.sec;
-        this.AddTime((BoostType)info.type, sec); 
+        RefBoost info = this.GetInfo(index);
+        // The row's Time is in seconds. GetInfo returns null for an unknown index, and this line
+        // then throws.
+        long sec = info.Time;
+        BoostTimer timer = this.GetTimer(info.BoostType);
+        timer.multiple = info.Multiple;
+        timer.iconStr = info.IconStr;
+        this.AddTime(info.BoostType, sec); 
         if (showTip)
         {
-            OpenTipMsg.OpenBoostSucess((BoostType)info.type);
+            OpenTipMsg.OpenBoostSucess(info.BoostType);
         }
     }
 
-    public BoostInfo GetInfo(int index)
+    public RefBoost GetInfo(int index)
     {
         for (int i = 0; i < this.infoList.Count; i++)
         {
-            if (this.infoList[i].index == index)
+            if (this.infoList[i].Index == index)
             {
                 return this.infoList[i];
             }

@@ -28,6 +28,7 @@ public class BreederProxy : MonoBehaviour
         // Arrival is judged by this class's own distance test against the agent's configured
         // stopping distance, cached once here.
         stopDis = nav.stoppingDistance;
+        chickenRoot = transform.Find("chickenRoot");
 
         // The string keys tie these handlers to animation events, so renaming an event in the clip
         // silently unbinds its handler.
@@ -49,9 +50,9 @@ public class BreederProxy : MonoBehaviour
 
     public void Update()
     {
-        // Only MOVE is driven per frame; every other state leaves the agent as SwitchState last
+        // Only MoveToGet is driven per frame; every other state leaves the agent as SwitchState last
         // set it.
-        if(state == BreederState.MOVE)
+        if(state == BreederState.MoveToGet)
         {
             if (nav.enabled)
             {
@@ -81,15 +82,15 @@ public class BreederProxy : MonoBehaviour
                     {
 
                         // Reaching a waypoint moves to the next child. Past the last child, the
-                        // state field is set to END directly, so the agent keeps its current
-                        // destination instead of getting the one SwitchState(END) would set.
+                        // state field is set to MoveToPut directly, so the agent keeps its current
+                        // destination instead of getting the one SwitchState(MoveToPut) would set.
                         if (Vector3.Distance(transform.position, navTarget.position) < stopDis)
                         {
                             curIndex += 1;
                             if (curIndex >= moveRoot.childCount)
                             {
                                 transform.root.GetComponentInChildren<BreederMgr>().RefreshIndicatorPoint();
-                                state = BreederState.END;
+                                state = BreederState.MoveToPut;
                                 anim.SetFloat("forward", 0.5f);
                                 anim.SetFloat("turn", 0f);
                             }
@@ -115,7 +116,7 @@ public class BreederProxy : MonoBehaviour
     }
 
     /// <summary>
-    /// Stops in place and advances the waypoint index. WAIT is chosen while waypoints remain, END
+    /// Stops in place and advances the waypoint index. Get is chosen while waypoints remain, MoveToPut
     /// once the index runs past the last child.
     /// </summary>
     private void ArriveNav()
@@ -129,11 +130,11 @@ public class BreederProxy : MonoBehaviour
         curIndex += 1;
         if (curIndex >= moveRoot.childCount)
         {
-            state = BreederState.END;
+            state = BreederState.MoveToPut;
         }
         else
         {
-            state = BreederState.WAIT;
+            state = BreederState.Get;
         }
     }
 
@@ -149,14 +150,36 @@ public class BreederProxy : MonoBehaviour
     }
 
     /// <summary>
-    /// Guards SwitchState(MOVE), which reads moveRoot.GetChild and would throw without a root.
+    /// Guards SwitchState(MoveToGet), which reads moveRoot.GetChild and would throw without a root.
     /// </summary>
-    private void StartMove()
+    public void StartMove()
     {
         if(moveRoot != null)
         {
-            SwitchState(BreederState.MOVE);
+            SwitchState(BreederState.MoveToGet);
         }
+    }
+
+    /// <summary>
+    /// Anim event at the end of a stop: walks on to the next waypoint.
+    /// </summary>
+    private void ArriveText()
+    {
+        if (state == BreederState.Get)
+        {
+            state = BreederState.MoveToGet;
+            navTarget = moveRoot.GetChild(curIndex);
+            nav.isStopped = false;
+            nav.SetDestination(navTarget.position);
+        }
+    }
+
+    /// <summary>
+    /// Anim event: the breeder holds a chicken while stopped at a waypoint and lets it go elsewhere.
+    /// </summary>
+    private void ChangeChicken()
+    {
+        chickenRoot.gameObject.SetActive(state == BreederState.Get);
     }
 
     private void GetChicken()
@@ -168,14 +191,14 @@ public class BreederProxy : MonoBehaviour
     {
         switch (_state)
         {
-            case BreederState.NONE:
+            case BreederState.None:
                 {
-                    state = BreederState.NONE;
+                    state = BreederState.None;
                 }
                 break;
-            case BreederState.IDLE:
+            case BreederState.Idle:
                 {
-                    state = BreederState.IDLE;
+                    state = BreederState.Idle;
 
                     // Disabling, resetting and re-enabling drops any pending path, so the agent
                     // stands still instead of resuming its old route.
@@ -187,11 +210,11 @@ public class BreederProxy : MonoBehaviour
                     
                 }
                 break;
-            case BreederState.MOVE:
+            case BreederState.MoveToGet:
                 {
-                    state = BreederState.MOVE;
+                    state = BreederState.MoveToGet;
 
-                    // MOVE always restarts from the first child, so moveRoot needs at least one
+                    // MoveToGet always restarts from the first child, so moveRoot needs at least one
                     // child or GetChild throws.
                     curIndex = 0;
                     navTarget = moveRoot.GetChild(curIndex);
@@ -199,9 +222,9 @@ public class BreederProxy : MonoBehaviour
                     nav.SetDestination(navTarget.position);
                 }
                 break;
-            case BreederState.WAIT:
+            case BreederState.Get:
                 {
-                    state = BreederState.WAIT;
+                    state = BreederState.Get;
 
                     nav.enabled = false;
                     nav.ResetPath();
@@ -210,10 +233,10 @@ public class BreederProxy : MonoBehaviour
                     anim.SetFloat("turn", 0);
                 }
                 break;
-            case BreederState.END:
+            case BreederState.MoveToPut:
                 {
-                    state = BreederState.END;
-                    // END asks IndicatorMgr for a fresh target every time it is entered.
+                    state = BreederState.MoveToPut;
+                    // MoveToPut asks IndicatorMgr for a fresh target every time it is entered.
                     nav.SetDestination(transform.root.GetComponentInChildren<IndicatorMgr>().RefreshTarget().position);
                 }
                 break;

@@ -1,5 +1,7 @@
 using System.Collections;
+using LorraVia.Bundles.Internal;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 public class CameraMgr : Singleton<CameraMgr>
 {
@@ -101,19 +103,16 @@ public class CameraMgr : Singleton<CameraMgr>
 
 	private void RefreshWorld(object[] _objs)
 	{
-		this.floorHeight = (int)_objs[0];
-		if (Player.GetEnum<E_GRID_NAME>(ProtoBuf<Protocol.Grid>.GetProperty<E_GRID_NAME>("name")) == E_GRID_NAME.FACTORY)
-		{
-			// The lower z bound moves down 0.45 per floor: a height of 4 gives -3.82 - 1.8 =
-			// -5.62.
-			this.factory_min_z = -3.82f - (float)this.floorHeight * 0.45f;
-		}
+		this.floorHeight = GameMgr.Instance.factoryInfo.GetUnlockCount();
+		// The lower z bound moves down 0.45 per floor: a height of 4 gives -3.82 - 1.8 =
+		// -5.62.
+		this.factory_min_z = -3.82f - (float)this.floorHeight * 0.45f;
 	}
 
 	private void OnPointDown(object[] _objs)
 	{
 		this.canCtrl = true;
-		this.downPoint = ((UIEvent)_objs[0]).pointerPressRaycast.screenPosition;
+		this.downPoint = ((PointerEventData)_objs[0]).pointerPressRaycast.screenPosition;
 		Ray ray = this.mainCamera.ScreenPointToRay((Vector3)this.downPoint);
 		RaycastHit raycastHit;
 		if (Physics.Raycast(ray, out raycastHit, 100f))
@@ -167,14 +166,15 @@ public class CameraMgr : Singleton<CameraMgr>
 		this.canCtrl = false;
 		if (this.delayFocus != null)
 		{
-			base.StopCoroutine(this.delayFocus);
+			CoDelegator.StopCoroutineEx(this.delayFocus);
 			this.delayFocus = null;
 		}
-		if (Tutorial.GetLevel() != null)
+		// Guide steps 1-6 point the hand at a target, so the camera stays put meanwhile.
+		if (UserInfo.guideStep >= 1 && UserInfo.guideStep <= 6)
 		{
 			return;
 		}
-		Vector3 screenPosition = ((UIEventDrag)_objs[0]).cumulativeMoveDelta;
+		Vector3 screenPosition = ((PointerEventData)_objs[0]).position;
 		Ray ray = this.mainCamera.ScreenPointToRay(screenPosition);
 		RaycastHit raycastHit;
 		if (Physics.Raycast(ray, out raycastHit, 100f))
@@ -223,21 +223,8 @@ public class CameraMgr : Singleton<CameraMgr>
 
 	private void RefreshBorder(object[] _objs)
 	{
-		// This bound is written first from the player data. With case 0 it is then overwritten
-		// from the factory grid's HEIGHT entry.
-		this.floorHeight = (int)Player.datas[PlayerProperty.FactoryFloorHeight];
+		this.floorHeight = GameMgr.Instance.factoryInfo.GetUnlockCount();
 		this.factory_min_z = -3.82f - (float)this.floorHeight * 0.45f;
-		int num = (int)_objs[0];
-		switch (num)
-		{
-		case 0:
-		{
-			GameGrid grid = Player.GetGrid(E_GRID_NAME.FACTORY);
-			this.floorHeight = grid.ints[E_GRID_INDEX.HEIGHT];
-			this.factory_min_z = -3.82f - (float)this.floorHeight * 0.45f;
-			break;
-		}
-		}
 	}
 
 	private void LookAtTarget(object[] _objs)
@@ -245,10 +232,10 @@ public class CameraMgr : Singleton<CameraMgr>
 		this.focusLock = false;
 		if (this.delayFocus != null)
 		{
-			base.StopCoroutine(this.delayFocus);
+			CoDelegator.StopCoroutineEx(this.delayFocus);
 		}
 		// Only one delayed focus runs at a time. A new request restarts the 0.25 s wait.
-		this.delayFocus = this.StartCoroutine(this.DelayFocus());
+		this.delayFocus = CoDelegator.Coroutine(this.DelayFocus());
 	}
 
 	private IEnumerator DelayFocus()

@@ -1,8 +1,10 @@
+using System.Globalization;
 using DG.Tweening;
+using LorraVia.Bundles.Internal;
 using UnityEngine;
 
 /// <summary>
-/// Holds the common (Gold) and premium (Diamond) balances, loaded per building from PlayerPrefs.
+/// Holds the common (Gold) and premium (Diamond) balances, saved and loaded per world in PlayerPrefs.
 /// </summary>
 public class CurrencyMgr : Singleton<CurrencyMgr>
 {
@@ -14,20 +16,27 @@ public class CurrencyMgr : Singleton<CurrencyMgr>
 
     public double Gold {
         get { return m_gold; }
-        set { m_gold = value; }
+        set
+        {
+            m_gold = value;
+            PlayerPrefs.SetString(GetKey(GOLD), value.ToString("R", CultureInfo.InvariantCulture));
+            MsgCenter.SendMsg("Money_Change");
+        }
     }
 
     public double Diamond {
         get { return m_diamond; }
-        set { m_diamond = value; }
+        set
+        {
+            m_diamond = value;
+            PlayerPrefs.SetString(GetKey(DIAMOND), value.ToString("R", CultureInfo.InvariantCulture));
+            MsgCenter.SendMsg("Diamond_Change");
+        }
     }
 
     public void Init()
     {
-        // int.Parse throws on a stored value that is not an integer or exceeds int range, though
-        // the balance is a double.
-        Gold = int.Parse(PlayerPrefs.GetString(GetKey(GOLD), "10000"));
-        Diamond = int.Parse(PlayerPrefs.GetString(GetKey(DIAMOND), "10000"));
+        RefreshWorld(null);
 
         InitMsg();
     }
@@ -40,23 +49,25 @@ public class CurrencyMgr : Singleton<CurrencyMgr>
     private void InitMsg()
     {
         // Must be paired with Clear, which removes this same listener.
-        MessageCenter.Instance.AddListener(((int)MsgType.Event_游戏启动游戏), RefreshWorld);
+        MsgCenter.AddMsg(((int)MsgType.Event_游戏启动游戏), RefreshWorld);
     }
 
     private void ClearMsg()
     {
-        MessageCenter.Instance.RemoveListener(((int)MsgType.Event_游戏启动游戏), RefreshWorld);
+        MsgCenter.RemoveMsg(((int)MsgType.Event_游戏启动游戏), RefreshWorld);
     }
 
     private void RefreshWorld(object[] _objs)
     {
+        Gold = double.Parse(PlayerPrefs.GetString(GetKey(GOLD), "10000"), CultureInfo.InvariantCulture);
+        Diamond = double.Parse(PlayerPrefs.GetString(GetKey(DIAMOND), "10000"), CultureInfo.InvariantCulture);
     }
 
     /// <summary>
-    /// Prefixing the building id keeps each building's balances separate, e.g. id 3 gives "3_Gold".
+    /// Prefixing the world index keeps each world's balances separate, e.g. world 3 gives "3_Gold".
     /// </summary>
     private string GetKey(string key)
     {
-        return BuildMgr.Instance.BuildingData.Id + "_" + key;
+        return GameMgr.Instance.AtWorld + "_" + key;
     }
 }

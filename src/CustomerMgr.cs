@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using LorraVia.Bundles.Internal;
 
 public struct CustomerDuration
 {
@@ -30,7 +31,7 @@ public partial class CustomerMgr : Singleton<CustomerMgr>
 		this.InitMsg();
 		// Only map 1 uses tiered limits. The first tier whose maxCount is at least SumGoods
 		// applies; beyond 8 the defaults remain (max 10, GlobeVar base duration).
-		if (1 == GlobeVar.localValues.CurMapIndex)
+		if (1 == GameMgr.Instance.AtWorld)
 		{
 			CustomerDuration[] lvduration = new CustomerDuration[3]{
 				new CustomerDuration(){maxCount=8,baseDuration=12},
@@ -40,7 +41,7 @@ public partial class CustomerMgr : Singleton<CustomerMgr>
 			for (int i = 0; i < lvduration.Length; i++)
 			{
 				CustomerDuration cd = lvduration[i];
-				if (GlobeVar.cVar.SumGoods <= cd.maxCount)
+				if (GameMgr.Instance.factoryInfo.GetUnlockCount() <= cd.maxCount)
 				{
 					maxCount = cd.maxCount;
 					baseDuration = cd.baseDuration;
@@ -97,11 +98,11 @@ public partial class CustomerMgr : Singleton<CustomerMgr>
 	/// </summary>
 	void ClearMsg()
 	{
-		Facade.RemoveView(MsgDefine.CUSTOMER_COLLECT_DIAMOND);
-		Facade.RemoveView(MsgDefine.CUSTOMER_REFRESH_DURATION);
-		Facade.RemoveView(MsgDefine.CUSTOMER_REFRESH_WORLD);
-		Facade.RemoveView(MsgDefine.CUSTOMER_REMOVE);
-		Facade.RemoveView(MsgDefine.CUSTOMER_UNLOCK_SEAT);
+		Facade.RemoveView(MsgDefine.CUSTOMER_COLLECT_DIAMOND, CollectDiamond);
+		Facade.RemoveView(MsgDefine.CUSTOMER_REFRESH_DURATION, this.RefreshDuration);
+		Facade.RemoveView(MsgDefine.CUSTOMER_REFRESH_WORLD, this.RefreshWorld);
+		Facade.RemoveView(MsgDefine.CUSTOMER_REMOVE, this.RemoveCustomer);
+		Facade.RemoveView(MsgDefine.CUSTOMER_UNLOCK_SEAT, this.UnlockSeat);
 	}
 
 	/// <summary>
@@ -109,6 +110,7 @@ public partial class CustomerMgr : Singleton<CustomerMgr>
 	/// </summary>
 	void CollectDiamond(object[] _objs)
 	{
+		CurrencyMgr.Instance.Diamond += (int)_objs[0];
 	}
 
 	/// <summary>
@@ -153,6 +155,7 @@ public partial class CustomerMgr : Singleton<CustomerMgr>
 		// The count is decremented without a floor, so duplicate remove messages can push it below
 		// zero and allow extra spawns.
 		createCount--;
+		customerList.Remove(proxy);
 
 		// This only notifies listeners about the reviewer; it does not clear reviewer or
 		// haveReviewer.
@@ -208,9 +211,10 @@ public partial class CustomerMgr : Singleton<CustomerMgr>
 
 		if (enable)
 		{
-			// When enabled, the reviewer goes into slot 0 of the global list, which must already
-			// contain at least one element.
-			GlobeVar.customerList[0] = target;
+			// When enabled, the reviewer moves to the front of the list, so GetCustomer serves it
+			// first.
+			customerList.Remove(target);
+			customerList.Insert(0, target);
 		}
 	}
 }

@@ -22,7 +22,7 @@ public class CustomerProxy : MonoBehaviour
     private float stopDis;
     /// <summary>
     /// -1 means the seat is not resolved yet. It is filled from navTarget's position in
-    /// Utils.SeatPointList on the first MOVE that finds it.
+    /// Utils.SeatPointList on the first MoveToSeat that finds it.
     /// </summary>
     private int seatIndex = -1;
     private int useIndex;   //point的索引
@@ -47,6 +47,14 @@ public class CustomerProxy : MonoBehaviour
     private float angryDuration = 8f;
     private Coroutine delayPlayHappyFX;
     private ParticleSystem reviewerFX;
+    /// <summary>
+    /// Sprite name of the dish this customer orders.
+    /// </summary>
+    public string needItemSprite { get; private set; }
+    /// <summary>
+    /// Waiters heading to this customer.
+    /// </summary>
+    public int curWaiterCount;
     private void Awake()
     {
         moneyPoint = transform.Find("moneyPoint");
@@ -73,6 +81,7 @@ public class CustomerProxy : MonoBehaviour
         // The whole-number config value becomes the float threshold for angryTimer, which counts
         // seconds of deltaTime.
         angryDuration = int.Parse(Utils.GetConfig("numericValues")["5"]);
+        needItemSprite = Utils.GetConfig("customer")["needItem"];
 
         InitList();
     }
@@ -81,7 +90,6 @@ public class CustomerProxy : MonoBehaviour
     {
        
         CollectDiamond();
-        ZS.DataMgr.GetDiamond(transform);
     }
 
     /// <summary>
@@ -89,7 +97,7 @@ public class CustomerProxy : MonoBehaviour
     /// </summary>
     public void CollectDiamond()
     {
-        AudioSource.PlayClipAtPoint(FarmResMgr.Instance().farmAudio.getCrystals, Camera.main.transform.position);
+        AudioMgr.PlayAudio("getCrystals");
 
         gainFX.transform.SetParent(fxPoint);
         gainFX.transform.localPosition = Vector3.zero;
@@ -108,14 +116,14 @@ public class CustomerProxy : MonoBehaviour
         List<int[]> eatArr = ZS.ResourceMgr.Instance().GetResFromList(eatTarget.eatRes);
         foreach(var v in eatArr)
         {
-            if(v[1] == (int)ResourceType.Diamond)
+            if(v[1] == (int)CurrencyType.Diamond)
             {
                 diamondNum += v[0];
             }
         }
 
         btnDiamond.transform.localScale = Vector3.zero;
-
+        Facade.SendNotification(MsgDefine.CUSTOMER_COLLECT_DIAMOND, diamondNum);
     }
 
     /// <summary>
@@ -152,7 +160,7 @@ public class CustomerProxy : MonoBehaviour
 
     private void Update()
     {
-        if(state == CustomerState.MOVE)
+        if(state == CustomerState.MoveToSeat)
         {
             if (nav.enabled)
             {
@@ -163,15 +171,15 @@ public class CustomerProxy : MonoBehaviour
                 }
                 else
                 {
-                    // Distance is measured to navTarget itself, even though MOVE sets the
-                    // destination 3 units above it. Arrival switches to IDLE, which teleports to
+                    // Distance is measured to navTarget itself, even though MoveToSeat sets the
+                    // destination 3 units above it. Arrival switches to Idle, which teleports to
                     // spawnPos[1].
                     if (Vector3.Distance(transform.position, navTarget.position) < stopDis)
                     {
                         nav.isStopped = true;
                         anim.SetFloat("forward", 0f);
                         anim.SetFloat("turn", 0);
-                        SwitchState(CustomerState.IDLE);
+                        SwitchState(CustomerState.Idle);
                     }
                     else
                     {
@@ -181,9 +189,9 @@ public class CustomerProxy : MonoBehaviour
                 }
             }
         }
-        else if(state == CustomerState.EAT)
+        else if(state == CustomerState.Eat)
         {
-            // Timers tick only while their flags are set. Entering EAT resets eatTimer, but
+            // Timers tick only while their flags are set. Entering Eat resets eatTimer, but
             // angryTimer is never reset here.
             if (canCount)
             {
@@ -200,7 +208,7 @@ public class CustomerProxy : MonoBehaviour
 
     public void StartMove()
     {
-        SwitchState(CustomerState.MOVE);
+        SwitchState(CustomerState.MoveToSeat);
     }
 
     private void EnableReviewer(bool enable)
@@ -255,23 +263,22 @@ public class CustomerProxy : MonoBehaviour
     {
         switch (_state)
         {
-            case CustomerState.NONE:
+            case CustomerState.None:
                 {
-                    state = CustomerState.NONE;
-                    // The record is removed by gameObject.name, so it relies on the name matching
-                    // the one stored in DataMgr.
-                    ZS.DataMgr.CutCusToDB(gameObject.name);
+                    state = CustomerState.None;
+                    // CustomerMgr frees this customer's place.
+                    Facade.SendNotification(MsgDefine.CUSTOMER_REMOVE, this);
                     Recycle();
                 }
                 break;
-            case CustomerState.IDLE:
+            case CustomerState.Idle:
                 {
-                    state = CustomerState.IDLE;
+                    state = CustomerState.Idle;
 
                     nav.enabled = false;
                     nav.ResetPath();
                     nav.enabled = true;
-                    // IDLE places the customer at spawnPos[1], not where the agent stopped.
+                    // Idle places the customer at spawnPos[1], not where the agent stopped.
                     transform.position = FarmSceneMgr.Instance().spawnPos[1].position;
                     transform.rotation = FarmSceneMgr.Instance().spawnPos[1].rotation;
 
@@ -279,14 +286,14 @@ public class CustomerProxy : MonoBehaviour
                     anim.SetFloat("turn", 0);
                 }
                 break;
-            case CustomerState.MOVE:
+            case CustomerState.MoveToSeat:
                 {
-                    state = CustomerState.MOVE;
+                    state = CustomerState.MoveToSeat;
 
                     if(seatIndex < 0)
                     {
                         // IndexOf gives -1 when navTarget is not in the list, and the lookup is
-                        // then retried on the next MOVE.
+                        // then retried on the next MoveToSeat.
                         seatIndex = Utils.SeatPointList.IndexOf(navTarget);
                     }
                     
@@ -294,9 +301,9 @@ public class CustomerProxy : MonoBehaviour
                     nav.SetDestination(navTarget.position+ new Vector3(0,3,0));
                 }
                 break;
-            case CustomerState.WAIT:
+            case CustomerState.WaitFood:
                 {
-                    state = CustomerState.WAIT;
+                    state = CustomerState.WaitFood;
 
                     nav.enabled = false;
                     nav.ResetPath();
@@ -304,12 +311,12 @@ public class CustomerProxy : MonoBehaviour
                     anim.SetFloat("forward", 0);
                     anim.SetFloat("turn", 0);
 
-                    // The reviewer roll runs on every entry to WAIT. Each hit adds a reviewer and
-                    // raises the rank once.
+                    // The reviewer roll runs on every entry to WaitFood. Each hit makes this customer
+                    // the reviewer and raises the score once.
                     if (CheckReviewer())
                     {
-                        ZS.DataMgr.AddReviewerCount(transform);
-                        ZS.DataMgr.UpRichLv();
+                        CustomerMgr.Instance.SetHaveReviewer(true, this);
+                        ScoreMgr.Instance.Score++;
                     }
                     else
                     {
@@ -325,7 +332,7 @@ public class CustomerProxy : MonoBehaviour
 
                     // The model faces 90 degrees when the door reads as open and 0 otherwise. The
                     // door is then disabled either way.
-                    switch (transform.root.GetComponentInChildren<DoorMgr>().isOpen)
+                    switch (transform.root.GetComponentInChildren<DoorProxy>().isOpen)
                     {
                         case true:
                             {
@@ -339,15 +346,15 @@ public class CustomerProxy : MonoBehaviour
                             break;
                     }
 
-                    transform.root.GetComponentInChildren<DoorMgr>().EnableDoor(false);
+                    transform.root.GetComponentInChildren<DoorProxy>().EnableDoor(false);
 
                 }
                 break;
-            case CustomerState.END:
+            case CustomerState.MoveOut:
                 {
-                    state = CustomerState.END;
+                    state = CustomerState.MoveOut;
                     // Frees the seat, so seatIndex must already be resolved; -1 throws here.
-                    Utils.SeatPointList[seatIndex].SetHasGuest(false);
+                    Utils.SeatPointList[seatIndex].GetComponent<SeatView>().SetHasGuest(false);
                     nav.enabled = false;
                     nav.ResetPath();
                     nav.enabled = true;
@@ -358,21 +365,21 @@ public class CustomerProxy : MonoBehaviour
                     anim.SetFloat("turn", 0);
                 }
                 break;
-            case CustomerState.EAT:
+            case CustomerState.Eat:
                 {
-                    state = CustomerState.EAT;
+                    state = CustomerState.Eat;
                     eatTimer = 0;
                     canCount = true;
                 }
                 break;
-            case CustomerState.PAY:
+            case CustomerState.MoveToMid:
                 {
-                    state = CustomerState.PAY;
+                    state = CustomerState.MoveToMid;
                 }
                 break;
-            case CustomerState.DIAMOND:
+            case CustomerState.WaitGetGain:
                 {
-                    state = CustomerState.DIAMOND;
+                    state = CustomerState.WaitGetGain;
                     transform.localRotation = Quaternion.Euler(0, 180, 0);
                     // Seats 20 and above use spawnPos[0], all others spawnPos[1]. Seat 20 goes to
                     // spawnPos[0], seat 19 to spawnPos[1].
@@ -427,8 +434,17 @@ public class CustomerProxy : MonoBehaviour
       
         // The coin reward is re-read from config on every payment, so changes to "1" apply
         // immediately.
-        ZS.DataMgr.AddMoney(int.Parse(Utils.GetConfig("numericValues")["1"]));
+        CurrencyMgr.Instance.Gold += int.Parse(Utils.GetConfig("numericValues")["1"]);
 
+    }
+
+    /// <summary>
+    /// The seat point this customer walks to; its seat index is looked up again.
+    /// </summary>
+    public void SetNavTarget(Transform target)
+    {
+        navTarget = target;
+        seatIndex = -1;
     }
 
     public void SetEatTarget(ProductionProxy target)
@@ -437,7 +453,7 @@ public class CustomerProxy : MonoBehaviour
     }
 
     /// <summary>
-    /// Stops the agent, then reacts according to the state it arrived in. NONE and IDLE fall
+    /// Stops the agent, then reacts according to the state it arrived in. None and Idle fall
     /// through with nothing done.
     /// </summary>
     private void ArriveNav()
@@ -448,17 +464,17 @@ public class CustomerProxy : MonoBehaviour
 
         switch (state)
         {
-            case CustomerState.MOVE:
+            case CustomerState.MoveToSeat:
                 {
-                    SwitchState(CustomerState.IDLE);
+                    SwitchState(CustomerState.Idle);
                 }
                 break;
-            case CustomerState.END:
+            case CustomerState.MoveOut:
                 {
-                    SwitchState(CustomerState.NONE);
+                    SwitchState(CustomerState.None);
                 }
                 break;
-            case CustomerState.WAIT:
+            case CustomerState.WaitFood:
                 {
                     transform.localRotation = navTarget.localRotation;
 
@@ -468,7 +484,7 @@ public class CustomerProxy : MonoBehaviour
                     FarmSceneMgr.Instance().OnPlayerArriveCus(seatIndex);
                 }
                 break;
-            case CustomerState.EAT:
+            case CustomerState.Eat:
                 {
                     transform.localRotation = navTarget.localRotation;
                     anim.SetFloat("work", 1);
@@ -476,12 +492,12 @@ public class CustomerProxy : MonoBehaviour
                     FarmSceneMgr.Instance().OnShopAssistantStartWork();
                 }
                 break;
-            case CustomerState.PAY:
+            case CustomerState.MoveToMid:
                 {
-                    SwitchState(CustomerState.DIAMOND);
+                    SwitchState(CustomerState.WaitGetGain);
                 }
                 break;
-            case CustomerState.DIAMOND:
+            case CustomerState.WaitGetGain:
                 {
                     transform.localRotation = navTarget.localRotation;
                     anim.SetFloat("happy", 1);

@@ -10,7 +10,7 @@ using DG.Tweening;
 /// </summary>
 public class DoorProxy : MonoBehaviour
 {
-    private bool isOpen;
+    public bool isOpen { get; private set; }
     private Transform leftDoor;
     private Transform rightDoor;
     private float openAngle = -110;
@@ -29,11 +29,11 @@ public class DoorProxy : MonoBehaviour
         if ((other.transform.CompareTag("Player") || other.transform.CompareTag("NPC")) && !inRangeList.Contains(other.gameObject))
         {
             // Only the first entrant animates the doors. The effect plays when that entrant is a
-            // customer in END.
+            // customer in MoveOut.
             if (inRangeList.Count <= 0)
             {
                 CustomerProxy customer = other.GetComponent<CustomerProxy>();
-                if(customer != null && customer.state == CustomerState.END)
+                if(customer != null && customer.state == CustomerState.MoveOut)
                 {
                     EnableDoor(true, true);
                 }
@@ -55,14 +55,23 @@ public class DoorProxy : MonoBehaviour
             {
                 CustomerProxy customer = other.GetComponent<CustomerProxy>();
                 // The state of the last object to leave decides the effect: it plays only for a
-                // customer in WAIT.
-                EnableDoor(false, customer != null && customer.state == CustomerState.WAIT);
+                // customer in WaitFood.
+                EnableDoor(false, customer != null && customer.state == CustomerState.WaitFood);
             }
         }
     }
 
+    /// <summary>
+    /// Opens or closes the doors without the exit effect.
+    /// </summary>
+    public void EnableDoor(bool isOpen)
+    {
+        EnableDoor(isOpen, false);
+    }
+
     private void EnableDoor(bool isOpen,bool outOpen)
     {
+        this.isOpen = isOpen;
         // Open means both doors at 0. Closed means mirrored angles, -110 on the left and 110 on
         // the right.
         leftDoor.DOLocalRotate(new Vector3(0, isOpen?0 : -110, 0), 0.25f);

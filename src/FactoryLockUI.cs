@@ -35,7 +35,7 @@ public class FactoryLockUI
         // Assigning onClick replaces any earlier handler, so rebinding a pooled item leaves a
         // single listener.
         EventTriggerListener.Get(btnUnlock.gameObject).onClick = TryUnlock;
-        txtCost.text = info.unlock.ToString();
+        txtCost.text = info.GetNextFloor().upgradeCost.ToString();
         shaUnlock.enabled = false;
         imgUnlock.raycastTarget = false;
         imgUnlock.transform.localPosition = new Vector3(0, 0, 0);
@@ -72,7 +72,7 @@ public class FactoryLockUI
     {
         // After Clear, txtCost is null, so info is never read here.
         if (txtCost != null)
-            txtCost.text = info.unlock.ToString();
+            txtCost.text = info.GetNextFloor().upgradeCost.ToString();
     }
 
     //获取按钮坐标

@@ -45,8 +45,8 @@ public class FactoryUI
         EventTriggerListener.Get(btnUpgrade.gameObject).onClick = TryUpgrade;
         // SetData shows the bare level while Refresh adds "LV.", so level 3 reads "3" first and
         // "LV.3" after a refresh.
-        txtLevel.text = info.level.ToString();
-        txtCost.text = info.upgradeCost.ToString();
+        txtLevel.text = info.StartLevel.ToString();
+        txtCost.text = info.GetStartUpgradeCost().ToString();
         shaUpgrade.enabled = false;
         imgUpgrade.raycastTarget = false;
         // The Vector4 converts implicitly to Vector3 by dropping w, so this places the button at
@@ -86,9 +86,9 @@ public class FactoryUI
     {
         // Both texts are null after Clear, which turns Refresh into a no-op.
         if (txtCost != null)
-            txtCost.text = info.upgradeCost.ToString();
+            txtCost.text = info.GetStartUpgradeCost().ToString();
 
         if (txtLevel != null)
-            txtLevel.text = "LV." + info.level.ToString();
+            txtLevel.text = "LV." + info.StartLevel.ToString();
     }
 }

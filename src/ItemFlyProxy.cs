@@ -15,7 +15,7 @@ public class ItemFlyProxy : MonoBehaviour
             Transform transform = Object.Instantiate<GameObject>(GlobalData.commonFlyObj).transform;
             transform.parent = base.transform;
             transform.position = startPos;
-            transform.GetComponent<Image>().sprite = UIProxy.GetSprite(target.goodsImage);
+            transform.GetComponent<Image>().sprite = ResCenter.GetSprite(target.goodsImage, false);
             // The end point is read again every frame, so the icon follows a moving container and
             // lands 3 units above it; once the target is destroyed the icon freezes but is still
             // destroyed when the 0.6 s tween ends.
@@ -23,7 +23,7 @@ public class ItemFlyProxy : MonoBehaviour
             {
                 if (target != null)
                 {
-                    transform.position = Vector3.Lerp(startPos, target.container.position + new Vector3(0f, 3f, 0f), value);
+                    transform.position = Vector3.Lerp(startPos, target.GetFlyPoint().position + new Vector3(0f, 3f, 0f), value);
                 }
             }, 0f, 1f, 0.6f).OnComplete(delegate()
             {
@@ -39,12 +39,12 @@ public class ItemFlyProxy : MonoBehaviour
             Transform transform = Object.Instantiate<GameObject>(GlobalData.commonFlyObj).transform;
             transform.parent = base.transform;
             transform.position = startPos;
-            transform.GetComponent<Image>().sprite = UIProxy.GetSprite(target.goodsImage);
+            transform.GetComponent<Image>().sprite = ResCenter.GetSprite(target.goodsImage, false);
             DOTween.To(delegate(float value)
             {
                 if (target != null)
                 {
-                    transform.position = Vector3.Lerp(startPos, target.container.position + new Vector3(0f, 3f, 0f), value);
+                    transform.position = Vector3.Lerp(startPos, target.GetFlyPoint().position + new Vector3(0f, 3f, 0f), value);
                 }
             }, 0f, 1f, 0.6f).OnComplete(delegate()
             {
@@ -58,7 +58,7 @@ public class ItemFlyProxy : MonoBehaviour
         Transform transform = Object.Instantiate<GameObject>(GlobalData.commonFlyObj).transform;
         transform.parent = base.transform;
         transform.position = startPos;
-        transform.GetComponent<Image>().sprite = UIProxy.GetSprite(targetCustomer.needItemSprite);
+        transform.GetComponent<Image>().sprite = ResCenter.GetSprite(targetCustomer.needItemSprite, false);
         DOTween.To(delegate(float value)
         {
             // The icon only moves while the customer still has a child; otherwise it stays where

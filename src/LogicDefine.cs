@@ -26,11 +26,17 @@ public enum BoostType
     Boost_x100,
     Boost_x500,
     Boost_x1000,
+
+    None,
+    Doller,
+    Anger,
+    Work,
+    Refresh,
 }
 
 public enum BreederState {
 
-    None, MoveToGet, Get, MoveToPut, Put
+    None, MoveToGet, Get, MoveToPut, Put, Idle
 }
 
 public enum CurrencyType {
@@ -41,7 +47,7 @@ public enum CurrencyType {
 public enum CustomerState
 {
 
-    None, MoveToSeat, WaitFood, Eat, MoveOut, MoveToMid, WaitGetGain, MoveOut2,
+    None, MoveToSeat, WaitFood, Eat, MoveOut, MoveToMid, WaitGetGain, MoveOut2, Idle,
 }
 
 public enum GameState
@@ -52,7 +58,8 @@ public enum GameState
 
 public enum MachiningType {
 
-    Cut, Dusting, Fry, Tomato
+    Cut, Dusting, Fry, Tomato,
+    BURGER_BASE, KFC_BASE, BURGER_POULET, KFC_PACK, BURGER_GARNISH
 }
 
 public enum MissionState
@@ -67,7 +74,8 @@ public enum MissionType {
 }
 
 public enum MsgType { 
-    NoMoney, LevelMax,NoAD,NotUnlockRestaurant,NoDiamond
+    NoMoney, LevelMax,NoAD,NotUnlockRestaurant,NoDiamond,
+    Event_游戏启动游戏 = MsgDefine.REFRESH_WORLD
 }
 
 public enum OpenAnimType
@@ -77,4 +85,64 @@ public enum OpenAnimType
 
 public enum RewardType {
     Coin, Item
+}
+
+public enum WorkerState
+{
+    IDLE, MOVEING, WAITING, UP, DOWN, SET, FINISH
+}
+
+public enum UsingType
+{
+    Worker, Waiter
+}
+
+public enum UpgradeType
+{
+    Count, Speed, Capacity
+}
+
+public enum UnlockState
+{
+    Lock, Unlock
+}
+
+public enum SignState
+{
+    Lock, CanSign, Signed
+}
+
+public enum MachiningState
+{
+    IDLE
+}
+
+public enum DataType
+{
+    PRODUCTION, COOK
+}
+
+public enum BigNumberUnitType
+{
+    Normal
+}
+
+public enum FSMsgType
+{
+    UpgradeSucc, FinishGuide, ClickUpgrade
+}
+
+public enum UIEffectType
+{
+    CommonWindow
+}
+
+public enum NewbieType
+{
+    FirstTouch, SecondTouch, ThirdTouch
+}
+
+public enum AdPosDefine
+{
+    REWARD, STAFF
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using LorraVia.Bundles.Internal;
 
 /// <summary>
 /// Owns every mission, grouped by int key in infoDic, and the slots the screen shows.

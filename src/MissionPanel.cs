@@ -9,7 +9,7 @@ using UnityEngine.UI;
 public class MissionPanel
 {
     /// <summary>
-    /// viewList[i] always belongs to MissionMgr.instance.curQuests[i]; the event handlers rely on
+    /// viewList[i] always belongs to MissionMgr.Instance.GetPlaceMission(i); the event handlers rely on
     /// this when they look up views by slot index.
     /// </summary>
     private GameObject itemGO;                              //界面
@@ -18,6 +18,11 @@ public class MissionPanel
     private Text txtRate;                                   //游戏完成比值文字
     private GameObject finishHint;                          //全部任务完成后的走一圈提示
     private List<MissionView> viewList;                     //任务列表
+
+    public MissionPanel(GameObject itemGO)
+    {
+        this.itemGO = itemGO;
+    }
 
     //打开界面时执行
     public void OnPreOpen()
@@ -65,38 +70,18 @@ public class MissionPanel
     //响应重置任务事件
     private void ResetMissionUI(object[] _objs)
     {
-        //{ MissionMgr.instance.curQuests[index], index };
+        //{ MissionMgr.Instance.GetPlaceMission(index), index };
         MissionView mission = viewList[(int)_objs[1]];
-        // Payload order is quest first, then slot index. The slot must be a boxed int inside
+        // Payload order is mission first, then slot index. The slot must be a boxed int inside
         // viewList's range, or the cast or the index lookup throws.
-        QuestInfo quest = (QuestInfo)_objs[0];
+        MissionInfo quest = (MissionInfo)_objs[0];
 
-        // The view is cleared first. A storylineid of 0 then leaves the slot empty, whereas
-        // RefreshMissionUI fills it with a check that is always false.
+        // The view is cleared first. A null mission then leaves the slot empty.
         mission.Clear();
 
-        if (quest.storylineid != 0)
+        if (quest != null)
         {
-            int missionType = MissionCfg.instance.GetMissionTempType(quest.storylineid);
-            if (missionType == 29 || missionType == 34)     //解锁工厂/店面
-            {
-                // For these types, done means isMapNotObj is false for the id. If config already
-                // counts the mission finished while isMapNotObj is still true, the check stays
-                // false for this view until the view is set again.
-                HandleAny targetMission = () => { return !DecorationCfg.instance.isMapNotObj(quest.storylineid); };
-                if (MissionCfg.instance.MissionIsFinish(quest.storylineid) && DecorationCfg.instance.isMapNotObj(quest.storylineid))
-                {
-                    targetMission = () => { return false; };
-                }
-
-                mission.SetData(targetMission, quest.storylineid);
-            }
-            else
-            {
-                // The delegate runs MissionCfg each time it is called, so the view always sees the
-                // current finish state.
-                mission.SetData(() => { return MissionCfg.instance.MissionIsFinish(quest.storylineid); }, quest.storylineid);
-            }  
+            mission.ChangeMission(quest);
         }
     }
 
@@ -105,11 +90,10 @@ public class MissionPanel
     {
         //{ changeType, index, quest };
         int changeType = (int)_objs[0];
-        // All four entries are cast unconditionally, so every UI_CHANGEMISSION payload needs four
+        // All three entries are cast unconditionally, so every UI_CHANGEMISSION payload needs three
         // items, even when changeType is 2.
         int index = (int)_objs[1];
-        QuestInfo quest = (QuestInfo)_objs[2];
-        QuestInfo quest2 = (QuestInfo)_objs[3];
+        MissionInfo quest = (MissionInfo)_objs[2];
 
         // Type 1 re-sets the view without clearing it first, type 2 only updates the progress bar,
         // and any other type is ignored.
@@ -117,34 +101,10 @@ public class MissionPanel
         {
             //任务解锁改变
             MissionView mission = viewList[index];
-            // A storylineid of 0 leaves the slot unchanged.
-            if (quest.storylineid != 0)
+            // A null mission leaves the slot unchanged.
+            if (quest != null)
             {
-                int missionType = MissionCfg.instance.GetMissionTempType(quest.storylineid);
-                if (missionType == 29 || missionType == 34)     //解锁工厂/店面
-                {
-                    HandleAny targetMission = () => { return !DecorationCfg.instance.isMapNotObj(quest.storylineid); };
-                    if (MissionCfg.instance.MissionIsFinish(quest.storylineid) && DecorationCfg.instance.isMapNotObj(quest.storylineid))
-                    {
-                        targetMission = () => { return false; };
-                    }
-                    mission.SetData(targetMission, quest.storylineid);
-                }
-                else if (missionType == 32)     //收藏书的任务
-                {
-                    HandleAny targetMission = () => { return !DecorationCfg.instance.isMapNotObj(quest.storylineid); };
-                    if (MissionCfg.instance.MissionIsFinish(quest.storylineid) && DecorationCfg.instance.isMapNotObj(quest.storylineid))
-                    {
-                        targetMission = () => { return false; };
-                    }
-                    // The callback gets quest2 from the payload, while RefreshList passes the same
-                    // quest that the view shows.
-                    mission.SetData(targetMission, quest.storylineid, () => { MissionMgr.instance.TryDoMission3202Fx(quest.storylineid, quest2); });
-                }
-                else
-                {
-                    mission.SetData(() => { return MissionCfg.instance.MissionIsFinish(quest.storylineid); }, quest.storylineid);
-                }
+                mission.ChangeMission(quest);
             }
         }
         else if (changeType == 2)
@@ -157,100 +117,47 @@ public class MissionPanel
     //响应任务刷新事件
     private void RefreshMissionUI(object[] _objs)
     {
-        //{ MissionMgr.instance.curQuests[index], index };
+        //{ MissionMgr.Instance.GetPlaceMission(index), index };
         MissionView mission = viewList[(int)_objs[1]];
-        QuestInfo quest = (QuestInfo)_objs[0];
+        MissionInfo quest = (MissionInfo)_objs[0];
 
         mission.Clear();
 
-        if (quest.storylineid != 0)
+        if (quest != null)
         {
-            int missionType = MissionCfg.instance.GetMissionTempType(quest.storylineid);
-            if (missionType == 29 || missionType == 34)     //解锁工厂/店面
-            {
-                HandleAny targetMission = () => { return !DecorationCfg.instance.isMapNotObj(quest.storylineid); };
-                if (MissionCfg.instance.MissionIsFinish(quest.storylineid) && DecorationCfg.instance.isMapNotObj(quest.storylineid))
-                {
-                    targetMission = () => { return false; };
-                }
-
-                mission.SetData(targetMission, quest.storylineid);
-            }
-            else
-            {
-                mission.SetData(() => { return MissionCfg.instance.MissionIsFinish(quest.storylineid); }, quest.storylineid);
-            }
-        }
-        else
-        {
-            // Empty slots still get a view, with a completion check that is always false.
-            mission.SetData(() => { return false; }, quest.storylineid);
+            mission.ChangeMission(quest);
         }
     }
 
     //生成任务列表
     private void RefreshList()
     {
-        // One view per curQuests entry, in array order. Only slots 0 to 4 have their own position.
-        for (int i = 0; i < MissionMgr.instance.curQuests.Length; i++)
+        // One view per mission slot, in slot order.
+        for (int i = 0; i < MissionMgr.PLACE_COUNT; i++)
         {
-            QuestInfo quest = MissionMgr.instance.curQuests[i];
+            MissionInfo quest = MissionMgr.Instance.GetPlaceMission(i);
             GameObject go = PoolMgr.GetUI("Mission");
             go.transform.SetParent(this.missionRoot);
-            // Index 5 and above fall back to slot 3's position and overlap it.
             go.transform.localPosition = GetMissionPlace(i);
             go.transform.localScale = new Vector3(1, 1, 1);
 
-            // The view is added before SetData so that viewList[i] exists. This relies on the list
+            // The view is added before ChangeMission so that viewList[i] exists. This relies on the list
             // being empty when the loop starts.
-            this.viewList.Add(new MissionView(go, this.missionRoot));
-            if (quest.storylineid != 0)
+            this.viewList.Add(new MissionView(go));
+            if (quest != null)
             {
-                int missionType = MissionCfg.instance.GetMissionTempType(quest.storylineid);
-                if (missionType == 29 || missionType == 34)     //解锁工厂/店面
-                {
-                    HandleAny targetMission = () => { return !DecorationCfg.instance.isMapNotObj(quest.storylineid); };
-
-                    //获得任务，完成且需要移动才完成的特殊情况
-                    if (MissionCfg.instance.MissionIsFinish(quest.storylineid) && DecorationCfg.instance.isMapNotObj(quest.storylineid))
-                    {
-                        targetMission = () => { return false; };
-                    }
-
-                    this.viewList[i].SetData(targetMission, quest.storylineid);
-                }
-                else if (missionType == 32)     //收藏书的任务
-                {
-                    HandleAny targetMission = () => { return !DecorationCfg.instance.isMapNotObj(quest.storylineid); };
-
-                    //获得任务，完成且需要移动才完成的特殊情况
-                    if (MissionCfg.instance.MissionIsFinish(quest.storylineid) && DecorationCfg.instance.isMapNotObj(quest.storylineid))
-                    {
-                        targetMission = () => { return false; };
-                    }
-
-                    this.viewList[i].SetData(targetMission, quest.storylineid, () => { MissionMgr.instance.TryDoMission3202Fx(quest.storylineid, quest); });
-                }
-                else
-                {
-                    this.viewList[i].SetData(() => { return MissionCfg.instance.MissionIsFinish(quest.storylineid); }, quest.storylineid);
-                }
+                this.viewList[i].ChangeMission(quest);
             }
-            else
-            {
-                this.viewList[i].SetData(() => { return false; }, quest.storylineid);
-            }
-            
         }
     }
 
     //刷新游戏进度
     private void RefreshRate()
     {
-        // For example, finishRate 12 with 48 ids shows "12/48" and a fill of 0.25. Float division
-        // avoids truncating to 0, and an empty TotalIds gives NaN or Infinity instead of throwing.
-        this.txtRate.text = MissionCfg.instance.finishRate + "/" + MissionCfg.instance.TotalIds.Count;
-        this.imgFill.fillAmount = Convert.ToSingle(MissionCfg.instance.finishRate) / MissionCfg.instance.TotalIds.Count;
+        // For example, 12 finished of 48 missions shows "12/48" and a fill of 0.25. Float division
+        // avoids truncating to 0, and an empty table gives NaN or Infinity instead of throwing.
+        this.txtRate.text = MissionMgr.Instance.GetFinishCount() + "/" + RefMission.cacheMap.Count;
+        this.imgFill.fillAmount = Convert.ToSingle(MissionMgr.Instance.GetFinishCount()) / RefMission.cacheMap.Count;
 
         if (CheckAllFinish())
         {
@@ -287,14 +194,13 @@ public class MissionPanel
     //判断游戏是否完成
     private bool CheckAllFinish()
     {
-        return MissionCfg.instance.IsAllFinish();
+        return MissionMgr.Instance.GetFinishCount() >= RefMission.cacheMap.Count;
     }
 
     //获取新解锁任务的位置
     public Vector3 GetFirstMissionPoint()
     {
-        // Throws if viewList is empty, which happens when curQuests has no entries or ClearMsg has
-        // run.
-        return this.viewList[0].GetFirstMissionPoint();
+        // Throws if viewList is empty, which happens when ClearMsg has run.
+        return this.viewList[0].GetPos();
     }
 }

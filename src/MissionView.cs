@@ -22,12 +22,39 @@ public class MissionView
 
 	private GameObject finish;
 
+	public MissionView(GameObject itemGO)
+	{
+		this.itemGO = itemGO;
+		InitView();
+	}
+
 	private void OnGetClick()
 	{
 	}
 
 	private void InitView()
 	{
+		btnGet = itemGO.transform.Find("BtnGet").GetComponent<Button>();
+		// A pooled item may still carry the listener of its previous view.
+		btnGet.onClick.RemoveAllListeners();
+		btnGet.onClick.AddListener(OnGetClick);
+		imgReward = itemGO.transform.Find("Reward").GetComponent<Image>();
+		txtDesc = itemGO.transform.Find("Desc").GetComponent<Text>();
+		imgFill = itemGO.transform.Find("Fill").GetComponent<Image>();
+		txtRate = itemGO.transform.Find("Rate").GetComponent<Text>();
+		finish = itemGO.transform.Find("Finish").gameObject;
+	}
+
+	/// <summary>
+	/// Empties the slot: no mission, no progress.
+	/// </summary>
+	public void Clear()
+	{
+		info = null;
+		txtDesc.text = string.Empty;
+		txtRate.text = string.Empty;
+		imgFill.fillAmount = 0f;
+		finish.SetActive(false);
 	}
 
 	public void Refresh()
@@ -36,7 +63,7 @@ public class MissionView
 
 	public Vector3 GetPos()
 	{
-		return default(Vector3);
+		return itemGO.transform.position;
 	}
 
 	public void ChangeMission(MissionInfo _info)

@@ -1,15 +1,3 @@
-using DG.Tweening;
-using UnityEngine.UI;
-using Logic;
-using Logic.Part;
-using Base.Common;
-using UnityEngine;
-using Kernel.Asset;
-using UnityEngine.EventSystems;
-using UnityEngine.AI;
-using TMPro;
-using Kernel;
-
 /// <summary>
 /// Passing itself as the type argument gives the framework a window type specific to PauseWindow.
 /// </summary>

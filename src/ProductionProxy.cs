@@ -14,6 +14,11 @@ public class ProductionProxy : MonoBehaviour
 
 	public int pieceIndex { get; private set; }
 
+	/// <summary>
+	/// The rewards of this piece served as a dish, "amount,type;..." with CurrencyType ids.
+	/// </summary>
+	public string eatRes;
+
 	private void Awake()
 	{
 		this.txtMoney.color = KTools.HexToColor("FFEFBC");
@@ -383,6 +388,15 @@ public class ProductionProxy : MonoBehaviour
 				this.Recycle();
 			});
 		}
+	}
+
+	/// <summary>
+	/// Sold by a machine: the gain goes into the wallet and the piece returns to the pool.
+	/// </summary>
+	public void Sell()
+	{
+		MainModel.Instance.AddMyData<double>(DataType.COOK, this.gain);
+		this.Recycle();
 	}
 
 	/// <summary>

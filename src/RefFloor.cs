@@ -32,5 +32,11 @@ public class RefFloor : RefBase
         {
             cacheMap.Add(RefBase.GetInt(ref _value, "Index"), this);
         }
+        this.Index = this.GetInt(_value, "Index", "0", _line);
+        this.WorldIndex = this.GetInt(_value, "WorldIndex", "0", _line);
+        this.MachiningType = this.GetEnum<MachiningType>(_value, "MachiningType", "Cut", _line);
+        this.BaseGain = this.GetDouble(_value, "BaseGain", string.Empty, _line);
+        this.GainMul = this.GetDouble(_value, "GainMul", string.Empty, _line);
+        this.BasePrice = this.GetDouble(_value, "BasePrice", string.Empty, _line);
     }
 }

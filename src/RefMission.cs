@@ -28,5 +28,11 @@ public class RefMission : RefBase
         {
             cacheMap.Add(RefBase.GetInt(ref _value, "Index"), this);
         }
+        this.Index = this.GetInt(_value, "Index", "0", _line);
+        this.CurrencyType = this.GetEnum<CurrencyType>(_value, "CurrencyType", "Gold", _line);
+        this.Desc = this.GetString(_value, "Desc", string.Empty, _line);
+        this.TargetNum = this.GetInt(_value, "TargetNum", string.Empty, _line);
+        this.MissionType = this.GetEnum<MissionType>(_value, "MissionType", "UnlockLine", _line);
+        this.TargetLine = this.GetInt(_value, "TargetLine", string.Empty, _line);
     }
 }

@@ -24,6 +24,10 @@ public class RefWorld : RefBase
         {
             cacheMap.Add(RefBase.GetInt(ref _value, "Index"), this);
         }
+        this.Index = this.GetInt(_value, "Index", "0", _line);
+        this.Name = this.GetString(_value, "Name", string.Empty, _line);
+        this.Icon = this.GetString(_value, "Icon", string.Empty, _line);
+        this.Desc = this.GetString(_value, "Desc", string.Empty, _line);
     }
 
     /// <summary>

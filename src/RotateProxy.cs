@@ -6,8 +6,7 @@ public class RotateProxy : MonoBehaviour
 
     private void Update()
     {
-        // Applies speed in degrees per second on each axis, using Timer.DeltaTime instead of
-        // Unity's own delta time.
-        base.transform.localRotation *= Quaternion.Euler(this.speed * Timer.DeltaTime);
+        // Applies speed in degrees per second on each axis.
+        base.transform.localRotation *= Quaternion.Euler(this.speed * Time.deltaTime);
     }
 }

@@ -1,3 +1,5 @@
+using LorraVia.Bundles.Internal;
+
 /// <summary>
 /// Holds the current score and the best score reached so far.
 /// </summary>

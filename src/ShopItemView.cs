@@ -14,6 +14,15 @@ public class ShopItemView
 	// RVA: 0x4000415 Offset: 0x10 VA: 0x10
 	private Button btnClick;
 
+	/// <summary>
+	/// The entry's layout is a Button with the Bg, Name, Info0 and Info1 children.
+	/// </summary>
+	public ShopItemView(GameObject itemGo)
+	{
+		this.itemGo = itemGo;
+		btnClick = itemGo.GetComponent<Button>();
+	}
+
 	// RVA: 0xCC393C Offset: 0xCC393C VA: 0xCC393C
 	public void SetData(ShopItemInfo itemInfo)
 	{
@@ -97,7 +106,7 @@ public class ShopItemView
 		{
 			// giftValue is passed to PlayIAP. The callback refreshes VIP state listeners and flies
 			// coin icons toward a fixed screen point.
-			ADManager.instance.PlayIAP(shopItemInfo.giftValue,
+			ADManager.Instance.PlayIAP(shopItemInfo.giftValue,
 				delegate
 				{
 					MsgCenter.SendMsg("VipCardChange", null, false);

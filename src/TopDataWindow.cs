@@ -231,7 +231,7 @@ public class TopDataWindow : BaseWindowWrapper<TopDataWindow>
 			};
 			((RectTransform)child).sizeDelta = new Vector2(20f, 20f);
 			new FlyDoTweenEffect().Fly(start2, final, default(Rect),
-				null, true, true, updateCallback, completeCallback, iconStr);
+				null, true, true, updateCallback, completeCallback, false, iconStr);
 		}
 	}
 }

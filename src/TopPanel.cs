@@ -18,6 +18,11 @@ public class TopPanel
     private Button btnMap;                                  //地图按钮
     private Button btnTip;                                  //提示按钮
 
+    public TopPanel(GameObject itemGO)
+    {
+        this.itemGO = itemGO;
+    }
+
     //打开界面时执行
     public void OnPreOpen()
     {
@@ -87,7 +92,7 @@ public class TopPanel
         AudioMgr.PlayAudio("default_click");
 
         //对钻石，体力消耗进行验证
-        if (GameMgr.instance.diamond < GameMgr.instance.tipCost)
+        if (GameMgr.Instance.diamond < GameMgr.Instance.tipCost)
         {
             TipMgr.ShowGoShop(Constants.magicID);
             return;

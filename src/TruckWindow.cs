@@ -62,9 +62,9 @@ public class TruckWindow : BaseWindowWrapper<TruckWindow>
         Refresh();
         // The name comes from language entry 58 only when that entry exists; otherwise the label
         // keeps its current text.
-        if (FSDataNodeTable<BaseLanguageTable>.Instance.GetByIndex(58) != null)
+        if (LanMgr.GetLanByKey(58) != null)
         {
-            txtName.text = FSDataNodeTable<BaseLanguageTable>.Instance.GetByIndex(58).chinese;
+            txtName.text = LanMgr.GetLanByKey(58);
         }
     }
 
@@ -94,26 +94,26 @@ public class TruckWindow : BaseWindowWrapper<TruckWindow>
         if (curTruck == null)
             return;
 
-        if (curTruck.isMax)
+        if (curTruck.CheckMax())
         {
-            txtLevel.text = "Lv" + curTruck.level;
+            txtLevel.text = "Lv" + curTruck.Level;
             btnUpgrade.gameObject.SetActive(false);
         }
         else
         {
             // Equal money is enough: a cost of 100 with 100 money can upgrade. This matches the
             // money < cost refusal in OnUpgradeClick.
-            bool _can = curTruck.GetUpgradeCost() <= gameDataCtrl.GetMoney();
+            bool _can = curTruck.GetUpgradeCost() <= CurrencyMgr.Instance.Gold;
             btnUpgrade.enabled = _can;
 
-            imgUpgrade.material = _can ? null : commonRes.gray;
+            imgUpgrade.material = _can ? null : Resources.Load<Material>("Material/Gray");
             shaUpgrade.enabled = _can;
             txtName.color = _can ? new Color(1, 1, 1, 1) : (Color)new Color32(146, 146, 146, 255);
-            txtDesc.color = _can ? (Color)uieffectCtrl.txtOrange : (Color)new Color32(170, 163, 163, 255);
+            txtDesc.color = _can ? KTools.HexToColor(ColorMgr.SEAT_UNLOCK_IMG_ENABLE) : (Color)new Color32(170, 163, 163, 255);
 
             txtCost.text = curTruck.GetUpgradeCost().ToString();
 
-            txtLevel.text = "Lv" + curTruck.level;
+            txtLevel.text = "Lv" + curTruck.Level;
             btnUpgrade.gameObject.SetActive(true);
 
         }
@@ -123,21 +123,21 @@ public class TruckWindow : BaseWindowWrapper<TruckWindow>
     {
         if (curTruck != null)
         {
-            if (curTruck.isMax)
+            if (curTruck.CheckMax())
             {
-                FSGameTip.GetInstance().ShowTip(ErrorCode.NotUpgrade);
+                FSGameTip.GetInstance().ShowTip(MsgType.LevelMax);
                 return;
             }
 
             // Money is checked again here because it can change between Refresh and the tap.
-            if (gameDataCtrl.GetMoney() < curTruck.GetUpgradeCost())
+            if (CurrencyMgr.Instance.Gold < curTruck.GetUpgradeCost())
             {
-                FSGameTip.GetInstance().ShowTip(ErrorCode.NotEnoughMed);
+                FSGameTip.GetInstance().ShowTip(MsgType.NoMoney);
             }
             else
             {
                 curTruck.Upgrade();
-                msgCenter.SendMsg(FSMsgType.UpgradeSucc);
+                MsgCenter.SendMsg(FSMsgType.UpgradeSucc);
                 // The button stays disabled during the pop so repeated taps cannot upgrade twice
                 // before the window closes.
                 btnUpgrade.enabled = false;
@@ -152,7 +152,7 @@ public class TruckWindow : BaseWindowWrapper<TruckWindow>
                     OnCloseClick();
                     
                 });
-                gameAudioCtrl.PlayAudio(GameAudioType.UpgradeComplete);
+                AudioMgr.PlayAudio("UpgradeOK");
             }
         }
     }

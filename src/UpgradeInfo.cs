@@ -46,9 +46,7 @@ public class UpgradeInfo
     /// </summary>
     private string GetKey(string key)
     {
-        // The key depends only on linkId, so two upgrades sharing a linkId would read and write
-        // the same saved level.
-        return key + "_" + refUpgrade.linkId.ToString();
+        return key + "_" + refUpgrade.Index.ToString();
     }
 
     /// <summary>
@@ -57,7 +55,7 @@ public class UpgradeInfo
     public float GetValue()
     {
         // Linear in level: with FirstValue 1 and LevelValue 0.5, level 4 gives 1 + 4 * 0.5 = 3.
-        return DElement.Instance.Upgrade.FirstValue + (Level * DElement.Instance.Upgrade.LevelValue);
+        return refUpgrade.FirstValue + (Level * refUpgrade.LevelValue);
     }
 
     /// <summary>
@@ -67,7 +65,7 @@ public class UpgradeInfo
     {
         // Exponential in level: with FirstCost 10 and CostGrowth 1.1, level 3 costs 10 * 1.1^3 =
         // 13.31.
-        return DElement.Instance.Upgrade.FirstCost * System.Math.Pow(DElement.Instance.Upgrade.CostGrowth, Level);
+        return refUpgrade.FirstCost * System.Math.Pow(refUpgrade.CostGrowth, Level);
     }
 
     /// <summary>
@@ -77,10 +75,10 @@ public class UpgradeInfo
     {
         // The analytics events are sent before Level++, so Level + 1 in them is the level being
         // reached.
-        switch (refUpgrade.upType)
+        switch (refUpgrade.UsingType)
         {
-            case UPGRADE_TYPE.WORKER:
-                DTask.Instance.SetTaskValue((long)Level + 1, TaskType.WORKER7, TaskType.WORKER6);
+            case UsingType.Worker:
+                MissionMgr.Instance.CheckAddMissionCount(MissionType.UpgradeWorker, 1);
                 // When the cash string contains "B", only the part from "B" onward is logged;
                 // otherwise the whole string is. The suffix records whether the upgrade was paid
                 // for by an ad or with money.
@@ -90,32 +88,8 @@ public class UpgradeInfo
                 UMengMgr.Instance.LogPlayerEvent("levelup", "kvssd?" + (Level + 1));
                 break;
 
-            case UPGRADE_TYPE.BELT:
-                DTask.Instance.SetTaskValue((long)Level + 1, TaskType.FOODCART7, TaskType.FOODCART6);
-                UMengMgr.Instance.LogPlayerMoney((MoneyMgr.Instance.StringCash.IndexOf("B") > -1 ?
-                    MoneyMgr.Instance.StringCash.Substring(MoneyMgr.Instance.StringCash.IndexOf("B")) : MoneyMgr.Instance.StringCash)
-                + (isFree ? "ad" : "usd"), "zxd?" + (Level + 1));
-                UMengMgr.Instance.LogPlayerEvent("levelup", "zxd?" + (Level + 1));
-                break;
-
-            case UPGRADE_TYPE.RESTAURANT_CREATE:
-                DTask.Instance.SetTaskValue((long)Level + 1, TaskType.RESTAURANT7, TaskType.RESTAURANT6);
-                UMengMgr.Instance.LogPlayerMoney((MoneyMgr.Instance.StringCash.IndexOf("B") > -1 ?
-                    MoneyMgr.Instance.StringCash.Substring(MoneyMgr.Instance.StringCash.IndexOf("B")) : MoneyMgr.Instance.StringCash)
-                + (isFree ? "ad" : "usd"), "cy?" + (worldIndex + 1));
-                UMengMgr.Instance.LogPlayerEvent("upmeal", "cy?" + (worldIndex + 1));
-                break;
-
-            case UPGRADE_TYPE.RESTAURANT_UPGRADE:
-                DTask.Instance.SetTaskValue((long)Level + 1, TaskType.RESTAURANT8, TaskType.RESTAURANT6);
-                UMengMgr.Instance.LogPlayerMoney((MoneyMgr.Instance.StringCash.IndexOf("B") > -1 ?
-                    MoneyMgr.Instance.StringCash.Substring(MoneyMgr.Instance.StringCash.IndexOf("B")) : MoneyMgr.Instance.StringCash)
-                + (isFree ? "ad" : "usd"), "cylv?" + (Level + 1));
-                UMengMgr.Instance.LogPlayerEvent("levelup", "cylv?" + (Level + 1));
-                break;
-
-            case UPGRADE_TYPE.WAITER:
-                DTask.Instance.SetTaskValue((long)Level + 1, TaskType.WAITER7, TaskType.WAITER6);
+            case UsingType.Waiter:
+                MissionMgr.Instance.CheckAddMissionCount(MissionType.UpgradeWorker, 1);
                 UMengMgr.Instance.LogPlayerMoney((MoneyMgr.Instance.StringCash.IndexOf("B") > -1 ?
                     MoneyMgr.Instance.StringCash.Substring(MoneyMgr.Instance.StringCash.IndexOf("B")) : MoneyMgr.Instance.StringCash)
                 + (isFree ? "ad" : "usd"), "echd?" + (Level + 1));
@@ -127,17 +101,14 @@ public class UpgradeInfo
         }
 
         Level++;
-        // This runs after the increment, so the task tied to this upgrade's Id receives the new
-        // level.
-        DTask.Instance.SetTaskValue((long)Level, refUpgrade.Id);
 
-        switch (refUpgrade.linkId)
+        switch (refUpgrade.Index)
         {
             case 5:
             case 6:
             case 8:
             case 9:
-                // For these linkIds the world is refreshed and the battle state re-initialised
+                // For these indexes the world is refreshed and the battle state re-initialised
                 // after the level changes.
                 EventMgr.Instance.Fire(EventID.REFRESH_WORLD);
                 EventMgr.Instance.Fire(EventID.INIT_BATTLE);
@@ -176,13 +147,13 @@ public class UpgradeInfo
         // Returns false once the upgrade has reached its cap.
         if (Level >= 200)
             return false;
-        switch (refUpgrade.linkId)
+        switch (refUpgrade.Index)
         {
             case 24:
             case 25:
             case 26:
             case 27:
-                // These linkIds are capped at five levels per world reached: in world index 2, the
+                // These indexes are capped at five levels per world reached: in world index 2, the
                 // cap is (2 + 1) * 5 = 15.
                 if (Level >= (GameMgr.Instance.AtWorld + 1) * 5)
                     return false;

@@ -76,6 +76,13 @@ public class UpgradeView
     /// </summary>
     private Shadow shaUpgrade;
 
+    public UpgradeView(GameObject itemGO, UpgradeInfo info)
+    {
+        this.itemGO = itemGO;
+        this.info = info;
+        Init();
+    }
+
     /// <summary>
     /// 初始化
     /// </summary>

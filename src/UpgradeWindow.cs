@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using System;
 using DG.Tweening;
-using Object = UnityEngine.Object;
 
 public partial class UpgradeWindow : BaseWindowWrapper<UpgradeWindow>
 {
@@ -61,12 +59,12 @@ public partial class UpgradeWindow : BaseWindowWrapper<UpgradeWindow>
         base.OnPreOpen();
         float _time = 0.3f;
         //升级
-        upgradeRoot.anchoredPosition = new Vector2(upgradeRoot.anchoredPosition.x, UIManager.GetInstance().stdHeight);
+        upgradeRoot.anchoredPosition = new Vector2(upgradeRoot.anchoredPosition.x, UICtrl.StdHeight);
         MaskableGraphic[] _subImgs = upgradeRoot.GetComponentsInChildren<MaskableGraphic>(true);
          for (int i = 0; i < _subImgs.Length; i++)
              _subImgs[i].color = new Color(_subImgs[i].color.r, _subImgs[i].color.g, _subImgs[i].color.b, 0);
         //关闭按钮
-        btnClose.transform.parent.localPosition = new Vector2(btnClose.transform.parent.localPosition.x, UIManager.GetInstance().stdHeight);
+        btnClose.transform.parent.localPosition = new Vector2(btnClose.transform.parent.localPosition.x, UICtrl.StdHeight);
         MaskableGraphic[] _subImgs2 = btnClose.transform.parent.GetComponentsInChildren<MaskableGraphic>(true);
         for (int i = 0; i < _subImgs2.Length; i++)
             _subImgs2[i].color = new Color(_subImgs2[i].color.r, _subImgs2[i].color.g, _subImgs2[i].color.b, 0);
@@ -126,7 +124,7 @@ public partial class UpgradeWindow : BaseWindowWrapper<UpgradeWindow>
     private void ChangeToWaiter()
     {
         // The waiter tab does nothing while waiters are not enabled on the current layer.
-        if (RestaurantManager.GetInstance().GetCurLayerEnable(UsingType.Waiter))
+        if (RestaurantMgr.Instance.GetCurLayerEnable(UsingType.Waiter))
             Refresh(UsingType.Waiter);
     }
     private void OnCloseClick()
@@ -137,7 +135,7 @@ public partial class UpgradeWindow : BaseWindowWrapper<UpgradeWindow>
 
     private void CheckType()
     {
-        if (RestaurantManager.GetInstance().GetCurLayerEnable(UsingType.Waiter))
+        if (RestaurantMgr.Instance.GetCurLayerEnable(UsingType.Waiter))
         Refresh(UsingType.Waiter);
         else
         Refresh(UsingType.Worker);

@@ -9,11 +9,17 @@ public class WaiterProxy : MonoBehaviour
 	{
 		this.state = WorkerState.IDLE;
 		this.anim = base.GetComponentInChildren<Animator>();
+		this.nav = base.GetComponent<NavMeshAgent>();
 	}
 
 	public void Recycle()
 	{
 		this.nav.enabled = false;
+		if (this.targetCustomer != null)
+		{
+			this.targetCustomer.curWaiterCount--;
+			this.targetCustomer = null;
+		}
 		ServingManagers.current.UploadData(this);
 		ObjectPool.Instance<WaiterProxy>().Recycle(this);
 	}
@@ -38,10 +44,15 @@ public class WaiterProxy : MonoBehaviour
 	/// <summary>
 	/// Keeps the body 0.25 above navTarget each frame. While moving, it goes into WAITING either
 	/// when it is within 5 of the set point with at least 5 waiters already at the customer, or
-	/// when it is within 0.1 of the point.
+	/// when it is within 0.1 of the point. A restaurant waiter has no navTarget: its WaiterAgent
+	/// walks it.
 	/// </summary>
 	private void Update()
 	{
+		if (this.navTarget == null)
+		{
+			return;
+		}
 		base.transform.position = this.navTarget.transform.position + Vector3.up * 0.25f;
 		if (this.state == WorkerState.MOVEING)
 		{
@@ -109,6 +120,87 @@ public class WaiterProxy : MonoBehaviour
 	public void RefreshHand()
 	{
 	}
+
+	/// <summary>
+	/// Makes this a waiter of the point target, heading for customer (may be null) with its body on
+	/// navTarget; speed scales its nav speed.
+	/// </summary>
+	public WaiterProxy Setup(WaypointContent target, float speed, CustomerProxy customer, Transform navTarget, WaiterAgent agent)
+	{
+		this.Target = target;
+		this.nav.speed *= speed;
+		this.targetCustomer = customer;
+		if (customer != null)
+		{
+			customer.curWaiterCount++;
+		}
+		this.navTarget = navTarget;
+		this.agent = agent;
+		agent.proxy = this;
+		return this;
+	}
+
+	/// <summary>
+	/// Restaurant waiter: its service point, or null.
+	/// </summary>
+	public WaypointContent Target { get; private set; }
+
+	/// <summary>
+	/// True while a serving run is under way.
+	/// </summary>
+	public bool IsCoroutine { get; private set; }
+
+	/// <summary>
+	/// Restaurant waiter: drops what it was doing and walks back to its service point.
+	/// </summary>
+	public void InitData()
+	{
+		this.state = WorkerState.IDLE;
+		this.curCapacity = 0;
+		this.anim.SetBool("Fight", false);
+		if (this.Target != null)
+		{
+			this.agent.MoveTo(this.Target.waitPos);
+		}
+	}
+
+	public void Destory()
+	{
+		Object.Destroy(base.gameObject);
+	}
+
+	/// <summary>
+	/// Restaurant waiter: drops its load and fights the robber.
+	/// </summary>
+	public void RobberFight()
+	{
+		this.state = WorkerState.IDLE;
+		this.curCapacity = 0;
+		this.anim.SetBool("Fight", true);
+	}
+
+	/// <summary>
+	/// Idle, with no customer to serve.
+	/// </summary>
+	public bool IsWaitCustomerWaiter()
+	{
+		return this.state == WorkerState.IDLE && this.targetCustomer == null;
+	}
+
+	/// <summary>
+	/// Restaurant waiter: takes cooked meat off the belt.
+	/// </summary>
+	public void SetTakeMeat()
+	{
+		this.anim.SetTrigger("TakeMeat");
+	}
+
+	/// <summary>
+	/// Sprite name of the goods this waiter carries.
+	/// </summary>
+	public string goodsImage;
+
+	private WaiterAgent agent;
 
 	private const float DEFAULT_SPEED = 2f;
 

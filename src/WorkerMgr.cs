@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using LorraVia.Bundles.Internal;
 using UnityEngine;
 using UnityEngine.AI;
 
@@ -117,7 +118,7 @@ public class WorkerMgr : Singleton<WorkerMgr>
         EventMgr.Instance.AddListener(EventID.WORKER_MOVE, WorkerMove);
         EventMgr.Instance.AddListener(EventID.WAITER_UPDATE, UpgradeWaiter);
 
-        UnityHelper.AddListener(EventID.ROBBER_ATTACK_MANAGER, StartBattle);
+        EventMgr.Instance.AddListener(EventID.ROBBER_ATTACK_MANAGER, StartBattle);
     }
 
     /// <summary>
@@ -131,7 +132,7 @@ public class WorkerMgr : Singleton<WorkerMgr>
         EventMgr.Instance.RemoveListener(EventID.WORKER_MOVE, WorkerMove);
         EventMgr.Instance.RemoveListener(EventID.WAITER_UPDATE, UpgradeWaiter);
 
-        UnityHelper.RemoveListener(EventID.ROBBER_ATTACK_MANAGER, StartBattle);
+        EventMgr.Instance.RemoveListener(EventID.ROBBER_ATTACK_MANAGER, StartBattle);
     }
 
     /// <summary>
@@ -186,9 +187,9 @@ public class WorkerMgr : Singleton<WorkerMgr>
     /// </summary>
     private void UpgradeWaiter(object[] _objs)
     {
-        // Count is the rounded-up value of upgrade linkId 27 plus one: a value of 2.3 gives 3 + 1
-        // = 4 waiters.
-        WaiterCount = Mathf.CeilToInt(UpgradeRef.Instance.getByLinkId(27).GetValue()) + 1;
+        // Count is the rounded-up value of the waiter count upgrade plus one: a value of 2.3 gives
+        // 3 + 1 = 4 waiters.
+        WaiterCount = Mathf.CeilToInt(UpgradeMgr.Instance.GetValue(UsingType.Waiter, UpgradeType.Count)) + 1;
 
         if (_objs == null)
         {
@@ -212,8 +213,8 @@ public class WorkerMgr : Singleton<WorkerMgr>
     /// </summary>
     private void UpgradeWorker(object[] _objs)
     {
-        // Same rule using upgrade linkId 26 for cooks.
-        WorkerCount = Mathf.CeilToInt(UpgradeRef.Instance.getByLinkId(26).GetValue()) + 1;
+        // Same rule using the cook count upgrade.
+        WorkerCount = Mathf.CeilToInt(UpgradeMgr.Instance.GetValue(UsingType.Worker, UpgradeType.Count)) + 1;
 
         if (_objs == null)
         {
@@ -469,7 +470,7 @@ public class WorkerMgr : Singleton<WorkerMgr>
 
             // The worker type and the position slot both use the list count before Add, so list
             // order matches restaurant slots.
-            WorkerProxy newWorker = new WorkerProxy(WorkerProxy.GetWorkerType(workerList.Count),
+            WorkerProxy newWorker = newNew.AddComponent<WorkerProxy>().Setup(WorkerProxy.GetWorkerType(workerList.Count),
                 restaurant.workerPosList[workerList.Count], 1f, newAgent);
             restaurant.RunWorker(workerList.Count, newWorker);
             workerList.Add(newWorker);
@@ -497,7 +498,7 @@ public class WorkerMgr : Singleton<WorkerMgr>
 
             // Each new waiter is bound to whichever client slot is currently free.
             WaypointContent temp = ClientMgr.Instance.GetEmptyClient();
-            WaiterProxy newWorker = new WaiterProxy(temp, 1f, null, null, newNew.AddComponent<WaiterAgent>());
+            WaiterProxy newWorker = newNew.AddComponent<WaiterProxy>().Setup(temp, 1f, null, null, newNew.AddComponent<WaiterAgent>());
             restaurant.RunWaiter(waiterList.Count, newWorker);
             waiterList.Add(newWorker);
 
@@ -506,6 +507,14 @@ public class WorkerMgr : Singleton<WorkerMgr>
                 Vector3.zero, Quaternion.identity, newNew.transform.GetChild(0));
             gun.transform.localPosition = new Vector3(0f, 1.03f, 0.33f);
         }
+    }
+
+    /// <summary>
+    /// Staff points taken in the restaurant's nav graph.
+    /// </summary>
+    private int GetGraphSlotCount()
+    {
+        return WaypointMgr.Instance.Count;
     }
 
     /// <summary>

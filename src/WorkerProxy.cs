@@ -20,7 +20,7 @@ public class WorkerProxy : MonoBehaviour
 	{
 		if (this.targetTruck != null)
 		{
-			this.targetTruck.curWorkerCount--;
+			this.targetTruck.RemoveWait(this);
 			this.targetTruck = null;
 		}
 		ServingManagers.current.UploadData(this);
@@ -176,16 +176,16 @@ public class WorkerProxy : MonoBehaviour
 	/// </summary>
 	private void CheckHand()
 	{
-		if (UpgradeManagers.current.CheckWaitUpgradeCount(3004) > 0)
+		if (UpgradeMgr.Instance.GetLevel(3004) > 0)
 		{
 			int num = 8243;
 			CaptainInfo captainInfo;
 			if (!ServingManagers.current.waiterHandMap.TryGetValue(num, out captainInfo))
 			{
-				int num2 = UpgradeManagers.current.CheckWaitUpgradeCount(num) - 1;
+				int num2 = UpgradeMgr.Instance.GetLevel(num) - 1;
 				if (num2 >= 0 && num2 < MainModel.Instance.selectWaiterHand.Length)
 				{
-					GameObject gameObject = ResManager.GetPrefab("Middle/DianYuanHand", false, null);
+					GameObject gameObject = PoolMgr.Instance.GetPrefab("Middle/DianYuanHand");
 					gameObject = UnityEngine.Object.Instantiate<GameObject>(gameObject, ServingManagers.current.waiterHandRoot);
 					gameObject.transform.localPosition = new Vector3(0f, 0.255f, 0f);
 					gameObject.GetComponent<CaptainProxy>().SetData(this);
@@ -235,16 +235,16 @@ public class WorkerProxy : MonoBehaviour
 	{
 		// Hand 8247 needs both a capacity of exactly 1 and upgrade 3049. Otherwise an existing
 		// hand is hidden.
-		if (this.curCapacity == 1 && UpgradeManagers.current.CheckWaitUpgradeCount(3049) > 0)
+		if (this.curCapacity == 1 && UpgradeMgr.Instance.GetLevel(3049) > 0)
 		{
 			int num = 8247;
 			CaptainInfo captainInfo;
 			if (!ServingManagers.current.waiterHandMap.TryGetValue(num, out captainInfo))
 			{
-				int num2 = UpgradeManagers.current.CheckWaitUpgradeCount(num) - 1;
+				int num2 = UpgradeMgr.Instance.GetLevel(num) - 1;
 				if (num2 >= 0 && num2 < MainModel.Instance.selectWaiterHand.Length)
 				{
-					GameObject gameObject = ResManager.GetPrefab("Middle/DianYuanHand", false, null);
+					GameObject gameObject = PoolMgr.Instance.GetPrefab("Middle/DianYuanHand");
 					gameObject = UnityEngine.Object.Instantiate<GameObject>(gameObject, ServingManagers.current.waiterHandRoot);
 					gameObject.transform.localPosition = new Vector3(0f, 0.255f, 0f);
 					gameObject.GetComponent<CaptainProxy>().SetData(this);
@@ -280,6 +280,80 @@ public class WorkerProxy : MonoBehaviour
 		}
 		this.state = WorkerState.FINISH;
 	}
+
+	/// <summary>
+	/// Restaurant cook: its type follows its place in its world's row of cooks.
+	/// </summary>
+	public static int GetWorkerType(int index)
+	{
+		return index % DGame.Instance.Upgrade.WorkerMax;
+	}
+
+	/// <summary>
+	/// Makes this a restaurant cook of that type working at pos; speed scales its animation.
+	/// </summary>
+	public WorkerProxy Setup(int workerType, Transform pos, float speed, WorkerAgent agent)
+	{
+		this.agent = agent;
+		this.Target = new WaypointContent(pos.position, pos.position);
+		this.anim.SetInteger("WorkerType", workerType);
+		this.anim.speed = speed;
+		return this;
+	}
+
+	/// <summary>
+	/// Restaurant cook: its work point, or null.
+	/// </summary>
+	public WaypointContent Target { get; private set; }
+
+	public void SetTarget(WaypointContent target)
+	{
+		this.Target = target;
+	}
+
+	/// <summary>
+	/// Restaurant cook: drops what it was doing and walks back to its work point.
+	/// </summary>
+	public void InitData()
+	{
+		this.state = WorkerState.IDLE;
+		this.curCapacity = 0;
+		this.anim.SetBool("Fight", false);
+		if (this.Target != null)
+		{
+			this.agent.MoveTo(this.Target.stoolPos);
+		}
+	}
+
+	public void Destory()
+	{
+		UnityEngine.Object.Destroy(base.gameObject);
+	}
+
+	/// <summary>
+	/// Restaurant cook: drops its load and fights the robber.
+	/// </summary>
+	public void RobberFight()
+	{
+		this.state = WorkerState.IDLE;
+		this.curCapacity = 0;
+		this.anim.SetBool("Fight", true);
+	}
+
+	/// <summary>
+	/// Restaurant cook: puts a piece of meat on the belt.
+	/// </summary>
+	public void SetPutMeat()
+	{
+		this.anim.SetTrigger("PutMeat");
+	}
+
+	/// <summary>
+	/// Sprite name of the goods this worker carries.
+	/// </summary>
+	public string goodsImage;
+
+	private WorkerAgent agent;
 
 	public WorkerState state;
 

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Binds one worker row prefab to its CarInfo and drives its upgrade button, level text, cost text
+/// Binds one worker row prefab to its TruckInfo and drives its upgrade button, level text, cost text
 /// and arrow icons.
 /// </summary>
 public class WorkerUI
@@ -11,7 +11,7 @@ public class WorkerUI
 	// RVA: 0x40003FC Offset: 0x8 VA: 0x8
 	private GameObject itemGO;
 	// RVA: 0x40003FD Offset: 0xC VA: 0xC
-	private CarInfo info;
+	private TruckInfo info;
 	// RVA: 0x40003FE Offset: 0x10 VA: 0x10
 	private Button btnUpgrade;
 	// RVA: 0x40003FF Offset: 0x14 VA: 0x14
@@ -26,9 +26,19 @@ public class WorkerUI
 	private Shadow shaUpgrade;
 	// RVA: 0x4000404 Offset: 0x28 VA: 0x28
 	private ParticleSystem upgradeFX;
+	// Set while the affordable pulse runs.
+	private bool guide;
+
+	/// <summary>
+	/// The truck's upgrade cost; 0 once it is at max level.
+	/// </summary>
+	private long workerPrice
+	{
+		get { return info.CheckMax() ? 0L : (long)info.GetUpgradeCost(); }
+	}
 
 	// RVA: 0xD05D30 Offset: 0xD05D30 VA: 0xD05D30
-	public void SetData(GameObject _itemGO, CarInfo _info)
+	public void SetData(GameObject _itemGO, TruckInfo _info)
 	{
 		itemGO = _itemGO;
 		info = _info;
@@ -48,13 +58,11 @@ public class WorkerUI
 	// RVA: 0xD065E0 Offset: 0xD065E0 VA: 0xD065E0
 	private void TryUpgrade()
 	{
-		if (UserInfo.money >= info.workerPrice)
+		if (UserInfo.money >= workerPrice)
 		{
-			// The price is deducted before LevelUp, so the player pays the current level's price.
-			// The saved level is copied after LevelUp, so it holds the new level.
-			UserInfo.money -= info.workerPrice;
-			info.LevelUp();
-			UserInfo.workers[info.carType] = info.workerLevel;
+			// The price is deducted before Upgrade, so the player pays the current level's price.
+			UserInfo.money -= workerPrice;
+			info.Upgrade();
 			Refresh();
 			MsgCenter.SendMsg("Play_Music_Effect", "UpgradeOK");
 			upgradeFX.Play();
@@ -94,19 +102,19 @@ public class WorkerUI
 	// RVA: 0xD06060 Offset: 0xD06060 VA: 0xD06060
 	public void Refresh()
 	{
-		txtLevel.text = "Level " + info.workerLevel;
+		txtLevel.text = "Level " + info.Level;
 		// Arrow tiers: levels 2–4 show one arrow, 5–17 show two and 18 and above show three. Below
 		// level 2 the arrows are left untouched.
-		if (info.workerLevel >= 2)
+		if (info.Level >= 2)
 		{
 			int num = 1;
-			if (info.workerLevel >= 18)
+			if (info.Level >= 18)
 			{
 				arrow.transform.GetChild(0).GetComponent<Image>().sprite
 					= ResCenter.GetSprite("Arrow3Icon", false);
 				num = 3;
 			}
-			else if (info.workerLevel >= 5)
+			else if (info.Level >= 5)
 			{
 				arrow.transform.GetChild(0).GetComponent<Image>().sprite
 					= ResCenter.GetSprite("Arrow2Icon", false);
@@ -136,23 +144,23 @@ public class WorkerUI
 		}
 		// A price of 0 or less means the worker is maxed. Returning here leaves any pulse tween as
 		// it is.
-		if (info.workerPrice <= 0L)
+		if (workerPrice <= 0L)
 		{
 			txtCost.text = "Max";
 			return;
 		}
-		txtCost.text = info.workerPrice.ToString();
-		if (info.workerPrice <= UserInfo.money)
+		txtCost.text = workerPrice.ToString();
+		if (workerPrice <= UserInfo.money)
 		{
-			// info.guide ensures the pulse starts only once, so repeated Refresh calls do not
+			// guide ensures the pulse starts only once, so repeated Refresh calls do not
 			// stack looping tweens. It is cleared below when the price becomes unaffordable, which
 			// lets the pulse restart later.
-			if (!info.guide)
+			if (!guide)
 			{
 				if (!(btnUpgrade.transform.DOScale(1.1f, 0.5f) == null))
 				{
 					btnUpgrade.transform.DOScale(1f, 0.5f).SetDelay(0.5f).SetUpdate(true).SetLoops(-1, LoopType.Restart);
-					info.guide = true;
+					guide = true;
 					return;
 				}
 			}
@@ -161,7 +169,7 @@ public class WorkerUI
 		{
 			btnUpgrade.transform.DOKill(false);
 			btnUpgrade.transform.localScale = Vector3.one;
-			info.guide = false;
+			guide = false;
 		}
 
 	}

@@ -8,7 +8,7 @@ namespace LorraVia.Bundles.Internal
 	{
 		public static Coroutine Coroutine(IEnumerator routine)
 		{
-			return default(Coroutine);
+			return Instance.StartCoroutine(routine);
 		}
 
 		/// <summary>
@@ -16,10 +16,15 @@ namespace LorraVia.Bundles.Internal
 		/// </summary>
 		public static void StopCoroutineEx(IEnumerator routine)
 		{
+			Instance.StopCoroutine(routine);
 		}
 
 		public static void StopCoroutineEx(Coroutine routine)
 		{
+			if (routine != null)
+			{
+				Instance.StopCoroutine(routine);
+			}
 		}
 
 		/// <summary>
@@ -27,6 +32,7 @@ namespace LorraVia.Bundles.Internal
 		/// </summary>
 		public static void StopCoroutineEx(string _routine)
 		{
+			Instance.StopCoroutine(_routine);
 		}
 	}
 }

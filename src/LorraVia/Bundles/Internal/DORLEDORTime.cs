@@ -1,10 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
-using GoogleMobileAds.Api;
-using GoogleMobileAds.Placement;
-using LorraVia;
-using Hyper;
-using Hyper.Object;
 using UnityEngine;
 
 namespace LorraVia.Bundles.Internal

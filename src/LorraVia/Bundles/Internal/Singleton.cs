@@ -9,7 +9,14 @@ namespace LorraVia.Bundles.Internal
 
 		public static T Instance
 		{
-			get { return default(T); }
+			get
+			{
+				if (_instance == null)
+				{
+					_instance = new T();
+				}
+				return _instance;
+			}
 		}
 
 		/// <summary>

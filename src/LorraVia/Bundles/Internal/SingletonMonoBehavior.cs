@@ -8,7 +8,19 @@ namespace LorraVia.Bundles.Internal
 
 		public static T Instance
 		{
-			get { return default(T); }
+			get
+			{
+				// A destroyed instance compares equal to null, so a new one is found or made.
+				if (_Instance == null)
+				{
+					_Instance = FindObjectOfType<T>();
+				}
+				if (_Instance == null)
+				{
+					_Instance = new GameObject(typeof(T).Name).AddComponent<T>();
+				}
+				return _Instance;
+			}
 		}
 
 		/// <summary>
@@ -16,6 +28,14 @@ namespace LorraVia.Bundles.Internal
 		/// </summary>
 		protected virtual void Awake()
 		{
+			if (_Instance == null)
+			{
+				_Instance = this as T;
+			}
+			else if (_Instance != this)
+			{
+				Destroy(this);
+			}
 		}
 	}
 }
