@@ -2,7 +2,8 @@ using LorraVia.Bundles.Internal;
 using UnityEngine;
 
 /// <summary>
-/// The class the engine starts. It keeps the current world and the game-wide flags.
+/// The class the engine starts. It keeps the current world and the game-wide flags, inits the managers,
+/// builds the current world from Resources, opens the HUD and drives the managers every frame.
 /// </summary>
 public class GameMgr : SingletonMonoBehavior<GameMgr>
 {
@@ -12,6 +13,12 @@ public class GameMgr : SingletonMonoBehavior<GameMgr>
     /// Cost in diamonds of one tip.
     /// </summary>
     public int tipCost = 10;
+
+    private GameObject world;
+
+    private TopPanel topPanel;
+
+    private MissionPanel missionPanel;
 
     /// <summary>
     /// The current world, saved so a restart comes back to it.
@@ -35,4 +42,113 @@ public class GameMgr : SingletonMonoBehavior<GameMgr>
     /// The current world's factory.
     /// </summary>
     public FactoryInfo factoryInfo { get; private set; }
+
+    protected override void Awake()
+    {
+        base.Awake();
+        RefManager.Instance.LoadTable(ref RefBoost.cacheMap);
+        RefManager.Instance.LoadTable(ref RefFloor.cacheMap);
+        RefManager.Instance.LoadTable(ref RefMission.cacheMap);
+        RefManager.Instance.LoadTable(ref RefUpgrade.cacheMap);
+        RefManager.Instance.LoadTable(ref RefWorld.cacheMap);
+        MsgCenter.AddMsg("Play_Music_Effect", AudioMgr.OnPlayMsg);
+
+        // The scene comes first: the staff, customers and camera work on its objects.
+        world = Instantiate(Resources.Load<GameObject>("Prefab/World"));
+        world.name = "World";
+        factoryInfo = new FactoryInfo();
+        factoryInfo.worldIndex = AtWorld;
+
+        CurrencyMgr.Instance.Init();
+        UpgradeMgr.Instance.Init();
+        BoostMgr.Instance.Init();
+        MissionMgr.Instance.Init();
+        ScoreMgr.Instance.Init();
+        CustomerMgr.Instance.Init();
+        WorkerMgr.Instance.Init();
+        CameraMgr.Instance.Init();
+
+        OpenHud();
+        BuildFactory();
+        BuildTrucks();
+        BuildRestaurant();
+    }
+
+    private void Update()
+    {
+        BoostMgr.Instance.Update();
+        CustomerMgr.Instance.Update();
+        CameraMgr.Instance.Update();
+        factoryInfo.Update();
+    }
+
+    private void OnApplicationQuit()
+    {
+        Facade.SendNotification(MsgDefine.CORE_SAVE_GAME);
+    }
+
+    /// <summary>
+    /// Ends this game's registrations, so a new start begins clean.
+    /// </summary>
+    private void OnDestroy()
+    {
+        topPanel.ClearMsg();
+        missionPanel.ClearMsg();
+        TopDataWindow.GetInstance().Close();
+        CameraMgr.Instance.Clear();
+        WorkerMgr.Instance.Clear();
+        CustomerMgr.Instance.Clear();
+        ScoreMgr.Instance.Clear();
+        MissionMgr.Instance.Clear();
+        BoostMgr.Instance.Clear();
+        UpgradeMgr.Instance.Clear();
+        CurrencyMgr.Instance.Clear();
+        MsgCenter.RemoveMsg("Play_Music_Effect", AudioMgr.OnPlayMsg);
+    }
+
+    /// <summary>
+    /// The top bar, the HUD buttons and the mission panel.
+    /// </summary>
+    private void OpenHud()
+    {
+        TopDataWindow.GetInstance().Open();
+        topPanel = new TopPanel(AddUI("TopPanel"));
+        topPanel.OnPreOpen();
+        topPanel.InitMsg();
+        missionPanel = new MissionPanel(AddUI("MissionPanel"));
+        missionPanel.OnPreOpen();
+        missionPanel.InitMsg();
+    }
+
+    /// <summary>
+    /// The factory floors and belt, the machines and the production line, with their item views.
+    /// </summary>
+    private void BuildFactory()
+    {
+    }
+
+    /// <summary>
+    /// The trucks and the serving line, with their item views.
+    /// </summary>
+    private void BuildTrucks()
+    {
+    }
+
+    /// <summary>
+    /// The restaurant with its door, seats and staff, and the breeder, with their item views.
+    /// </summary>
+    private void BuildRestaurant()
+    {
+    }
+
+    /// <summary>
+    /// A copy of the layout "UI/&lt;name&gt;" under the UI root.
+    /// </summary>
+    private static GameObject AddUI(string name)
+    {
+        GameObject go = PoolMgr.GetUI(name);
+        go.transform.SetParent(UICtrl.Root, false);
+        go.name = name;
+        return go;
+    }
 }

@@ -44,9 +44,10 @@ public class TopDataWindow : BaseWindowWrapper<TopDataWindow>
 	// RVA: 0xCF2C10 Offset: 0xCF2C10 VA: 0xCF2C10 Slot: 7
 	protected override void OnOpen()
 	{
-		// Sending Money_Change on open makes the coin counter tween from its displayed text to
-		// UserInfo.money.
+		// Sending Money_Change and Diamond_Change on open makes the counters tween from their
+		// displayed text to UserInfo.money and UserInfo.diamond.
 		MsgCenter.SendMsg("Money_Change");
+		MsgCenter.SendMsg("Diamond_Change");
 	}
 
 	// RVA: 0xCF2C14 Offset: 0xCF2C14 VA: 0xCF2C14 Slot: 10
