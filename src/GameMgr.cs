@@ -1,5 +1,6 @@
 using LorraVia.Bundles.Internal;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// The class the engine starts. It keeps the current world and the game-wide flags, inits the managers,
@@ -69,9 +70,7 @@ public class GameMgr : SingletonMonoBehavior<GameMgr>
         CameraMgr.Instance.Init();
 
         OpenHud();
-        BuildFactory();
-        BuildTrucks();
-        BuildRestaurant();
+        BuildWorld();
     }
 
     private void Update()
@@ -107,17 +106,42 @@ public class GameMgr : SingletonMonoBehavior<GameMgr>
     }
 
     /// <summary>
-    /// The top bar, the HUD buttons and the mission panel.
+    /// Switches to another world: its parts are built again, then every RefreshWorld handler hears of it
+    /// (with no arguments).
+    /// </summary>
+    public void ChangeWorld(int index)
+    {
+        AtWorld = index;
+        BuildWorld();
+        MsgCenter.SendMsg(MsgDefine.REFRESH_WORLD, null);
+    }
+
+    /// <summary>
+    /// The top bar with its window buttons, the HUD buttons and the mission panel.
     /// </summary>
     private void OpenHud()
     {
         TopDataWindow.GetInstance().Open();
+        Transform bottom = UICtrl.Root.Find("TopDataWindow/Bottom");
+        bottom.Find("Worker").GetComponent<Button>().onClick.AddListener(UpgradeWindow.GetInstance().Open);
+        bottom.Find("Pause").GetComponent<Button>().onClick.AddListener(PauseWindow.GetInstance().Open);
+        bottom.Find("Setting").GetComponent<Button>().onClick.AddListener(SettingWindow.GetInstance().Open);
         topPanel = new TopPanel(AddUI("TopPanel"));
         topPanel.OnPreOpen();
         topPanel.InitMsg();
         missionPanel = new MissionPanel(AddUI("MissionPanel"));
         missionPanel.OnPreOpen();
         missionPanel.InitMsg();
+    }
+
+    /// <summary>
+    /// The current world's parts and their item views; run again on a world change.
+    /// </summary>
+    private void BuildWorld()
+    {
+        BuildFactory();
+        BuildTrucks();
+        BuildRestaurant();
     }
 
     /// <summary>
