@@ -47,6 +47,7 @@ public class GameMgr : SingletonMonoBehavior<GameMgr>
     protected override void Awake()
     {
         base.Awake();
+        gameObject.AddComponent<DORLEDORTime>();
         RefManager.Instance.LoadTable(ref RefBoost.cacheMap);
         RefManager.Instance.LoadTable(ref RefFloor.cacheMap);
         RefManager.Instance.LoadTable(ref RefMission.cacheMap);

@@ -21,9 +21,15 @@ public class LangProxy : MonoBehaviour
         }
         this.langKey = LocalizationManager.GetTranslation(this.key).Trim();
         this.txt.text = this.langKey;
+        LocalizationManager.OnLocalizeEvent += this.OnLangChange;
     }
 
-    private void OnLangChange(object[] objs)
+    private void OnDestroy()
+    {
+        LocalizationManager.OnLocalizeEvent -= this.OnLangChange;
+    }
+
+    private void OnLangChange()
     {
         // Re-reads the translation for the same key; Trim drops surrounding whitespace.
         this.langKey = LocalizationManager.GetTranslation(this.key).Trim();

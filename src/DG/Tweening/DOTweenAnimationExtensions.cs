@@ -10,7 +10,7 @@ namespace DG.Tweening
     {
         public static bool IsSameOrSubclassOf<T>(this UnityEngine.Component t)
         {
-            bool a = default(bool);
+            bool a = t is T;
             return a;
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using Analytics;
 using UnityEngine;
 
 namespace LorraVia.Bundles.Internal
@@ -36,24 +37,43 @@ namespace LorraVia.Bundles.Internal
 
 		public int CountMinutes
 		{
-			get { return default(int); }
-			set { }
+			get { return m_countMinutes; }
+			set
+			{
+				m_countMinutes = value;
+				PlayerPrefs.SetInt(COUNT_MINUTE_KEY, value);
+			}
 		}
 
 		public DateTime FirstTime
 		{
-			get { return default(DateTime); }
-			set { }
+			get { return m_firstTime; }
+			set
+			{
+				m_firstTime = value;
+				PlayerPrefs.SetString(FIRST_DORLEDOR_TIME_KEY, value.Ticks.ToString());
+			}
 		}
 
 		public int CountDayKey
 		{
-			get { return default(int); }
-			set { }
+			get { return m_countDayKey; }
+			set
+			{
+				m_countDayKey = value;
+				PlayerPrefs.SetInt(COUNT_DAY_KEY, value);
+			}
 		}
 
 		private void Start()
 		{
+			m_countMinutes = PlayerPrefs.GetInt(COUNT_MINUTE_KEY, 0);
+			m_countDayKey = PlayerPrefs.GetInt(COUNT_DAY_KEY, 0);
+			if (PlayerPrefs.HasKey(FIRST_DORLEDOR_TIME_KEY))
+			{
+				m_firstTime = new DateTime(long.Parse(PlayerPrefs.GetString(FIRST_DORLEDOR_TIME_KEY)));
+			}
+			CountDayKey = CheckDay();
 		}
 
 		/// <summary>
@@ -61,19 +81,47 @@ namespace LorraVia.Bundles.Internal
 		/// </summary>
 		private void Update()
 		{
+			countTime += Time.deltaTime;
+			UpdateTime();
 		}
 
 		private void UpdateTime()
 		{
+			if (countTime >= MINUTES)
+			{
+				countTime -= MINUTES;
+				CountMinutes++;
+				CountDayKey = CheckDay();
+				LogMinutesEvent();
+			}
 		}
 
+		/// <summary>
+		/// "minutes" for each of the first TIME_LIMIT minutes, "minutes_thousand" at every thousand.
+		/// </summary>
 		private void LogMinutesEvent()
 		{
+			if (CountMinutes <= TIME_LIMIT)
+			{
+				AnalyticsService.LogEvent(MINUTES_EVENT, MINUTES_EVENT, CountMinutes);
+			}
+			if (CountMinutes % 1000 == 0)
+			{
+				AnalyticsService.LogEvent(THOUSAND_MINUTES_EVENT, MINUTES_EVENT, CountMinutes);
+			}
 		}
 
+		/// <summary>
+		/// Whole days since the first launch; the first call on a new device sets the first launch to now.
+		/// </summary>
 		private int CheckDay()
 		{
-			return default(int);
+			if (m_firstTime == DateTime.MinValue)
+			{
+				FirstTime = DateTime.Now;
+				return 0;
+			}
+			return (DateTime.Now.Date - m_firstTime.Date).Days;
 		}
 	}
 }

@@ -7,7 +7,8 @@ namespace LorraVia.Bundles.Internal.IdfaAuthorization
 	{
 		public static bool IsAttEnabled()
 		{
-			return default(bool);
+			// App Tracking Transparency exists only on iOS 14.5+, never on this stand-in device.
+			return false;
 		}
 	}
 }

@@ -11,6 +11,10 @@ namespace LorraVia.Bundles.Internal.PrivacyHelpers
 		/// </summary>
 		public static void RequestAdvertisingId(RequestAdvertisingIdCallback callBack, bool forceZerosForLimitedAdTrackingIos, bool forceZerosForLimitedAdTrackingAndroid)
 		{
+			bool forceZeros = Application.platform == RuntimePlatform.IPhonePlayer ? forceZerosForLimitedAdTrackingIos
+				: Application.platform == RuntimePlatform.Android && forceZerosForLimitedAdTrackingAndroid;
+			Application.RequestAdvertisingIdentifierAsync((advertisingId, trackingEnabled, error) =>
+				callBack(!trackingEnabled && forceZeros ? LimitedAdTrackingId : advertisingId, trackingEnabled, error));
 		}
 
 		public delegate void RequestAdvertisingIdCallback(string advertisingId, bool trackingEnabled, string error);
