@@ -13,6 +13,7 @@ public class CameraMgr : Singleton<CameraMgr>
 		this.smoothTime = 0.025f;
 		this.InitFOV();
 		this.InitMsg();
+		this.RefreshBorder(null);
 	}
 
 	private void InitFOV()
@@ -82,10 +83,26 @@ public class CameraMgr : Singleton<CameraMgr>
 
 	private void InitMsg()
 	{
+		Facade.RegisterView(MsgDefine.CAMERA_FOCUS, this.FocusOn);
+		Facade.RegisterView(MsgDefine.CAMERA_GUIDE_FINISH, this.FinishGuide);
+		Facade.RegisterView(MsgDefine.REFRESH_WORLD, this.RefreshWorld);
+		Facade.RegisterView(MsgDefine.INPUT_DOWN, this.OnPointDown);
+		Facade.RegisterView(MsgDefine.INPUT_DRAG, this.OnDrag);
+		Facade.RegisterView(MsgDefine.INPUT_UP, this.OnPointUp);
+		Facade.RegisterView(MsgDefine.CAMERA_BORDER, this.RefreshBorder);
+		Facade.RegisterView(MsgDefine.CAMERA_LOOK_AT, this.LookAtTarget);
 	}
 
 	private void ClearMsg()
 	{
+		Facade.RemoveView(MsgDefine.CAMERA_FOCUS, this.FocusOn);
+		Facade.RemoveView(MsgDefine.CAMERA_GUIDE_FINISH, this.FinishGuide);
+		Facade.RemoveView(MsgDefine.REFRESH_WORLD, this.RefreshWorld);
+		Facade.RemoveView(MsgDefine.INPUT_DOWN, this.OnPointDown);
+		Facade.RemoveView(MsgDefine.INPUT_DRAG, this.OnDrag);
+		Facade.RemoveView(MsgDefine.INPUT_UP, this.OnPointUp);
+		Facade.RemoveView(MsgDefine.CAMERA_BORDER, this.RefreshBorder);
+		Facade.RemoveView(MsgDefine.CAMERA_LOOK_AT, this.LookAtTarget);
 	}
 
 	private void FocusOn(object[] _objs)
@@ -117,8 +134,10 @@ public class CameraMgr : Singleton<CameraMgr>
 		RaycastHit raycastHit;
 		if (Physics.Raycast(ray, out raycastHit, 100f))
 		{
-			float x = raycastHit.point.x;
-			float z = raycastHit.point.z;
+			// The hit is taken from the view's centre, so the regions move with the camera.
+			Vector3 point = raycastHit.point - this.GetLookPoint();
+			float x = point.x;
+			float z = point.z;
 			float num = x + z;
 			this.velocity.y = 0f;
 			// The hit point splits into a region where x + z is below 3.5 and everything else;
@@ -174,13 +193,16 @@ public class CameraMgr : Singleton<CameraMgr>
 		{
 			return;
 		}
+		this.canCtrl = true;
 		Vector3 screenPosition = ((PointerEventData)_objs[0]).position;
 		Ray ray = this.mainCamera.ScreenPointToRay(screenPosition);
 		RaycastHit raycastHit;
 		if (Physics.Raycast(ray, out raycastHit, 100f))
 		{
-			float x = raycastHit.point.x;
-			float z = raycastHit.point.z;
+			// The hit is taken from the view's centre, so the regions move with the camera.
+			Vector3 point = raycastHit.point - this.GetLookPoint();
+			float x = point.x;
+			float z = point.z;
 			float num = x + z;
 			this.velocity.y = 0f;
 			// This uses <= where OnPointDown uses <, so a hit with x + z exactly 3.5 stops panning
@@ -230,6 +252,8 @@ public class CameraMgr : Singleton<CameraMgr>
 	private void LookAtTarget(object[] _objs)
 	{
 		this.focusLock = false;
+		// The view's centre is moved onto the target point.
+		this.mainCamera.transform.position += (Vector3)_objs[0] - this.GetLookPoint();
 		if (this.delayFocus != null)
 		{
 			CoDelegator.StopCoroutineEx(this.delayFocus);
@@ -247,12 +271,35 @@ public class CameraMgr : Singleton<CameraMgr>
 
 	public void Update()
 	{
+		Vector3 pos = this.mainCamera.transform.position;
+		if (this.focusLock)
+		{
+			// A focus glides the view's centre onto focusPos.
+			this.mainCamera.transform.position = Vector3.MoveTowards(pos, pos + this.focusPos - this.GetLookPoint(), this.moveMul / this.smoothTime);
+			return;
+		}
 		if (!this.canCtrl)
 		{
 			return;
 		}
+		Vector3 look = this.GetLookPoint();
+		// The pan moves the view's centre by velocity, kept within the borders.
+		Vector3 next = look + this.velocity * (this.moveMul / this.smoothTime);
+		next.x = Mathf.Clamp(next.x, -RESRURANT_MAX_X, RESRURANT_MAX_X);
+		next.z = Mathf.Clamp(next.z, this.factory_min_z, FACTORY_MAX_Z);
+		this.targetPos = pos + next - look;
 		// The position snaps to targetPos with no smoothing, and only while canCtrl is set.
 		this.mainCamera.transform.position = this.targetPos;
+	}
+
+	/// <summary>
+	/// The ground point at the screen's centre.
+	/// </summary>
+	private Vector3 GetLookPoint()
+	{
+		RaycastHit raycastHit;
+		Physics.Raycast(this.mainCamera.ScreenPointToRay(this.lastPos), out raycastHit, 100f);
+		return raycastHit.point;
 	}
 
 	private const float FACTORY_MAX_Z = 13.22f;

@@ -126,6 +126,10 @@ public class GameMgr : SingletonMonoBehavior<GameMgr>
         bottom.Find("Worker").GetComponent<Button>().onClick.AddListener(UpgradeWindow.GetInstance().Open);
         bottom.Find("Pause").GetComponent<Button>().onClick.AddListener(PauseWindow.GetInstance().Open);
         bottom.Find("Setting").GetComponent<Button>().onClick.AddListener(SettingWindow.GetInstance().Open);
+        // Once a window's layout is loaded by its Open, its close button closes it.
+        bottom.Find("Pause").GetComponent<Button>().onClick.AddListener(() => EventTriggerListener.Get(UICtrl.Root.Find("PauseWindow/Root/BtnClose").gameObject).onClick = PauseWindow.GetInstance().Close);
+        bottom.Find("Setting").GetComponent<Button>().onClick.AddListener(() => EventTriggerListener.Get(UICtrl.Root.Find("SettingWindow/Root/BtnClose").gameObject).onClick = SettingWindow.GetInstance().Close);
+        gameObject.AddComponent<CameraInput>();
         topPanel = new TopPanel(AddUI("TopPanel"));
         topPanel.OnPreOpen();
         topPanel.InitMsg();

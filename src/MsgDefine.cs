@@ -23,4 +23,13 @@ public static class MsgDefine
     public const int CUSTOMER_REMOVE = 22;
     public const int CUSTOMER_UNLOCK_SEAT = 23;
     public const int CUSTOMER_REVIEWER = 24;
+
+    // 镜头
+    public const int CAMERA_FOCUS = 600;
+    public const int CAMERA_GUIDE_FINISH = 601;
+    public const int CAMERA_BORDER = 602;
+    public const int CAMERA_LOOK_AT = 603;
+    public const int INPUT_DOWN = 604;
+    public const int INPUT_DRAG = 605;
+    public const int INPUT_UP = 606;
 }

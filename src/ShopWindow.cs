@@ -15,10 +15,14 @@ public class ShopWindow : BaseWindowWrapper<ShopWindow>
     {
         transform.Find("Root/BtnClose").GetComponent<Button>().onClick.AddListener(Close);
         RefManager.Instance.LoadTable(ref ShopItemInfo.cacheMap);
+        // A layout loaded again (a new scene) gets new entries.
+        viewList.Clear();
+        infoList.Clear();
         foreach (ShopItemInfo info in ShopItemInfo.cacheMap.Values)
         {
             GameObject go = PoolMgr.GetUI("ShopItem");
             go.transform.SetParent(transform.Find("Root/Content"), false);
+            go.name = info.index.ToString();
             viewList.Add(new ShopItemView(go));
             infoList.Add(info);
         }

@@ -35,6 +35,7 @@ public class TopPanel
         // The tip handler is attached here and the double handler in InitMsg. ClearMsg detaches
         // only the double handler.
         EventTriggerListener.Get(btnTip.gameObject).onClick = OnTipClick;
+        EventTriggerListener.Get(btnMap.gameObject).onClick = OnMapClick;
         txtDouble = this.itemGO.transform.Find("DoubleBtn/Counter/Num").GetComponent<Text>();
 
         // Each pair of notification names goes to the same handler, so either event has the same
@@ -107,7 +108,7 @@ public class TopPanel
     //响应地图按钮显示
     private void OnMapClick()
     {
-
+        WorldWindow.GetInstance().Open();
     }
 
     //用以响应激活地图按钮

@@ -25,6 +25,24 @@ public class WorldItemUI
 	// RVA: 0x400040C Offset: 0x24 VA: 0x24
 	private Outline otlChange;
 
+	/// <summary>
+	/// The row is the change button; its BtnBuy (with Cost) unlocks the world.
+	/// </summary>
+	public void SetData(GameObject _itemGO, WorldInfo _info)
+	{
+		itemGO = _itemGO;
+		info = _info;
+		btnChange = itemGO.GetComponent<Button>();
+		btnBuy = itemGO.transform.Find("BtnBuy").GetComponent<Button>();
+		imgBuy = btnBuy.GetComponent<Image>();
+		shaBuy = btnBuy.GetComponent<Shadow>();
+		txtCost = itemGO.transform.Find("BtnBuy/Cost").GetComponent<Text>();
+		itemGO.transform.Find("Name").GetComponent<Text>().text = info.refWorld.Name;
+		btnChange.onClick.AddListener(OnChangeClick);
+		btnBuy.onClick.AddListener(OnBuyClick);
+		Refresh();
+	}
+
 	// RVA: 0xD07E18 Offset: 0xD07E18 VA: 0xD07E18
 	private void OnBuyClick()
 	{
@@ -81,5 +99,7 @@ public class WorldItemUI
 	public void Refresh()
 	{
 		btnChange.interactable = !info.isLock;
+		btnBuy.gameObject.SetActive(info.isLock);
+		txtCost.text = info.cost.ToString();
 	}
 }

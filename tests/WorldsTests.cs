@@ -1,0 +1,134 @@
+using Purchasing;
+using UnityEngine;
+using Xunit;
+
+public class WorldsTests : GameTest
+{
+    private const string ROW1 = "Canvas/WorldWindow/Root/Content/1";
+
+    private const string SHOP = "Canvas/ShopWindow/Root/Content/";
+
+    [Fact]
+    public void WorldListBuysAWorldWhenGoldSufficesAndSwitchesToIt()
+    {
+        Tap("Canvas/TopPanel/MapBtn");
+        Assert.Equal("100000", TextAt(ROW1 + "/BtnBuy/Cost"));
+        Tap(ROW1 + "/BtnBuy");
+        Tap(ROW1);
+        Assert.Equal(10000, CurrencyMgr.Instance.Gold);
+        Assert.Equal(0, game.AtWorld);
+        Assert.True(Find(ROW1 + "/BtnBuy").activeSelf);
+
+        CurrencyMgr.Instance.Gold = 150000;
+        Tap(ROW1 + "/BtnBuy");
+        Assert.Equal(50000, CurrencyMgr.Instance.Gold);
+        Assert.False(Find(ROW1 + "/BtnBuy").activeSelf);
+        Assert.True(WorldWindow.GetInstance().IsOpen);
+
+        // A tap on an unlocked world switches to it: the world is rebuilt and the wallet reloads.
+        PlayerPrefs.SetString("0_Gold", "777");
+        Tap("Canvas/WorldWindow/Root/Content/0");
+        Assert.False(WorldWindow.GetInstance().IsOpen);
+        Assert.Equal(0, game.AtWorld);
+        Assert.Equal(777, CurrencyMgr.Instance.Gold);
+
+        Restart();
+        Tap("Canvas/TopPanel/MapBtn");
+        Assert.False(Find(ROW1 + "/BtnBuy").activeSelf);
+        Assert.True(Find("Canvas/WorldWindow/Root/Content/2/BtnBuy").activeSelf);
+    }
+
+    [Fact]
+    public void ShopFromTipShowsEntriesAndUnpaidVipGrantsNothing()
+    {
+        CurrencyMgr.Instance.Diamond = 0;
+        Tap("Canvas/TopPanel/TipBtn");
+        Assert.Equal("$2.99", TextAt(SHOP + "1/Info1/Text1"));
+        Assert.Equal("$0.00", TextAt(SHOP + "1/Info1/Text2"));
+        Assert.False(Find(SHOP + "1/Info0").activeSelf);
+        Assert.Equal("＋$5000", TextAt(SHOP + "2/Info0/Text"));
+        Assert.Equal("＋100", TextAt(SHOP + "3/Info0/Text"));
+
+        Tap(SHOP + "1");
+        Assert.Equal(0, UserInfo.vipCardSurplus);
+        Assert.Equal("$2.99", TextAt(SHOP + "1/Info1/Text1"));
+    }
+
+    [Fact]
+    public void PaidVipCardAddsItsDaysAndTheEntryShowsDaysLeft()
+    {
+        Store.SetPaidForTest(true);
+        try
+        {
+            ShopWindow.GetInstance().Open();
+            Tap(SHOP + "1");
+            Assert.Equal(30, UserInfo.vipCardSurplus);
+            Assert.Equal("30d", TextAt(SHOP + "1/Info1/Text1"));
+        }
+        finally
+        {
+            Store.SetPaidForTest(false);
+        }
+    }
+
+    [Fact]
+    public void PauseAndSettingWindowsOpenFromHudAndClose()
+    {
+        foreach (string name in new[] { "Pause", "Setting" })
+        {
+            for (int i = 0; i < 2; i++)
+            {
+                Tap("Canvas/TopDataWindow/Bottom/" + name);
+                Assert.True(Find("Canvas/" + name + "Window").activeSelf);
+                Tap("Canvas/" + name + "Window/Root/BtnClose");
+                Assert.False(Find("Canvas/" + name + "Window").activeSelf);
+            }
+        }
+        Assert.False(PauseWindow.GetInstance().IsOpen || SettingWindow.GetInstance().IsOpen);
+    }
+
+    [Fact]
+    public void CameraFovFollowsAspectAndEdgePressPansWithinBordersUntilRelease()
+    {
+        Transform cam = Camera.main.transform;
+        Assert.Equal(65f, Camera.main.fieldOfView);
+        Vector3 start = LookPoint();
+
+        Host.Press(100, 100);
+        Host.Run(0.5f);
+        Assert.True(LookPoint().x < start.x && LookPoint().z < start.z);
+        Host.Run(10);
+        Assert.Equal(-15.5f, LookPoint().x, 2);
+        Assert.Equal(-3.82f - game.factoryInfo.GetUnlockCount() * 0.45f, LookPoint().z, 2);
+        Host.Release();
+        Vector3 stopped = cam.position;
+        Host.Run(1);
+        Assert.Equal(stopped, cam.position);
+
+        Host.Drag(980, 100);
+        Host.Run(0.5f);
+        Assert.True(cam.position.x > stopped.x);
+        Host.Release();
+    }
+
+    [Fact]
+    public void CameraFocusGlidesToItsPointAndLookAtMovesAtOnce()
+    {
+        Facade.SendNotification(MsgDefine.CAMERA_FOCUS, new Vector3(5f, 0f, 8f));
+        Host.Press(100, 100);
+        Host.Run(5);
+        Assert.Equal(new Vector3(5f, 0f, 8f), LookPoint());
+        Host.Release();
+
+        Facade.SendNotification(MsgDefine.CAMERA_GUIDE_FINISH);
+        Facade.SendNotification(MsgDefine.CAMERA_LOOK_AT, new Vector3(-2f, 0f, 1f));
+        Assert.Equal(new Vector3(-2f, 0f, 1f), LookPoint());
+    }
+
+    private static Vector3 LookPoint()
+    {
+        RaycastHit hit;
+        Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3(540f, 960f)), out hit, 100f);
+        return hit.point;
+    }
+}
