@@ -104,6 +104,19 @@ public class BoostTimer
         {
             LastTime = TimeHelper.GetNowTimeStampByBJ();
         }
+        PlayerPrefs.SetString(TOTAL_TIME_KEY + type, TotalTime.ToString());
+        PlayerPrefs.SetString(LAST_TIME_KEY + type, LastTime.ToString());
+    }
+
+    /// <summary>
+    /// Reads the time saved at the last quit and deducts the time spent away.
+    /// </summary>
+    public void Load()
+    {
+        TotalTime = long.Parse(PlayerPrefs.GetString(TOTAL_TIME_KEY + type, "0"));
+        LastTime = long.Parse(PlayerPrefs.GetString(LAST_TIME_KEY + type, "-1"));
+        inUse = TotalTime > 0;
+        CountTime();
     }
 
     /// <summary>
@@ -124,7 +137,7 @@ public class BoostMgr : Singleton<BoostMgr>
     private List<BoostTimer> timerList;
 
     public bool IsShowFly { get; private set; }
-    public float TotalMul { get; private set; }
+    public float TotalMul { get; private set; } = 1f;
     const float MAX_SHOW_FLY_TIME = 60;
     private float curShowFlyTime = 0f;
 
@@ -225,7 +238,15 @@ public class BoostMgr : Singleton<BoostMgr>
         {
             BoostTimer timer = new BoostTimer();
             timer.type = type;
+            timer.Load();
             this.timerList.Add(timer);
+        }
+        // A boost running since the last quit keeps its row's multiple.
+        foreach (RefBoost info in this.infoList)
+        {
+            BoostTimer timer = this.GetTimer(info.BoostType);
+            timer.multiple = info.Multiple;
+            timer.iconStr = info.IconStr;
         }
     }
 
@@ -386,6 +407,7 @@ public class BoostMgr : Singleton<BoostMgr>
             {
                 switch (timer.type)
                 {
+                    case BoostType.Boost_x2:
                     case BoostType.Doller:
                         sb.Append($"{LanMgr.GetLanByKey(887)}X{timer.multiple}\n");//多倍金币
                         break;

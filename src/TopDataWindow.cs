@@ -58,6 +58,7 @@ public class TopDataWindow : BaseWindowWrapper<TopDataWindow>
 		MsgCenter.AddMsg("Money_Change", GoldChange);
 		MsgCenter.AddMsg("New_Guide_State", SetGuide);
 		MsgCenter.AddMsg("Diamond_Change", DiamondChange);
+		MsgCenter.AddMsg("Show_Fly_Coin", ShowFlyCoin);
 	}
 
 	// RVA: 0xCF2D90 Offset: 0xCF2D90 VA: 0xCF2D90 Slot: 11
@@ -66,6 +67,7 @@ public class TopDataWindow : BaseWindowWrapper<TopDataWindow>
 		MsgCenter.RemoveMsg("Money_Change", GoldChange);
 		MsgCenter.RemoveMsg("New_Guide_State", SetGuide);
 		MsgCenter.RemoveMsg("Diamond_Change", DiamondChange);
+		MsgCenter.RemoveMsg("Show_Fly_Coin", ShowFlyCoin);
 	}
 
 	// RVA: 0xCF2F0C Offset: 0xCF2F0C VA: 0xCF2F0C
@@ -189,6 +191,7 @@ public class TopDataWindow : BaseWindowWrapper<TopDataWindow>
 	}
 
 	// RVA: 0xCF3598 Offset: 0xCF3598 VA: 0xCF3598
+	// "Show_Fly_Coin" with a screen point and a coin amount (int): the icons fly from there to the coin counter.
 	private void ShowFlyCoin(object[] objs)
 	{
 		// Sends one Get_Coin message per 15 units of objs[1], using integer division: 44 gives 2
@@ -199,6 +202,7 @@ public class TopDataWindow : BaseWindowWrapper<TopDataWindow>
 				new Vector3(UnityEngine.Random.Range(-50, 50), UnityEngine.Random.Range(0, 50), 0f)
 				+ (Vector3)objs[0]);
 		}
+		ShowFlyEffect((Vector3)objs[0], imgMoney.transform.position);
 	}
 
 	// RVA: 0xCF39A8 Offset: 0xCF39A8 VA: 0xCF39A8
@@ -231,6 +235,8 @@ public class TopDataWindow : BaseWindowWrapper<TopDataWindow>
 				child.gameObject.SetActive(false);
 			};
 			((RectTransform)child).sizeDelta = new Vector2(20f, 20f);
+			child.position = start2;
+			child.gameObject.SetActive(true);
 			new FlyDoTweenEffect().Fly(start2, final, default(Rect),
 				null, true, true, updateCallback, completeCallback, false, iconStr);
 		}

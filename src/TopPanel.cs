@@ -29,11 +29,12 @@ public class TopPanel
         // The panel must have children BoostBtn, DoubleBtn, MapBtn, TipBtn and
         // "DoubleBtn/Counter/Num", or these lookups throw.
         boostGO = this.itemGO.transform.Find("BoostBtn").gameObject;
+        txtBoost = this.itemGO.transform.Find("BoostBtn/Num").GetComponent<Text>();
         doubleGO = this.itemGO.transform.Find("DoubleBtn").gameObject;
         btnMap = this.itemGO.transform.Find("MapBtn").GetComponent<Button>();
         btnTip = this.itemGO.transform.Find("TipBtn").GetComponent<Button>();
         // The tip handler is attached here and the double handler in InitMsg. ClearMsg detaches
-        // only the double handler.
+        // the double handler and the listeners added below.
         EventTriggerListener.Get(btnTip.gameObject).onClick = OnTipClick;
         txtDouble = this.itemGO.transform.Find("DoubleBtn/Counter/Num").GetComponent<Text>();
 
@@ -79,11 +80,22 @@ public class TopPanel
         {
             EventTriggerListener.Get(btnDouble.gameObject).onClick = null;
         }
+        NotificationMgr.RemoveListener(NotificationNames.UI_BIANHUAN, RefreshWorld);
+        NotificationMgr.RemoveListener(NotificationNames.UI_CHENGONG, RefreshWorld);
+        NotificationMgr.RemoveListener(NotificationNames.TIP_BEGINCOUNTER, EnableTip);
+        NotificationMgr.RemoveListener(NotificationNames.TIP_BEGINCOUNTER2, EnableTip);
+        NotificationMgr.RemoveListener(NotificationNames.MAP_BEGINCOUNTER, EnableMapBtn);
+        NotificationMgr.RemoveListener(NotificationNames.MAP_BEGINCOUNTER2, EnableMapBtn);
+        NotificationMgr.RemoveListener(NotificationNames.DOUBLEREWARDS_BEGINCOUNTER, EnableDoubleBtn);
+        NotificationMgr.RemoveListener(NotificationNames.DOUBLEREWARDS_BEGINCOUNTER2, EnableDoubleBtn);
+        NotificationMgr.RemoveListener(NotificationNames.DOUBLEREWARDS_BEGINCOUNTER3, EnableCounter);
+        NotificationMgr.RemoveListener(NotificationNames.DOUBLEREWARDS_REFRESHCOUNTER, RefreshCounter);
     }
 
     //响应变换事件
     private void RefreshWorld(object[] _objs)
     {
+        RefreshCounter(_objs);
     }
 
     //响应提示按钮
@@ -97,6 +109,7 @@ public class TopPanel
             TipMgr.ShowGoShop(Constants.magicID);
             return;
         }
+        CurrencyMgr.Instance.Diamond -= GameMgr.Instance.tipCost;
     }
 
     //用以响应激活提示按钮
@@ -118,20 +131,38 @@ public class TopPanel
     //用以响应激活双倍按钮
     private void EnableDoubleBtn(object[] _objs)
     {
+        RefreshCounter(_objs);
     }
 
     //用以响应双倍开始计数
     private void EnableCounter(object[] _objs)
     {
+        RefreshCounter(_objs);
     }
 
     //响应刷新计数器
     private void RefreshCounter(object[] _objs)
     {
+        // The x2 boost's time on the double button, the longest running boost's on the boost button.
+        txtDouble.text = GetTimeStr(BoostMgr.Instance.GetTimer(BoostType.Boost_x2).TotalTime);
+        long time = 0;
+        foreach (BoostType type in System.Enum.GetValues(typeof(BoostType)))
+        {
+            time = System.Math.Max(time, BoostMgr.Instance.GetTimer(type).TotalTime);
+        }
+        txtBoost.text = GetTimeStr(time);
     }
 
     //响应双倍奖励按钮
     private void OnDoubleClick()
     {
+        // RefBoost row 1 is the x2 boost.
+        AdMgr.Instance.ShowReward(AdPosDefine.REWARD, () => BoostMgr.Instance.AddBoost(1));
+    }
+
+    //剩余时间 mm:ss, empty when nothing runs
+    private static string GetTimeStr(long sec)
+    {
+        return sec > 0 ? string.Format("{0:00}:{1:00}", sec / 60, sec % 60) : string.Empty;
     }
 }
