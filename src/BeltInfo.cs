@@ -39,12 +39,12 @@ public class BeltInfo
     /// <summary>
     /// 等待获取生肉
     /// </summary>
-    private List<WorkerProxy> rawWaitList;
+    private List<WorkerProxy> rawWaitList = new List<WorkerProxy>();
 
     /// <summary>
     /// 等待获取熟肉
     /// </summary>
-    private List<WaiterProxy> cookedWaitList;
+    private List<WaiterProxy> cookedWaitList = new List<WaiterProxy>();
 
     /// <summary>
     /// 开始Add
@@ -56,11 +56,12 @@ public class BeltInfo
     /// </summary>
     public void Clear()
     {
-        // Only the counts and the callback are reset; the wait lists and getting flags keep their
-        // state.
+        // Only the counts, the meat shown and the callback are reset; the wait lists and getting
+        // flags keep their state.
         rawCount = 0;
         cookedCount = 0;
         addSaveAction = null;
+        MeatMgr.Instance.Clear();
     }
 
     /// <summary>
@@ -84,6 +85,15 @@ public class BeltInfo
     /// </summary>
     public void AddSaveCapacity(bool isCooked, Transform target)
     {
+        if (isCooked)
+        {
+            cookedCount++;
+        }
+        else
+        {
+            rawCount++;
+        }
+
         // When a callback is set, it replaces the default meat spawn entirely.
         if (addSaveAction != null)
         {
@@ -129,6 +139,7 @@ public class BeltInfo
             }
 
             cookedCount--;
+            DecreaseSaveCapacity(true);
             cookedWaitList[i].SetTakeMeat();
             cookedWaitList[i].AddCapacity(true);
             cookedWaitList.RemoveAt(i);
@@ -161,6 +172,7 @@ public class BeltInfo
 
             // One raw item is taken off the belt count as the cook's cart gives up one.
             rawCount--;
+            DecreaseSaveCapacity(false);
             rawWaitList[i].AddCapacity(false);
             rawWaitList[i].SetPutMeat();
             rawWaitList.RemoveAt(i);

@@ -32,7 +32,7 @@ public class FactoryInfo
     /// </summary>
     public int worldIndex;
     private List<FloorInfo> infoList;
-    public List<FloorInfo> InfoList => default;
+    public List<FloorInfo> InfoList => infoList;
     /// <summary>
     /// 初始化解锁数量
     /// </summary>
@@ -44,7 +44,7 @@ public class FactoryInfo
     public int StartLevel
     {
         get { return m_startLevel; }
-        private set { m_startLevel = value; }
+        private set { m_startLevel = value; PlayerPrefs.SetInt(GetKey(START_LEVEL), value); }
     }
 
     /// <summary>
@@ -79,13 +79,32 @@ public class FactoryInfo
     /// </summary>
     public System.Action refreshStartAnim;
 
+    public FactoryInfo(int _worldIndex)
+    {
+        worldIndex = _worldIndex;
+        beltInfo = new BeltInfo();
+        InitList();
+        m_startLevel = PlayerPrefs.GetInt(GetKey(START_LEVEL), 0);
+        if (StartLevel == 0)
+        {
+            UnlockStart();
+        }
+        RefreshCreateTime();
+        isInit = true;
+    }
+
     private string GetKey(string key)
     {
-        return null;
+        return key + "_" + worldIndex;
     }
 
     public void Clear()
     {
+        isInit = false;
+        beltInfo.Clear();
+        createAction = null;
+        refreshStartAnim = null;
+        unlockAction = null;
     }
 
     /// <summary>
@@ -93,10 +112,33 @@ public class FactoryInfo
     /// </summary>
     private void InitList()
     {
+        infoList = new List<FloorInfo>();
+        foreach (RefFloor refFloor in RefFloor.cacheMap.Values)
+        {
+            if (refFloor.WorldIndex == worldIndex && infoList.Count < MAX_FLOOR_COUNT)
+            {
+                infoList.Add(new FloorInfo(refFloor));
+            }
+        }
+        // The first floor is open from the start.
+        if (infoList[0].level == 0)
+        {
+            infoList[0].Upgrade();
+        }
     }
 
     public void Update()
     {
+        if (!isInit)
+        {
+            return;
+        }
+        timer += Time.deltaTime;
+        if (timer >= createTime)
+        {
+            timer -= createTime;
+            createAction?.Invoke();
+        }
     }
 
     /// <summary>
@@ -104,7 +146,8 @@ public class FactoryInfo
     /// </summary>
     public double GetStartUpgradeCost()
     {
-        return default;
+        // Each level costs half as much again as the one before.
+        return System.Math.Round(BASE_START_COST * System.Math.Pow(1.5, StartLevel - 1));
     }
 
     /// <summary>
@@ -112,17 +155,20 @@ public class FactoryInfo
     /// </summary>
     public bool CheckUnlockMax()
     {
-        return default;
+        return GetUnlockCount() >= infoList.Count;
     }
 
+    /// <summary>
+    /// The restaurant may open once a second floor runs.
+    /// </summary>
     public bool CheckRestaurantCanUnlock()
     {
-        return default;
+        return GetUnlockCount() > 1;
     }
 
     public int GetUnlockCount()
     {
-        return default;
+        return infoList.FindAll(info => info.level > 0).Count;
     }
 
     /// <summary>
@@ -130,7 +176,7 @@ public class FactoryInfo
     /// </summary>
     public FloorInfo GetNextFloor()
     {
-        return default;
+        return CheckUnlockMax() ? null : infoList[GetUnlockCount()];
     }
 
     /// <summary>
@@ -138,11 +184,14 @@ public class FactoryInfo
     /// </summary>
     public bool CheckCanBuy()
     {
-        return default;
+        return !CheckUnlockMax() && CurrencyMgr.Instance.Gold >= GetNextFloor().upgradeCost;
     }
 
     public void UnlockFloor(int floorCurIndex)
     {
+        infoList[floorCurIndex].Upgrade();
+        MissionMgr.Instance.CheckAddMissionRate(MissionType.UnlockLine, floorCurIndex);
+        unlockAction?.Invoke(floorCurIndex);
     }
 
     /// <summary>
@@ -150,12 +199,15 @@ public class FactoryInfo
     /// </summary>
     public double GetStartGain()
     {
-        return default;
+        return BASE_GAIN * StartLevel;
     }
 
+    /// <summary>
+    /// Each start level above the first adds a tenth.
+    /// </summary>
     public float GetStartMul()
     {
-        return default;
+        return 1f + (StartLevel - 1) * 0.1f;
     }
 
     /// <summary>
@@ -163,29 +215,45 @@ public class FactoryInfo
     /// </summary>
     private void RefreshCreateTime()
     {
+        createTime = BASE_CREATE_TIME / GetStartMul();
     }
 
     public bool CheckSaveMax(bool isCooked)
     {
-        return default;
+        return beltInfo.CheckSaveMax(isCooked);
     }
 
     public void AddSaveCapacity(bool isCooked, Transform target)
     {
+        beltInfo.AddSaveCapacity(isCooked, target);
     }
 
+    /// <summary>
+    /// Gain of the floors of that type, times the start multiplier and the running boosts.
+    /// </summary>
     public double GetGain(MachiningType type)
     {
-        return default;
+        double gain = 0;
+        foreach (FloorInfo info in infoList)
+        {
+            if (info.refFloor.MachiningType == type)
+            {
+                gain += info.gain;
+            }
+        }
+        return gain * GetStartMul() * BoostMgr.Instance.GetTotalMul();
     }
 
     public bool CheckStartMax()
     {
-        return default;
+        return StartLevel >= MAX_LEVEL;
     }
 
     public void UpgradeStart()
     {
+        StartLevel++;
+        RefreshCreateTime();
+        refreshStartAnim?.Invoke();
     }
 
     /// <summary>
@@ -194,14 +262,17 @@ public class FactoryInfo
     /// </summary>
     public void AddWait(bool isCooked, WorkerProxy target, WaiterProxy target2)
     {
+        beltInfo.AddWait(isCooked, target, target2);
     }
 
     public void CheckCookedWait()
     {
+        beltInfo.CheckCookedWait();
     }
 
     public void CheckRawWait()
     {
+        beltInfo.CheckRawWait();
     }
 
     /// <summary>
@@ -209,6 +280,7 @@ public class FactoryInfo
     /// </summary>
     public void RemoveWait(bool isCooked, WorkerProxy target, WaiterProxy target2)
     {
+        beltInfo.RemoveWait(isCooked, target, target2);
     }
 
     /// <summary>
@@ -216,19 +288,26 @@ public class FactoryInfo
     /// </summary>
     public void SetGetting(bool isCooked, bool enable)
     {
+        beltInfo.SetGetting(isCooked, enable);
     }
 
     public double GetAllGain()
     {
-        return default;
+        double gain = 0;
+        foreach (FloorInfo info in infoList)
+        {
+            gain += info.gain;
+        }
+        return gain * GetStartMul() * BoostMgr.Instance.GetTotalMul();
     }
 
     public void UnlockStart()
     {
+        StartLevel = 1;
     }
 
     public bool CheckCanUpgradeStart()
     {
-        return default;
+        return !CheckStartMax() && CurrencyMgr.Instance.Gold >= GetStartUpgradeCost();
     }
 }

@@ -64,7 +64,14 @@ public class FactoryLockUI
     //尝试解锁工厂
     private void TryUnlock()
     {
-
+        if (!info.CheckCanBuy())
+        {
+            FSGameTip.GetInstance().ShowTip(MsgType.NoMoney);
+            return;
+        }
+        // The unlock hands this item on to the next floor, so nothing of it is read afterwards.
+        CurrencyMgr.Instance.Gold -= info.GetNextFloor().upgradeCost;
+        info.UnlockFloor(info.GetUnlockCount());
     }
 
     //刷新信息

@@ -57,7 +57,14 @@ public class FactoryUI
     //尝试升级工厂
     private void TryUpgrade()
     {
-
+        if (!info.CheckCanUpgradeStart())
+        {
+            FSGameTip.GetInstance().ShowTip(info.CheckStartMax() ? MsgType.LevelMax : MsgType.NoMoney);
+            return;
+        }
+        CurrencyMgr.Instance.Gold -= info.GetStartUpgradeCost();
+        info.UpgradeStart();
+        Refresh();
     }
 
     //关闭展示信息，初始化数据

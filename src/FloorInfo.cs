@@ -21,12 +21,29 @@ public class FloorInfo
     /// </summary>
     public double upgradeCost
     {
-        get { return refFloor.BasePrice * System.Math.Pow(COST_GROWTH, level); }
+        get { return System.Math.Round(refFloor.BasePrice * System.Math.Pow(COST_GROWTH, level)); }
+    }
+
+    /// <summary>
+    /// Gain of one cycle: BaseGain at level 1, times GainMul for each level above; nothing while locked.
+    /// </summary>
+    public double gain
+    {
+        get { return level > 0 ? refFloor.BaseGain * System.Math.Pow(refFloor.GainMul, level - 1) : 0; }
     }
 
     public FloorInfo(RefFloor _refFloor)
     {
         refFloor = _refFloor;
         level = PlayerPrefs.GetInt(LEVEL + "_" + refFloor.Index, 0);
+    }
+
+    /// <summary>
+    /// One level up (from 0: the unlock), saved.
+    /// </summary>
+    public void Upgrade()
+    {
+        level++;
+        PlayerPrefs.SetInt(LEVEL + "_" + refFloor.Index, level);
     }
 }

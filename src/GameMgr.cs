@@ -57,8 +57,7 @@ public class GameMgr : SingletonMonoBehavior<GameMgr>
         // The scene comes first: the staff, customers and camera work on its objects.
         world = Instantiate(Resources.Load<GameObject>("Prefab/World"));
         world.name = "World";
-        factoryInfo = new FactoryInfo();
-        factoryInfo.worldIndex = AtWorld;
+        factoryInfo = new FactoryInfo(AtWorld);
 
         CurrencyMgr.Instance.Init();
         UpgradeMgr.Instance.Init();
@@ -149,6 +148,59 @@ public class GameMgr : SingletonMonoBehavior<GameMgr>
     /// </summary>
     private void BuildFactory()
     {
+        if (factoryInfo.worldIndex != AtWorld)
+        {
+            factoryInfo.Clear();
+            factoryInfo = new FactoryInfo(AtWorld);
+        }
+        Transform factory = world.transform.Find("Factory");
+        Transform line = factory.Find("Line");
+        MainModel.Instance.selectProductionFormula = new ProductionFormula { unique = 1002, target = "Burger" };
+        MainModel.Instance.selectPieceArriveTrans.Clear();
+        foreach (Transform point in line.Find("Points"))
+        {
+            MainModel.Instance.selectPieceArriveTrans.Add(point);
+        }
+        MainModel.Instance.selectPlateModel = line.Find("Plate");
+        MainModel.Instance.selectPackModel = line.Find("Pack");
+        MeatMgr.Instance.beginPos = factory.Find("Belt").position;
+
+        // Every cycle a piece sets off along the line and each open floor's machine sells a product.
+        factoryInfo.createAction = delegate
+        {
+            ManufacturingManagers.current.CreatePiece(factoryInfo.GetStartGain());
+            for (int i = 0; i < factoryInfo.GetUnlockCount(); i++)
+            {
+                factory.Find("Floors/" + i).GetComponentInChildren<MachineProxy>().Create();
+            }
+        };
+
+        Transform panel = UICtrl.Root.Find("FactoryPanel") ?? AddUI("FactoryPanel").transform;
+        new FactoryUI().SetData(panel.Find("Factory").gameObject, factoryInfo);
+        FactoryLockUI lockUI = new FactoryLockUI();
+        // An open floor shows its machine and its upgrade button; the next floor shows the unlock.
+        factoryInfo.unlockAction = delegate (int i)
+        {
+            Transform floor = factory.Find("Floors/" + i);
+            floor.gameObject.SetActive(true);
+            floor.GetComponentInChildren<MachineProxy>().SetType(factoryInfo.InfoList[i].refFloor.MachiningType);
+            new UpgradeUI().SetData(panel.Find("Floor" + i + "/UpgradeUI").gameObject, factoryInfo.InfoList[i]);
+            lockUI.Clear();
+            if (!factoryInfo.CheckUnlockMax())
+            {
+                lockUI.SetData(panel.Find("Floor" + factoryInfo.GetUnlockCount() + "/LockUI").gameObject, factoryInfo);
+            }
+        };
+        for (int i = 0; i < FactoryInfo.MAX_FLOOR_COUNT; i++)
+        {
+            factory.Find("Floors/" + i).gameObject.SetActive(false);
+            panel.Find("Floor" + i + "/UpgradeUI").gameObject.SetActive(false);
+            panel.Find("Floor" + i + "/LockUI").gameObject.SetActive(false);
+        }
+        for (int i = 0; i < factoryInfo.GetUnlockCount(); i++)
+        {
+            factoryInfo.unlockAction(i);
+        }
     }
 
     /// <summary>

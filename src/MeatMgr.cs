@@ -33,6 +33,21 @@ public class MeatMgr : Singleton<MeatMgr>
     }
 
     /// <summary>
+    /// Every piece leaves the belt.
+    /// </summary>
+    public void Clear()
+    {
+        while (rawList.Count > 0)
+        {
+            DestroyMeat(false);
+        }
+        while (cookedList.Count > 0)
+        {
+            DestroyMeat(true);
+        }
+    }
+
+    /// <summary>
     /// The last piece of that kind leaves the belt.
     /// </summary>
     public void DestroyMeat(bool isCooked)

@@ -21,6 +21,12 @@ public class ProductionProxy : MonoBehaviour
 
 	private void Awake()
 	{
+		this.txtMoney = base.transform.Find("Money").GetComponent<TextMeshPro>();
+		this.plateRoot = base.transform.Find("[MESH]/Plate");
+		this.curPieceRoot = base.transform.Find("[MESH]/Piece");
+		this.curPointRoot = base.transform.Find("[MESH]/Point");
+		this.steamFX = base.transform.Find("SteamFX").GetComponent<ParticleSystem>();
+		this.rankRoot = ManufacturingManagers.current.transform.Find("Rank");
 		this.txtMoney.color = KTools.HexToColor("FFEFBC");
 	}
 
@@ -58,14 +64,15 @@ public class ProductionProxy : MonoBehaviour
 			}
 		}
 		this.isClear = false;
+		this.isLast = false;
 		this.addList.Clear();
 		ObjectPool.Instance<ProductionProxy>().Recycle(this);
 	}
 
 	/// <summary>
-	/// Sets up a piece for the selected formula. A last piece only hides its plate; a pack piece
-	/// registers a production record; other pieces get a speed and a starting gain. Piece 0 always
-	/// starts with zero gain.
+	/// Sets up a piece for the selected formula and sends it off along the line. A last piece only
+	/// hides its plate; a pack piece registers a production record; other pieces get a speed and a
+	/// starting gain. Piece 0 always starts with zero gain.
 	/// </summary>
 	public void Create(double offsetGain)
 	{
@@ -126,6 +133,7 @@ public class ProductionProxy : MonoBehaviour
 		}
 		this.isCooked = false;
 		this.RefreshRank();
+		this.StartMove();
 	}
 
 	/// <summary>
@@ -396,6 +404,7 @@ public class ProductionProxy : MonoBehaviour
 	public void Sell()
 	{
 		MainModel.Instance.AddMyData<double>(DataType.COOK, this.gain);
+		MissionMgr.Instance.CheckAddMissionCount(MissionType.Sell, 1);
 		this.Recycle();
 	}
 

@@ -44,7 +44,6 @@ public class UpgradeUI
         // Assigning onClick replaces any earlier handler, so rebinding keeps a single listener.
         EventTriggerListener.Get(btnUpgrade.gameObject).onClick = TryUpgrade;
 
-        // The level is written only here; Refresh updates the cost alone.
         txtLevel.text = info.level.ToString();
         txtCost.text = info.upgradeCost.ToString();
         shaUpgrade.enabled = false;
@@ -81,6 +80,15 @@ public class UpgradeUI
     {
         // The click sound plays on every press.
         AudioMgr.PlayAudio("default_click");
+        if (CurrencyMgr.Instance.Gold < info.upgradeCost)
+        {
+            FSGameTip.GetInstance().ShowTip(MsgType.NoMoney);
+            return;
+        }
+        CurrencyMgr.Instance.Gold -= info.upgradeCost;
+        info.Upgrade();
+        MissionMgr.Instance.CheckAddMissionRate(MissionType.UpgradeLine, GameMgr.Instance.factoryInfo.InfoList.IndexOf(info));
+        Refresh();
     }
 
     //刷新升级费用
@@ -89,6 +97,9 @@ public class UpgradeUI
         // After Clear, txtCost is null, so info is never read.
         if (txtCost != null)
             txtCost.text = info.upgradeCost.ToString();
+
+        if (txtLevel != null)
+            txtLevel.text = info.level.ToString();
     }
 
 }
