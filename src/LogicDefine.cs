@@ -144,5 +144,5 @@ public enum NewbieType
 
 public enum AdPosDefine
 {
-    REWARD, STAFF
+    REWARD, STAFF, UPGRADE
 }

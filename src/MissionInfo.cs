@@ -27,10 +27,12 @@ public class MissionInfo
 	{
 		get
 		{
-			return default(int);
+			return m_curCount;
 		}
 		set
 		{
+			m_curCount = value;
+			UnityEngine.PlayerPrefs.SetInt(GetKey(CUR_COUNT), value);
 		}
 	}
 
@@ -38,14 +40,28 @@ public class MissionInfo
 	{
 		get
 		{
-			return default(MissionState);
+			return m_state;
 		}
 		set
 		{
+			m_state = value;
+			UnityEngine.PlayerPrefs.SetInt(GetKey(MISSION_STATE), (int)value);
 		}
 	}
 
+	/// <summary>
+	/// Position of this mission in its world's list; a slot holds this number.
+	/// </summary>
 	public int missionPlace { get; private set; }
+
+	public MissionInfo(RefMission refMission, int worldIndex, int missionPlace)
+	{
+		this.refMission = refMission;
+		this.worldIndex = worldIndex;
+		this.missionPlace = missionPlace;
+		m_curCount = UnityEngine.PlayerPrefs.GetInt(GetKey(CUR_COUNT), CheckDefaultCount());
+		m_state = (MissionState)UnityEngine.PlayerPrefs.GetInt(GetKey(MISSION_STATE), (int)MissionState.CanUse);
+	}
 
 	private int CheckDefaultCount()
 	{
@@ -54,31 +70,45 @@ public class MissionInfo
 
 	private string GetKey(string key)
 	{
-		return default(string);
+		return key + "_" + refMission.Index + "_" + worldIndex;
 	}
 
 	public bool CheckArriveTarget()
 	{
-		return default(bool);
+		return CurCount >= refMission.TargetNum;
 	}
 
 	public void AddRate()
 	{
+		AddCount(1);
 	}
 
 	public void AddCount(int count)
 	{
+		CurCount = System.Math.Min(CurCount + count, refMission.TargetNum);
+		MsgCenter.SendMsg(MsgDefine.MISSION_ADD_RATE, this);
 	}
 
 	public void Finish()
 	{
+		State = MissionState.Finish;
+		MsgCenter.SendMsg(MsgDefine.MISSION_CHANGE, this);
 	}
 
+	/// <summary>
+	/// Gold pays 30 s of income, or 60 s for a mission of several steps; diamonds pay one per step.
+	/// </summary>
 	public void GetGain()
 	{
+		if (refMission.CurrencyType == CurrencyType.Gold)
+			CurrencyMgr.Instance.Gold += GameMgr.Instance.factoryInfo.GetAllGain() *
+				(refMission.TargetNum > 1 ? GOLD_GAIN_TIME_2 : GOLD_GAIN_TIME_1);
+		else
+			CurrencyMgr.Instance.Diamond += refMission.TargetNum;
 	}
 
 	public void SetToUse()
 	{
+		State = MissionState.InUse;
 	}
 }

@@ -65,6 +65,15 @@ public class MissionPanel
         }
 
         this.viewList.Clear();
+
+        //回收任务栏并移除监听
+        foreach (Transform child in missionRoot)
+        {
+            PoolMgr.Recycle("UI/Mission", child.gameObject);
+        }
+        NotificationMgr.RemoveListener(NotificationNames.UI_CHANGEMISSION, ChangeMissionRefresh);
+        NotificationMgr.RemoveListener(NotificationNames.UI_RESETMISSION, ResetMissionUI);
+        NotificationMgr.RemoveListener(NotificationNames.UI_REFRESHMISSION, RefreshMissionUI);
     }
 
     //响应重置任务事件
@@ -138,6 +147,7 @@ public class MissionPanel
             MissionInfo quest = MissionMgr.Instance.GetPlaceMission(i);
             GameObject go = PoolMgr.GetUI("Mission");
             go.transform.SetParent(this.missionRoot);
+            go.name = "Mission" + (i + 1);
             go.transform.localPosition = GetMissionPlace(i);
             go.transform.localScale = new Vector3(1, 1, 1);
 

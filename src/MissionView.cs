@@ -30,6 +30,10 @@ public class MissionView
 
 	private void OnGetClick()
 	{
+		if (!CheckAllFinish())
+			return;
+		info.GetGain();
+		info.Finish();
 	}
 
 	private void InitView()
@@ -59,6 +63,11 @@ public class MissionView
 
 	public void Refresh()
 	{
+		imgReward.sprite = ResCenter.GetSprite(info.refMission.CurrencyType.ToString(), false);
+		txtDesc.text = info.refMission.Desc;
+		txtRate.text = info.CurCount + "/" + info.refMission.TargetNum;
+		imgFill.fillAmount = (float)info.CurCount / info.refMission.TargetNum;
+		finish.SetActive(CheckAllFinish());
 	}
 
 	public Vector3 GetPos()
@@ -68,10 +77,15 @@ public class MissionView
 
 	public void ChangeMission(MissionInfo _info)
 	{
+		info = _info;
+		Refresh();
 	}
 
+	/// <summary>
+	/// The slot's mission has reached its target and can be claimed.
+	/// </summary>
 	public bool CheckAllFinish()
 	{
-		return default(bool);
+		return info != null && info.CheckArriveTarget();
 	}
 }

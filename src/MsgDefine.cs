@@ -23,4 +23,9 @@ public static class MsgDefine
     public const int CUSTOMER_REMOVE = 22;
     public const int CUSTOMER_UNLOCK_SEAT = 23;
     public const int CUSTOMER_REVIEWER = 24;
+
+    // 升级、任务
+    public const int UPGRADE_AD_USED = 500;
+    public const int MISSION_CHANGE = 501;
+    public const int MISSION_ADD_RATE = 502;
 }

@@ -41,6 +41,13 @@ public class UpgradeInfo
         }
     }
 
+    public UpgradeInfo(RefUpgrade refUpgrade, int worldIndex)
+    {
+        this.refUpgrade = refUpgrade;
+        this.worldIndex = worldIndex;
+        m_level = PlayerPrefs.GetInt(GetKey(LEVEL), 0);
+    }
+
     /// <summary>
     /// 获取key值
     /// </summary>
@@ -114,6 +121,14 @@ public class UpgradeInfo
                 EventMgr.Instance.Fire(EventID.INIT_BATTLE);
                 break;
 
+            // The staff counts follow their upgrades.
+            case 26:
+                EventMgr.Instance.Fire(EventID.WORKER_UPDATE);
+                break;
+            case 27:
+                EventMgr.Instance.Fire(EventID.WAITER_UPDATE);
+                break;
+
             default:
                 break;
         }
@@ -124,9 +139,9 @@ public class UpgradeInfo
     /// </summary>
     public float GetPercent()
     {
-        // Maps levels 0 to 200 onto 0 to 1 for the progress fill; 200 is the same hard cap that
+        // Maps levels 0 to MaxLv onto 0 to 1 for the progress fill; MaxLv is the same cap that
         // CheckMax uses.
-        return (float)Level / 200f;
+        return (float)Level / refUpgrade.MaxLv;
     }
 
     /// <summary>
@@ -145,7 +160,7 @@ public class UpgradeInfo
     public bool CheckMax()
     {
         // Returns false once the upgrade has reached its cap.
-        if (Level >= 200)
+        if (Level >= refUpgrade.MaxLv)
             return false;
         switch (refUpgrade.Index)
         {

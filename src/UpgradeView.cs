@@ -88,7 +88,23 @@ public class UpgradeView
     /// </summary>
     private void Init()
     {
-
+        imgIcon = itemGO.transform.Find("Icon").GetComponent<Image>();
+        txtTitle = itemGO.transform.Find("Title").GetComponent<Text>();
+        txtDesc = itemGO.transform.Find("Desc").GetComponent<Text>();
+        btnUpgrade = itemGO.transform.Find("BtnUpgrade").GetComponent<Button>();
+        imgUpgrade = btnUpgrade.GetComponent<Image>();
+        shaUpgrade = btnUpgrade.GetComponent<Shadow>();
+        txtCost = btnUpgrade.transform.Find("Cost").GetComponent<Text>();
+        btnAD = itemGO.transform.Find("BtnAD").GetComponent<Button>();
+        txtLevel = itemGO.transform.Find("Level").GetComponent<Text>();
+        imgFill = itemGO.transform.Find("Fill").GetComponent<Image>();
+        txtValue = itemGO.transform.Find("Value").GetComponent<Text>();
+        imgValue = itemGO.transform.Find("Value/Arrow").GetComponent<Image>();
+        // A pooled row may still carry the listeners of its previous view.
+        btnUpgrade.onClick.RemoveAllListeners();
+        btnUpgrade.onClick.AddListener(TryUpgrade);
+        btnAD.onClick.RemoveAllListeners();
+        btnAD.onClick.AddListener(OnADClick);
     }
 
     /// <summary>
@@ -96,7 +112,7 @@ public class UpgradeView
     /// </summary>
     public void EnableAD(bool enable)
     {
-
+        btnAD.gameObject.SetActive(enable && info.CheckMax());
     }
 
     /// <summary>
@@ -104,7 +120,19 @@ public class UpgradeView
     /// </summary>
     public void Refresh()
     {
-
+        imgIcon.sprite = ResCenter.GetSprite(info.refUpgrade.Icon, false);
+        txtTitle.text = info.refUpgrade.Desc;
+        txtDesc.text = info.refUpgrade.UpgradeType.ToString();
+        txtLevel.text = "Lv" + info.Level;
+        imgFill.fillAmount = info.GetPercent();
+        txtValue.text = info.GetValue().ToString();
+        // 满级后隐藏升级按钮和箭头
+        imgValue.gameObject.SetActive(info.CheckMax());
+        btnUpgrade.gameObject.SetActive(info.CheckMax());
+        txtCost.text = info.GetCost().ToString("0");
+        bool _can = info.CheckCanUpgrade();
+        imgUpgrade.color = KTools.HexToColor(_can ? ColorMgr.UPGRADE_IMG_ENABLE : ColorMgr.IMG_DISABLE);
+        shaUpgrade.effectColor = KTools.HexToColor(_can ? ColorMgr.UPGRADE_SHA_ENABLE : ColorMgr.SHA_DISABLE);
     }
 
     /// <summary>
@@ -112,7 +140,16 @@ public class UpgradeView
     /// </summary>
     private void TryUpgrade()
     {
-
+        if (!info.CheckCanUpgrade())
+        {
+            FSGameTip.GetInstance().ShowTip(info.CheckMax() ? MsgType.NoMoney : MsgType.LevelMax);
+            return;
+        }
+        CurrencyMgr.Instance.Gold -= info.GetCost();
+        info.Upgrade(false);
+        AudioMgr.PlayAudio("UpgradeOK");
+        MsgCenter.SendMsg(FSMsgType.UpgradeSucc);
+        Refresh();
     }
 
     /// <summary>
@@ -120,7 +157,7 @@ public class UpgradeView
     /// </summary>
     private void OnADClick()
     {
-
+        AdMgr.Instance.ShowReward(AdPosDefine.UPGRADE, SuccessAD);
     }
 
     /// <summary>
@@ -128,7 +165,9 @@ public class UpgradeView
     /// </summary>
     private void SuccessAD()
     {
-
+        info.Upgrade(true);
+        MsgCenter.SendMsg(MsgDefine.UPGRADE_AD_USED);
+        Refresh();
     }
 
     /// <summary>
@@ -136,7 +175,6 @@ public class UpgradeView
     /// </summary>
     public Transform GetBtnPoint()
     {
-        // Callers must handle a null return here.
-        return null;
+        return btnUpgrade.transform;
     }
 }

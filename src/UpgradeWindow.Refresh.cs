@@ -20,6 +20,7 @@ public partial class UpgradeWindow
             {
                 GameObject go = PoolMgr.GetUI("UpgradeView");
                 go.transform.SetParent(type == UsingType.Worker ? workerRoot : waiterRoot, false);
+                go.name = info.refUpgrade.Index.ToString();
                 viewList.Add(new UpgradeView(go, info));
             }
         }

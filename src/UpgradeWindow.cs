@@ -22,8 +22,13 @@ public partial class UpgradeWindow : BaseWindowWrapper<UpgradeWindow>
     private List<UpgradeView> workerViewList;
     private List<UpgradeView> waiterViewList;
 
+    //打开动画的终点
+    private Vector3 rootPos;
+    private Vector3 upgradePos;
+
     /// <summary>
-    /// Set true by each UpgradeSucc message received while this window is registered.
+    /// Set true by each UpgradeSucc message received while this window is registered, false once the
+    /// upgrade ad is used.
     /// </summary>
     public bool canAD { get; private set; }
 
@@ -52,6 +57,9 @@ public partial class UpgradeWindow : BaseWindowWrapper<UpgradeWindow>
   
         waiterRoot = upgradeRoot.Find("Mask/WaiterRoot");
 
+        rootPos = btnClose.transform.parent.localPosition;
+        upgradePos = upgradeRoot.localPosition;
+
     }
 
     protected override void OnPreOpen()
@@ -68,6 +76,14 @@ public partial class UpgradeWindow : BaseWindowWrapper<UpgradeWindow>
         MaskableGraphic[] _subImgs2 = btnClose.transform.parent.GetComponentsInChildren<MaskableGraphic>(true);
         for (int i = 0; i < _subImgs2.Length; i++)
             _subImgs2[i].color = new Color(_subImgs2[i].color.r, _subImgs2[i].color.g, _subImgs2[i].color.b, 0);
+        //打开动画：关闭栏滑回，随后升级栏显示并滑回，全部淡入
+        btnClose.transform.parent.DOLocalMove(rootPos, _time).OnComplete(() =>
+        {
+            upgradeRoot.gameObject.SetActive(true);
+            upgradeRoot.DOLocalMove(upgradePos, _time);
+        });
+        for (int i = 0; i < _subImgs2.Length; i++)
+            _subImgs2[i].DOFade(1f, _time * 2);
     }
 
     protected override void OnOpen()
@@ -88,6 +104,8 @@ public partial class UpgradeWindow : BaseWindowWrapper<UpgradeWindow>
     {
         base.InitMsg();
         RegisterMsg(FSMsgType.UpgradeSucc, UpgradeSuccess);
+        RegisterMsg(MsgDefine.UPGRADE_AD_USED, DisableUpgradeAD);
+        RegisterMsg("Money_Change", RefreshAll);
         this.RegisterMsg(FSMsgType.FinishGuide, FinishGuide);
     }
 
@@ -108,10 +126,12 @@ public partial class UpgradeWindow : BaseWindowWrapper<UpgradeWindow>
     private void UpgradeSuccess(object[] _objs)
     {
         canAD = true;
+        RefreshAll(_objs);
     }
     private void DisableUpgradeAD(object[] _objs)
     {
         canAD = false;
+        RefreshAll(_objs);
     }
     private void RefreshAll(object[] _objs)
     {
@@ -162,9 +182,9 @@ public partial class UpgradeWindow : BaseWindowWrapper<UpgradeWindow>
     public Transform GetFirstUpgradeBtn()
     {
         if (curType == UsingType.Worker)
-            return null;
+            return workerViewList[0].GetBtnPoint();
         else if (curType == UsingType.Waiter)
-            return null;
+            return waiterViewList[0].GetBtnPoint();
         else
             return null;
     }
