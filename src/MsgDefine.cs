@@ -32,4 +32,9 @@ public static class MsgDefine
     public const int INPUT_DOWN = 604;
     public const int INPUT_DRAG = 605;
     public const int INPUT_UP = 606;
+
+    // 升级、任务
+    public const int UPGRADE_AD_USED = 500;
+    public const int MISSION_CHANGE = 501;
+    public const int MISSION_ADD_RATE = 502;
 }
