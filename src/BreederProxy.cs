@@ -82,15 +82,14 @@ public class BreederProxy : MonoBehaviour
                     {
 
                         // Reaching a waypoint moves to the next child. Past the last child, the
-                        // state field is set to MoveToPut directly, so the agent keeps its current
-                        // destination instead of getting the one SwitchState(MoveToPut) would set.
+                        // breeder heads for the indicator target that SwitchState(MoveToPut) sets.
                         if (Vector3.Distance(transform.position, navTarget.position) < stopDis)
                         {
                             curIndex += 1;
                             if (curIndex >= moveRoot.childCount)
                             {
                                 transform.root.GetComponentInChildren<BreederMgr>().RefreshIndicatorPoint();
-                                state = BreederState.MoveToPut;
+                                SwitchState(BreederState.MoveToPut);
                                 anim.SetFloat("forward", 0.5f);
                                 anim.SetFloat("turn", 0f);
                             }

@@ -3,7 +3,7 @@ using LorraVia.Bundles.Internal;
 using UnityEngine;
 
 /// <summary>
-/// The free service points of the restaurant; a new waiter takes one.
+/// The service points of the restaurant; a new waiter takes one.
 /// </summary>
 public class ClientMgr : Singleton<ClientMgr>
 {
@@ -12,6 +12,11 @@ public class ClientMgr : Singleton<ClientMgr>
     public void AddClient(Vector3 stoolPos, Vector3 waitPos)
     {
         clientList.Add(new WaypointContent(stoolPos, waitPos));
+    }
+
+    public void Clear()
+    {
+        clientList.Clear();
     }
 
     /// <summary>
@@ -23,16 +28,13 @@ public class ClientMgr : Singleton<ClientMgr>
     }
 
     /// <summary>
-    /// Takes the first free point; null when none is left.
+    /// Takes the next point in turn: once every point is taken, waiters share them.
     /// </summary>
     public WaypointContent GetEmptyClient()
     {
-        if (clientList.Count == 0)
-        {
-            return null;
-        }
         WaypointContent client = clientList[0];
         clientList.RemoveAt(0);
+        clientList.Add(client);
         return client;
     }
 }

@@ -28,6 +28,10 @@ public partial class CustomerMgr : Singleton<CustomerMgr>
 	/// </summary>
 	public void Init()
 	{
+		// A new game starts with no customers, at the base pace and limit.
+		maxCount = 10;
+		baseDuration = createDuration = GlobeVar.CREATE_BASE_DURATION;
+		RefreshWorld(null);
 		this.InitMsg();
 		// Only map 1 uses tiered limits. The first tier whose maxCount is at least SumGoods
 		// applies; beyond 8 the defaults remain (max 10, GlobeVar base duration).
@@ -157,11 +161,11 @@ public partial class CustomerMgr : Singleton<CustomerMgr>
 		createCount--;
 		customerList.Remove(proxy);
 
-		// This only notifies listeners about the reviewer; it does not clear reviewer or
-		// haveReviewer.
+		// The reviewer has left: listeners hear of it and the flag clears.
 		if (reviewer == proxy)
 		{
 			Facade.SendNotification(MsgDefine.CUSTOMER_REVIEWER, false);
+			SetHaveReviewer(false);
 		}
 	}
 

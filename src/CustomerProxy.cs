@@ -65,6 +65,8 @@ public class CustomerProxy : MonoBehaviour
         imgCount = countGO.transform.Find("Mask/img").GetComponent<Image>();
         btnDiamond = transform.Find("DiamondCount/btn").GetComponent<Button>();
         reviewerFX = transform.Find("reivewerFX").GetComponent<ParticleSystem>();
+        gainFX = fxPoint.GetComponentInChildren<ParticleSystem>(true);
+        btnDiamond.onClick.AddListener(OnCollectGain);
 
         stopDis = nav.stoppingDistance;
         // These config values are percentages from 0 to 100 and are parsed with int.Parse, so a
@@ -90,6 +92,8 @@ public class CustomerProxy : MonoBehaviour
     {
        
         CollectDiamond();
+        GetComponent<TriggerProxy>().clickAction = null;
+        SwitchState(CustomerState.MoveOut);
     }
 
     /// <summary>
@@ -155,7 +159,7 @@ public class CustomerProxy : MonoBehaviour
 
     public void Recycle()
     {
-        transform.gameObject.SetActive(false);
+        ObjectPool.Instance<CustomerProxy>().Recycle(this);
     }
 
     private void Update()
@@ -203,12 +207,25 @@ public class CustomerProxy : MonoBehaviour
                 angryTimer += Time.deltaTime;
             }
 
+            // Done eating: pay, then wait for the diamond to be collected (its button or a tap on
+            // the customer).
+            if (canCount && eatTimer >= eatDuration)
+            {
+                canCount = false;
+                PayMoney();
+                btnDiamond.transform.localScale = Vector3.one;
+                GetComponent<TriggerProxy>().clickAction = OnCollectGain;
+                SwitchState(CustomerState.MoveToMid);
+            }
+
         }
     }
 
     public void StartMove()
     {
         SwitchState(CustomerState.MoveToSeat);
+        // A pooled customer was left stopped where it last arrived.
+        nav.isStopped = false;
     }
 
     private void EnableReviewer(bool enable)
@@ -394,6 +411,12 @@ public class CustomerProxy : MonoBehaviour
                 break;
             default:
                 break;
+        }
+
+        // A state that sets no destination has arrived at once.
+        if (state == _state && state != CustomerState.None && !nav.hasPath)
+        {
+            ArriveNav();
         }
     }
 

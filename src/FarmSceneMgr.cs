@@ -17,7 +17,7 @@ public class FarmSceneMgr : MonoBehaviour
     /// <summary>
     /// Seat indices whose customer waits for service, in arrival order.
     /// </summary>
-    public List<int> waitSeatList { get; } = new List<int>();
+    public List<int> waitSeatList { get; private set; }
 
     public static FarmSceneMgr Instance()
     {
@@ -27,6 +27,8 @@ public class FarmSceneMgr : MonoBehaviour
     private void Awake()
     {
         current = this;
+        // Made here, so a copy of the prefab never shares its prefab's list.
+        waitSeatList = new List<int>();
         Transform spawnRoot = transform.Find("SpawnPos");
         spawnPos = new Transform[spawnRoot.childCount];
         for (int i = 0; i < spawnPos.Length; i++)

@@ -163,6 +163,20 @@ public class GameMgr : SingletonMonoBehavior<GameMgr>
     /// </summary>
     private void BuildRestaurant()
     {
+        // The scene's restaurant, door, seats and breeder show the current world; its items bind to that world's info.
+        RestaurantInfo info = RestaurantMgr.Instance.GetInfo(AtWorld);
+        IsNewWorld = !info.IsUnlock;
+        Transform lockItem = UICtrl.Root.Find("RestaurantLockUI");
+        Transform waiterItem = UICtrl.Root.Find("WaiterUI");
+        RestaurantLockUI lockUI = new RestaurantLockUI();
+        lockUI.SetData(lockItem != null ? lockItem.gameObject : AddUI("RestaurantLockUI"), info);
+        new WaiterUI().SetData(waiterItem != null ? waiterItem.gameObject : AddUI("WaiterUI"), info);
+        if (info.IsUnlock)
+        {
+            // An open restaurant's staff come to work.
+            lockUI.Clear();
+            EventMgr.Instance.Fire(EventID.RESTAURANT_UNLOCK);
+        }
     }
 
     /// <summary>

@@ -6,10 +6,12 @@ using UnityEngine;
 /// </summary>
 public class IndicatorMgr : MonoBehaviour
 {
-    private readonly List<Transform> targetList = new List<Transform>();
+    private List<Transform> targetList;
 
     private void Awake()
     {
+        // Made here, so a copy of the prefab never shares its prefab's list.
+        targetList = new List<Transform>();
         foreach (Transform t in GetComponentsInChildren<Transform>(true))
         {
             if (t.CompareTag("CusIndicator"))

@@ -5,19 +5,36 @@ using UnityEngine;
 /// The current world's restaurant in the scene: the cook and waiter stations (children of "WorkerPos"
 /// and "WaiterPos", shown once staffed) and the staff running at them. Staff indices run across
 /// worlds: world w's start at w * DGame's WorkerMax (cooks) or WaiterMax (waiters).
+/// The collections are made in Awake, so a copy of the prefab never shares its prefab's.
 /// </summary>
 public class Restaurant : MonoBehaviour
 {
-    private readonly Dictionary<int, WorkerProxy> workerDic = new Dictionary<int, WorkerProxy>();
-    private readonly Dictionary<int, WaiterProxy> waiterDic = new Dictionary<int, WaiterProxy>();
+    /// <summary>
+    /// Seconds a cook takes to cook one piece.
+    /// </summary>
+    private const float COOK_TIME = 3f;
 
-    public int worldIndex { get; private set; }
+    private float cookTimer;
 
-    public RestaurantInfo info { get; private set; }
+    private Dictionary<int, WorkerProxy> workerDic;
+    private Dictionary<int, WaiterProxy> waiterDic;
 
-    public List<Transform> workerPosList { get; } = new List<Transform>();
+    /// <summary>
+    /// The scene shows the current world's restaurant.
+    /// </summary>
+    public int worldIndex
+    {
+        get { return GameMgr.Instance.AtWorld; }
+    }
 
-    public List<Transform> waiterPosList { get; } = new List<Transform>();
+    public RestaurantInfo info
+    {
+        get { return RestaurantMgr.Instance.GetInfo(worldIndex); }
+    }
+
+    public List<Transform> workerPosList { get; private set; }
+
+    public List<Transform> waiterPosList { get; private set; }
 
     public bool IsOpen
     {
@@ -34,14 +51,37 @@ public class Restaurant : MonoBehaviour
 
     private void Awake()
     {
-        worldIndex = GameMgr.Instance.AtWorld;
-        info = RestaurantMgr.Instance.GetInfo(worldIndex);
+        workerDic = new Dictionary<int, WorkerProxy>();
+        waiterDic = new Dictionary<int, WaiterProxy>();
+        workerPosList = new List<Transform>();
+        waiterPosList = new List<Transform>();
         AddPos(transform.Find("WorkerPos"), workerPosList);
         AddPos(transform.Find("WaiterPos"), waiterPosList);
         // Each waiter station is a free service point until a waiter takes it.
         foreach (Transform pos in waiterPosList)
         {
             ClientMgr.Instance.AddClient(pos.position, pos.position);
+        }
+    }
+
+    /// <summary>
+    /// Every COOK_TIME seconds each cook puts a cooked piece on the belt while it has room; waiters take them from there.
+    /// </summary>
+    private void Update()
+    {
+        cookTimer += Time.deltaTime;
+        if (cookTimer < COOK_TIME)
+        {
+            return;
+        }
+        cookTimer = 0;
+        foreach (WorkerProxy worker in workerDic.Values)
+        {
+            if (worker != null && GameMgr.Instance.factoryInfo.CheckSaveMax(true))
+            {
+                GameMgr.Instance.factoryInfo.AddSaveCapacity(true, worker.transform);
+                worker.SetPutMeat();
+            }
         }
     }
 

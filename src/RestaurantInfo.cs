@@ -47,6 +47,20 @@ public class RestaurantInfo
         get { return Math.Round(GetValue("waiterCost") * Math.Pow(GetValue("waiterGrowth"), waiterlevel - 1)); }
     }
 
+    /// <summary>
+    /// Opens the restaurant; the staff hear of it and come to work.
+    /// </summary>
+    public void Unlock()
+    {
+        PlayerPrefs.SetInt(GetKey(UNLOCK), 1);
+        EventMgr.Instance.Fire(EventID.RESTAURANT_UNLOCK);
+    }
+
+    public void UpgradeWaiter()
+    {
+        PlayerPrefs.SetInt(GetKey(WAITER_LEVEL), waiterlevel + 1);
+    }
+
     private double GetValue(string key)
     {
         return double.Parse(Utils.GetConfig("restaurant")[key], CultureInfo.InvariantCulture);

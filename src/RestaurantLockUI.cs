@@ -67,6 +67,19 @@ public class RestaurantLockUI
     //响应解锁按钮，尝试解锁
     private void TryUnlock()
     {
+        if (CurrencyMgr.Instance.Gold < info.unlock)
+        {
+            FSGameTip.GetInstance().ShowTip(MsgType.NoMoney);
+            return;
+        }
+        if (!GameMgr.Instance.factoryInfo.CheckRestaurantCanUnlock())
+        {
+            FSGameTip.GetInstance().ShowTip(MsgType.NotUnlockRestaurant);
+            return;
+        }
+        CurrencyMgr.Instance.Gold -= info.unlock;
+        info.Unlock();
+        Clear();
     }
 
     //刷新解锁费用

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.AI;
 
@@ -10,6 +11,7 @@ public class WaiterProxy : MonoBehaviour
 		this.state = WorkerState.IDLE;
 		this.anim = base.GetComponentInChildren<Animator>();
 		this.nav = base.GetComponent<NavMeshAgent>();
+		this.flyPoint = base.transform.Find("flyPoint");
 	}
 
 	public void Recycle()
@@ -51,6 +53,10 @@ public class WaiterProxy : MonoBehaviour
 	{
 		if (this.navTarget == null)
 		{
+			if (this.IsWaitCustomerWaiter() && !this.IsCoroutine && CustomerMgr.Instance.GetCustomer() != null)
+			{
+				base.StartCoroutine(this.Serve(CustomerMgr.Instance.GetCustomer()));
+			}
 			return;
 		}
 		base.transform.position = this.navTarget.transform.position + Vector3.up * 0.25f;
@@ -128,6 +134,7 @@ public class WaiterProxy : MonoBehaviour
 	public WaiterProxy Setup(WaypointContent target, float speed, CustomerProxy customer, Transform navTarget, WaiterAgent agent)
 	{
 		this.Target = target;
+		this.maxCapacity = 1;
 		this.nav.speed *= speed;
 		this.targetCustomer = customer;
 		if (customer != null)
@@ -162,6 +169,39 @@ public class WaiterProxy : MonoBehaviour
 		{
 			this.agent.MoveTo(this.Target.waitPos);
 		}
+	}
+
+	/// <summary>
+	/// Restaurant waiter: takes the customer's order, waits at the belt for cooked goods (flown to
+	/// it), carries them to the customer's seat and serves the dish from its tray, then goes back.
+	/// </summary>
+	private IEnumerator Serve(CustomerProxy customer)
+	{
+		this.IsCoroutine = true;
+		this.targetCustomer = customer;
+		customer.curWaiterCount++;
+		customer.SetService();
+		customer.SwitchState(CustomerState.WaitFood);
+		this.goodsImage = customer.needItemSprite;
+		GameMgr.Instance.factoryInfo.AddWait(true, null, this);
+		while (this.curCapacity <= 0)
+		{
+			GameMgr.Instance.factoryInfo.CheckCookedWait();
+			yield return null;
+		}
+		ItemFlyProxy itemFly = Object.FindObjectOfType<ItemFlyProxy>();
+		itemFly.FlyTo(MeatMgr.Instance.beginPos, this, 1);
+		this.state = WorkerState.MOVEING;
+		this.agent.MoveTo(customer.GetTargetNavPoint().position);
+		yield return new WaitWhile(() => this.state == WorkerState.MOVEING);
+		itemFly.FlyToTable(this.flyPoint.position, customer.GetFoodPoint(), customer);
+		this.AddCapacity(false);
+		customer.SetEatTarget(base.GetComponentInChildren<ProductionProxy>(true));
+		customer.SwitchState(CustomerState.Eat);
+		customer.curWaiterCount--;
+		this.targetCustomer = null;
+		this.IsCoroutine = false;
+		this.InitData();
 	}
 
 	public void Destory()

@@ -56,7 +56,16 @@ public class WaiterUI
     //尝试升级侍者
     private void TryUpgrade()
     {
-
+        if (CurrencyMgr.Instance.Gold < info.waitupgradecost)
+        {
+            FSGameTip.GetInstance().ShowTip(MsgType.NoMoney);
+            return;
+        }
+        CurrencyMgr.Instance.Gold -= info.waitupgradecost;
+        info.UpgradeWaiter();
+        Refresh();
+        upgradeFX.gameObject.SetActive(true);
+        upgradeFX.Play();
     }
 
     //关闭信息界面

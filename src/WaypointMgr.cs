@@ -8,11 +8,6 @@ public class WaypointMgr : Singleton<WaypointMgr>
 {
     private readonly List<WaypointContent> waypointList = new List<WaypointContent>();
 
-    public int Count
-    {
-        get { return waypointList.Count; }
-    }
-
     public void AddWaypoint(WaypointContent waypoint)
     {
         waypointList.Add(waypoint);

@@ -92,6 +92,7 @@ public class WorkerMgr : Singleton<WorkerMgr>
     {
         workerList.Clear();
         waiterList.Clear();
+        ClientMgr.Instance.Clear();
 
         // 清理消息
         ClearMsg();
@@ -234,6 +235,10 @@ public class WorkerMgr : Singleton<WorkerMgr>
     /// </summary>
     private void RefreshWorld(object[] _objs)
     {
+        // The new world's saved counts.
+        WorkerCount = PlayerPrefs.GetInt(GetKey(WORKER_COUNT), 1);
+        WaiterCount = PlayerPrefs.GetInt(GetKey(WAITER_COUNT), 1);
+
         // Walks from the end of the list down to the allowed count, tearing down surplus waiters
         // and returning their waypoint and client slot first.
         for (int i = waiterList.Count - 1; i >= GameMgr.Instance.AtWorld * DGame.Instance.Upgrade.WaiterMax + WaiterCount; i--)
@@ -243,6 +248,7 @@ public class WorkerMgr : Singleton<WorkerMgr>
             ClientMgr.Instance.AddClient(waiterList[i].transform.position, waiterList[i].Target.waitPos);
 
             waiterList[i].Destory();
+            waiterList.RemoveAt(i);
         }
 
         // 服务员闲置移动
@@ -278,6 +284,7 @@ public class WorkerMgr : Singleton<WorkerMgr>
             EventMgr.Instance.Fire(EventID.HIDE_MONEY_VIEW);
 
             workerList[i].Destory();
+            workerList.RemoveAt(i);
         }
 
         // 员工闲置移动
@@ -333,10 +340,10 @@ public class WorkerMgr : Singleton<WorkerMgr>
     /// </summary>
     private void WorkerMove(object[] _objs)
     {
-        // Payload is two cook indices: the first takes the second's target and the second is left
-        // without one.
+        // Payload is two cook indices: the two swap their targets.
+        WaypointContent first = workerList[(int)_objs[0]].Target;
         workerList[(int)_objs[0]].SetTarget(workerList[(int)_objs[1]].Target);
-        workerList[(int)_objs[1]].SetTarget(null);
+        workerList[(int)_objs[1]].SetTarget(first);
 
         // Any WorkerProxy in the payload is added to the list when it has no target and removed
         // when it has one.
@@ -469,9 +476,9 @@ public class WorkerMgr : Singleton<WorkerMgr>
             nav.acceleration = 200f;
 
             // The worker type and the position slot both use the list count before Add, so list
-            // order matches restaurant slots.
+            // order matches restaurant slots; more cooks than stations share them in turn.
             WorkerProxy newWorker = newNew.AddComponent<WorkerProxy>().Setup(WorkerProxy.GetWorkerType(workerList.Count),
-                restaurant.workerPosList[workerList.Count], 1f, newAgent);
+                restaurant.workerPosList[workerList.Count % restaurant.workerPosList.Count], 1f, newAgent);
             restaurant.RunWorker(workerList.Count, newWorker);
             workerList.Add(newWorker);
 
@@ -510,11 +517,11 @@ public class WorkerMgr : Singleton<WorkerMgr>
     }
 
     /// <summary>
-    /// Staff points taken in the restaurant's nav graph.
+    /// Staff slots of the nav graph that the worlds before this one take: this world's staff come after them.
     /// </summary>
     private int GetGraphSlotCount()
     {
-        return WaypointMgr.Instance.Count;
+        return GameMgr.Instance.AtWorld * DGame.Instance.Upgrade.WorkerMax;
     }
 
     /// <summary>

@@ -295,6 +295,7 @@ public class WorkerProxy : MonoBehaviour
 	public WorkerProxy Setup(int workerType, Transform pos, float speed, WorkerAgent agent)
 	{
 		this.agent = agent;
+		this.flyPoint = base.transform.Find("flyPoint");
 		this.Target = new WaypointContent(pos.position, pos.position);
 		this.anim.SetInteger("WorkerType", workerType);
 		this.anim.speed = speed;
@@ -306,9 +307,16 @@ public class WorkerProxy : MonoBehaviour
 	/// </summary>
 	public WaypointContent Target { get; private set; }
 
+	/// <summary>
+	/// The cook walks to its new work point; with none it stays where it is.
+	/// </summary>
 	public void SetTarget(WaypointContent target)
 	{
 		this.Target = target;
+		if (target != null)
+		{
+			this.agent.MoveTo(target.stoolPos);
+		}
 	}
 
 	/// <summary>

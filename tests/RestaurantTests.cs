@@ -1,0 +1,198 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class RestaurantTests : GameTest
+{
+    private static CustomerProxy[] Customers(CustomerState state)
+    {
+        return Object.FindObjectsOfType<CustomerProxy>().Where(c => c.state == state).ToArray();
+    }
+
+    private static void RunUntil(System.Func<bool> done)
+    {
+        for (float t = 0; !done(); t += 0.05f)
+        {
+            Assert.True(t < 30, "timed out");
+            Host.Tick(0.05f);
+        }
+    }
+
+    private void Open()
+    {
+        PlayerPrefs.SetInt("RESTAURANT_UNLOCK_0", 1);
+        Restart();
+    }
+
+    /// <summary>
+    /// Runs until the waiter takes a customer's order, hands the waiter a cooked piece when the belt has not
+    /// (the belt's part), and runs until that customer has eaten, checking the coins it pays.
+    /// </summary>
+    private CustomerProxy ServedCustomer()
+    {
+        Open();
+        RunUntil(() => Customers(CustomerState.WaitFood).Length > 0);
+        CustomerProxy customer = Customers(CustomerState.WaitFood)[0];
+        WaiterProxy waiter = Object.FindObjectOfType<WaiterProxy>();
+        if (waiter.curCapacity == 0) waiter.AddCapacity(true);
+        double gold = 0;
+        RunUntil(() =>
+        {
+            bool done = customer.state == CustomerState.WaitGetGain;
+            gold = done ? gold : CurrencyMgr.Instance.Gold;
+            return done;
+        });
+        Assert.Equal(gold + 20, CurrencyMgr.Instance.Gold);
+        return customer;
+    }
+
+    [Fact]
+    public void UnlockOpensTheRestaurantOnceTheFactoryAllowsAndGoldSuffices()
+    {
+        RestaurantInfo info = RestaurantMgr.Instance.GetInfo(0);
+        Assert.Equal("5000", TextAt("Canvas/RestaurantLockUI/Unlock/Cost"));
+        CurrencyMgr.Instance.Gold = 4999;
+        Tap("Canvas/RestaurantLockUI/Unlock");
+        Assert.Equal("Not enough gold", TextAt("Canvas/TopDataWindow/Tip"));
+        Assert.False(info.IsUnlock);
+
+        CurrencyMgr.Instance.Gold = 6000;
+        game.factoryInfo.UnlockFloor(1);
+        bool allowed = game.factoryInfo.CheckRestaurantCanUnlock();
+        Tap("Canvas/RestaurantLockUI/Unlock");
+        Host.Run(0.1f);
+        // The factory decides: either the restaurant opens, is paid and gets its waiters, or the tip says why not.
+        Assert.Equal(allowed, info.IsUnlock);
+        Assert.Equal(allowed ? 1000 : 6000, CurrencyMgr.Instance.Gold);
+        Assert.Equal(allowed ? 1 : 0, Object.FindObjectsOfType<WaiterProxy>().Length);
+        Assert.Equal(!allowed, Find("Canvas/RestaurantLockUI").activeSelf);
+        Assert.Equal(!allowed, TextAt("Canvas/TopDataWindow/Tip") == "Grow the factory to open the restaurant");
+    }
+
+    [Fact]
+    public void WaiterUpgradePaysRaisesTheSavedLevelAndRefusesWhenShort()
+    {
+        Assert.Equal("1", TextAt("Canvas/WaiterUI/Icon/Level"));
+        CurrencyMgr.Instance.Gold = 250;
+        Tap("Canvas/WaiterUI/Upgrade");
+        Assert.Equal(50, CurrencyMgr.Instance.Gold);
+        Assert.Equal("LV.2", TextAt("Canvas/WaiterUI/Icon/Level"));
+        Assert.Equal("230", TextAt("Canvas/WaiterUI/Upgrade/Cost"));
+        Tap("Canvas/WaiterUI/Upgrade");
+        Assert.Equal(50, CurrencyMgr.Instance.Gold);
+        Assert.Equal("Not enough gold", TextAt("Canvas/TopDataWindow/Tip"));
+        Restart();
+        Assert.Equal("2", TextAt("Canvas/WaiterUI/Icon/Level"));
+    }
+
+    [Fact]
+    public void CustomersSpawnEveryIntervalUpToTheSeatLimitWhichAnUnlockedSeatRaises()
+    {
+        Facade.SendNotification(MsgDefine.CUSTOMER_REFRESH_DURATION, 3f);
+        Host.Run(4.5f);
+        Assert.Equal(5, CustomerMgr.Instance.createCount);
+        Host.Run(20);
+        Assert.Equal(10, CustomerMgr.Instance.createCount);
+        Assert.Equal(10, Object.FindObjectsOfType<CustomerProxy>().Length);
+        Facade.SendNotification(MsgDefine.CUSTOMER_UNLOCK_SEAT);
+        Host.Run(1.5f);
+        Assert.Equal(11, Object.FindObjectsOfType<CustomerProxy>().Length);
+    }
+
+    [Fact]
+    public void CustomerEatsPaysWaitsForItsDiamondThenLeavesAndFreesItsSeat()
+    {
+        CustomerProxy customer = ServedCustomer();
+        Transform seat = customer.GetTargetNavPoint();
+        Assert.Equal(Vector3.one, customer.transform.Find("DiamondCount/btn").localScale);
+        double diamond = CurrencyMgr.Instance.Diamond;
+        int count = CustomerMgr.Instance.createCount;
+        Host.Click(customer.transform.Find("DiamondCount/btn").gameObject);
+        Assert.Equal(diamond + 1, CurrencyMgr.Instance.Diamond);
+        Assert.False(customer.gameObject.activeSelf);
+        Assert.False(seat.GetComponent<SeatView>().hasGuest);
+        Assert.Equal(count - 1, CustomerMgr.Instance.createCount);
+        Host.Run(3.1f);
+        Assert.Equal(count, CustomerMgr.Instance.createCount);
+    }
+
+    [Fact]
+    public void TapOnTheCustomerCollectsItsDiamond()
+    {
+        CustomerProxy customer = ServedCustomer();
+        double diamond = CurrencyMgr.Instance.Diamond;
+        Assert.True(Host.Click(customer.gameObject));
+        Assert.Equal(diamond + 1, CurrencyMgr.Instance.Diamond);
+        Assert.Equal(CustomerState.None, customer.state);
+    }
+
+    [Fact]
+    public void DoorOpensOnTheFirstEntryAndClosesWhenTheLastOneLeaves()
+    {
+        DoorProxy door = Object.FindObjectOfType<DoorProxy>();
+        RunUntil(() => Customers(CustomerState.Idle).Length > 0);
+        CustomerProxy inside = Customers(CustomerState.Idle)[0];
+        Vector3 outside = inside.transform.position;
+        Assert.False(door.isOpen);
+        RunUntil(() => door.isOpen);
+        inside.transform.position = door.transform.position;
+        Host.Run(1.5f);
+        Assert.True(door.isOpen);
+        inside.transform.position = outside;
+        Host.Tick(0.05f);
+        Assert.False(door.isOpen);
+    }
+
+    [Fact]
+    public void StaffComeToTheSavedCountsSwapFightAndSurplusGoesOnRefresh()
+    {
+        PlayerPrefs.SetInt("Staff_WORKER_COUNT_0", 3);
+        Open();
+        Host.Run(4);
+        WorkerProxy[] cooks = Object.FindObjectsOfType<WorkerProxy>();
+        Assert.Equal(new[] { 8f, 10f, 12f }, cooks.Select(c => c.transform.position.x));
+        MsgCenter.SendMsg(EventID.WORKER_MOVE, 0, 1);
+        Host.Run(2);
+        Assert.Equal(new[] { 10f, 8f, 12f }, cooks.Select(c => c.transform.position.x));
+        MsgCenter.SendMsg(EventID.ROBBER_ATTACK_MANAGER, null);
+        Assert.True(game.IsFight);
+        Assert.True(cooks[0].GetComponentInChildren<Animator>().GetBool("Fight"));
+
+        MsgCenter.SendMsg(EventID.WAITER_UPDATE, null);
+        Host.Run(0.1f);
+        Assert.Equal(Mathf.CeilToInt(UpgradeMgr.Instance.GetValue(UsingType.Waiter, UpgradeType.Count)) + 1,
+            Object.FindObjectsOfType<WaiterProxy>().Length);
+        PlayerPrefs.SetInt("Staff_WORKER_COUNT_0", 1);
+        MsgCenter.SendMsg(MsgDefine.REFRESH_WORLD, null);
+        Host.Run(0.1f);
+        Assert.Single(Object.FindObjectsOfType<WorkerProxy>());
+    }
+
+    [Fact]
+    public void BreederWalksItsWaypointsThenStopsAtTheIndicatorTarget()
+    {
+        Transform breeder = Find("World/Restaurant/Breeder/Man").transform;
+        Host.Run(8);
+        Transform target = Find("World/Restaurant/Breeder/Indicators").transform.Cast<Transform>().Single(t => t.gameObject.activeSelf);
+        Assert.Equal(target.position, breeder.position);
+        Host.Run(2);
+        Assert.Equal(target.position, breeder.position);
+    }
+
+    [Fact]
+    public void ItemIconsFlyToACookAWaiterAndATableThenVanish()
+    {
+        Open();
+        Host.Run(1);
+        ItemFlyProxy itemFly = Object.FindObjectOfType<ItemFlyProxy>();
+        CustomerProxy customer = Object.FindObjectOfType<CustomerProxy>();
+        itemFly.FlyTo(Vector3.zero, Object.FindObjectOfType<WorkerProxy>(), 2);
+        itemFly.FlyTo(Vector3.zero, Object.FindObjectOfType<WaiterProxy>(), 1);
+        itemFly.FlyToTable(Vector3.zero, customer.GetFoodPoint(), customer);
+        Assert.Equal(4, itemFly.transform.childCount);
+        Host.Run(0.7f);
+        Assert.Equal(0, itemFly.transform.childCount);
+        Assert.Equal("Burger", customer.GetFoodPoint().GetComponent<Image>().sprite.name);
+    }
+}
