@@ -47,7 +47,7 @@ public class WaiterProxy : MonoBehaviour
 	/// Keeps the body 0.25 above navTarget each frame. While moving, it goes into WAITING either
 	/// when it is within 5 of the set point with at least 5 waiters already at the customer, or
 	/// when it is within 0.1 of the point. A restaurant waiter has no navTarget: its WaiterAgent
-	/// walks it.
+	/// walks it, and it serves the next seated customer.
 	/// </summary>
 	private void Update()
 	{
