@@ -457,7 +457,9 @@ public class CustomerProxy : MonoBehaviour
       
         // The coin reward is re-read from config on every payment, so changes to "1" apply
         // immediately.
-        CurrencyMgr.Instance.Gold += int.Parse(Utils.GetConfig("numericValues")["1"]);
+        int coin = int.Parse(Utils.GetConfig("numericValues")["1"]);
+        CurrencyMgr.Instance.Gold += coin;
+        MsgCenter.SendMsg("Show_Fly_Coin", Camera.main.WorldToScreenPoint(moneyPoint.position), coin);
 
     }
 

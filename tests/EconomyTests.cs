@@ -10,7 +10,6 @@ public class EconomyTests : GameTest
     {
         CurrencyMgr.Instance.Gold = 500.5;
         UserInfo.diamond -= 3;
-        game.IsNewWorld = true; // a world just bought: its staff come later
         game.ChangeWorld(1);
         Host.Run(1);
         Assert.Equal(10000, CurrencyMgr.Instance.Gold);
@@ -20,7 +19,6 @@ public class EconomyTests : GameTest
         Restart();
         Host.Run(1);
         Assert.Equal("42", TextAt(COIN));
-        game.IsNewWorld = true;
         game.ChangeWorld(0);
         Assert.Equal(500.5, CurrencyMgr.Instance.Gold);
         Assert.Equal(9997, CurrencyMgr.Instance.Diamond);
