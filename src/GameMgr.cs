@@ -156,6 +156,37 @@ public class GameMgr : SingletonMonoBehavior<GameMgr>
     /// </summary>
     private void BuildTrucks()
     {
+        ServingManagers serving = ServingManagers.current;
+        serving.Clear();
+        Transform trucks = serving.transform.Find("Truck");
+        Transform rows = UICtrl.Root.Find("TopDataWindow/TopInfo/Top/CarContent/CarLayout/Scroll View/Viewport/Content");
+        MainModel model = MainModel.Instance;
+        model.waiterStartPointList.Clear();
+        model.waiterEndPointList.Clear();
+        Transform hands = serving.transform.Find("Hands");
+        model.selectWaiterHand = new Transform[hands.childCount];
+        for (int i = 0; i < hands.childCount; i++)
+        {
+            model.selectWaiterHand[i] = hands.GetChild(i);
+        }
+        model.productionServingEntrance = new GameObject[] { serving.transform.Find("Entrance").gameObject };
+        for (int i = 0; i < trucks.childCount; i++)
+        {
+            Transform truck = trucks.GetChild(i);
+            TruckInfo info = new TruckInfo(i, AtWorld, int.Parse(Utils.GetConfig("truck")["capacity"]) * (i + 1),
+                int.Parse(Utils.GetConfig("truck")["maxLevel"]));
+            TruckView view = new TruckView();
+            view.SetData(truck.gameObject, info);
+            WorkerUI row = new WorkerUI();
+            row.SetData(rows.Find((i + 1).ToString()).gameObject, info);
+            row.Refresh();
+            info.refreshActon += row.Refresh;
+            model.waiterStartPointList.Add(truck.Find("StartPoint"));
+            model.waiterEndPointList.Add(view.GetSubmitPoint());
+            serving.AddTruck(info, view, row);
+        }
+        factoryInfo.createAction -= serving.AddGoods;
+        factoryInfo.createAction += serving.AddGoods;
     }
 
     /// <summary>

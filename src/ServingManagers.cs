@@ -31,10 +31,82 @@ public class ServingManagers : MonoBehaviour
     /// </summary>
     public int backCount { get; private set; }
 
+    /// <summary>
+    /// The current world's truck views and worker rows, dropped when the world is built again.
+    /// </summary>
+    private List<TruckView> viewList = new List<TruckView>();
+    private List<WorkerUI> rowList = new List<WorkerUI>();
+
     private void Awake()
     {
         current = this;
         waiterHandRoot = transform.Find("HandRoot");
+    }
+
+    /// <summary>
+    /// A truck of the current world: an unlocked truck has its delivery worker, a locked one gets it when it
+    /// unlocks.
+    /// </summary>
+    public void AddTruck(TruckInfo truck, TruckView view, WorkerUI row)
+    {
+        viewList.Add(view);
+        rowList.Add(row);
+        truck.unlockAction += () => CreateWorker(truck);
+        if (truck.State == UnlockState.Unlock)
+        {
+            CreateWorker(truck);
+        }
+    }
+
+    private void CreateWorker(TruckInfo truck)
+    {
+        WorkerProxy worker = ObjectPool.Instance<WorkerProxy>().Get(transform);
+        workerQueue.Add(worker);
+        worker.Create(truck);
+    }
+
+    /// <summary>
+    /// One piece from the factory: the first worker waiting at its start point loads it, and goes up once
+    /// full.
+    /// </summary>
+    public void AddGoods()
+    {
+        foreach (WorkerProxy worker in workerQueue)
+        {
+            if (worker.state == WorkerState.IDLE && worker.CheckSpace() > 0)
+            {
+                worker.AddCapacity(true);
+                worker.RefreshHand();
+                if (worker.CheckSpace() <= 0)
+                {
+                    worker.SwitchState(WorkerState.UP);
+                }
+                return;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Drops the world's workers, helper hands, trucks and rows.
+    /// </summary>
+    public void Clear()
+    {
+        foreach (WorkerProxy worker in workerQueue.ToArray())
+        {
+            worker.Recycle();
+        }
+        foreach (CaptainInfo hand in waiterHandMap.Values)
+        {
+            Destroy(hand.captain.gameObject);
+        }
+        waiterHandMap.Clear();
+        for (int i = 0; i < viewList.Count; i++)
+        {
+            viewList[i].Clear();
+            rowList[i].Clear();
+        }
+        viewList.Clear();
+        rowList.Clear();
     }
 
     /// <summary>

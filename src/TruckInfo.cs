@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
 /// Holds one truck's unlock state, level and current load. Views react through the three actions
@@ -13,6 +14,16 @@ public class TruckInfo
     private int maxLevel;
 
     /// <summary>
+    /// Unlock price of truck 1; truck n costs n times as much.
+    /// </summary>
+    private const double BASE_UNLOCK_COST = 2000;
+    /// <summary>
+    /// Upgrade price at level 1, times (index + 1); it grows by UPGRADE_GROWTH a level.
+    /// </summary>
+    private const double BASE_UPGRADE_COST = 100;
+    private const double UPGRADE_GROWTH = 1.2;
+
+    /// <summary>
     /// Key name for the saved unlock state. Renaming it changes the stored key.
     /// </summary>
     private const string UNLOCK_STATE = "UNLOCK_STATE";
@@ -20,7 +31,7 @@ public class TruckInfo
     public UnlockState State
     {
         get { return m_state; }
-        set { m_state = value; }
+        set { m_state = value; PlayerPrefs.SetInt(GetKey(UNLOCK_STATE), (int)value); }
     }
 
     /// <summary>
@@ -31,7 +42,7 @@ public class TruckInfo
     public int Level
     {
         get { return m_level; }
-        set { m_level = value; }
+        set { m_level = value; PlayerPrefs.SetInt(GetKey(LEVEL), value); }
     }
     /// <summary>
     /// Current load, kept next to maxCapacity so the free space is the gap between the two.
@@ -51,84 +62,162 @@ public class TruckInfo
     /// <summary>
     /// Workers queued at this truck, kept in arrival order.
     /// </summary>
-    private List<WorkerProxy> waitList;
+    private List<WorkerProxy> waitList = new List<WorkerProxy>();
+
+    /// <summary>
+    /// Truck 0 starts unlocked; every truck starts at level 1 and waits at the dock.
+    /// </summary>
+    public TruckInfo(int truckIndex, int worldIndex, int baseCapacity, int maxLevel)
+    {
+        this.truckIndex = truckIndex;
+        this.worldIndex = worldIndex;
+        this.baseCapacity = baseCapacity;
+        this.maxLevel = maxLevel;
+        m_state = (UnlockState)PlayerPrefs.GetInt(GetKey(UNLOCK_STATE), truckIndex == 0 ? (int)UnlockState.Unlock : (int)UnlockState.Lock);
+        m_level = PlayerPrefs.GetInt(GetKey(LEVEL), 1);
+        canSubmit = true;
+        RefreshData();
+    }
 
     private void RefreshData()
     {
+        // One more place a level: level 1 holds baseCapacity.
+        maxCapacity = baseCapacity + Level - 1;
     }
 
+    /// <summary>
+    /// Per world and truck, e.g. world 1 truck 2 gives "1_2_LEVEL".
+    /// </summary>
     private string GetKey(string key)
     {
-        return null;
+        return worldIndex + "_" + truckIndex + "_" + key;
     }
 
     public void Clear()
     {
+        unlockAction = null;
+        refreshActon = null;
+        moveAction = null;
+        waitList.Clear();
     }
 
     public bool CheckMax()
     {
-        return default;
+        return Level >= maxLevel;
     }
 
     public bool CheckCanUnlock()
     {
-        return default;
+        return State == UnlockState.Lock && CurrencyMgr.Instance.Gold >= GetUnlockCost();
     }
 
     public double GetUnlockCost()
     {
-        return default;
+        return BASE_UNLOCK_COST * truckIndex;
     }
 
     public double GetUpgradeCost()
     {
-        return default;
+        return System.Math.Round(BASE_UPGRADE_COST * (truckIndex + 1) * System.Math.Pow(UPGRADE_GROWTH, Level - 1));
     }
 
     public void Unlock()
     {
+        if (!CheckCanUnlock())
+            return;
+
+        CurrencyMgr.Instance.Gold -= GetUnlockCost();
+        State = UnlockState.Unlock;
+        MissionMgr.Instance.CheckAddMissionCount(MissionType.UnlockCar, 1);
+        unlockAction?.Invoke();
     }
 
     public bool CheckCanUpgrade()
     {
-        return default;
+        return !CheckMax() && CurrencyMgr.Instance.Gold >= GetUpgradeCost();
     }
 
     public void SetCanSubmit(bool enable)
     {
+        canSubmit = enable;
     }
 
     public void ClearCapacity()
     {
+        curCapacity = 0;
+        refreshActon?.Invoke();
     }
 
+    /// <summary>
+    /// The one payer of a truck upgrade: it takes the current level's price from the wallet.
+    /// </summary>
     public void Upgrade()
     {
+        if (!CheckCanUpgrade())
+            return;
+
+        CurrencyMgr.Instance.Gold -= GetUpgradeCost();
+        Level++;
+        RefreshData();
+        MissionMgr.Instance.CheckAddMissionCount(MissionType.UpgradeCar, 1);
+        refreshActon?.Invoke();
     }
 
+    /// <summary>
+    /// Back at the dock: the workers in line hand over their loads.
+    /// </summary>
     public void SetToWait()
     {
+        canSubmit = true;
+        CheckWait();
     }
 
     public void AddWait(WorkerProxy target)
     {
+        waitList.Add(target);
+        CheckWait();
     }
 
     public void RemoveWait(WorkerProxy target)
     {
+        waitList.Remove(target);
     }
 
+    /// <summary>
+    /// While the truck is at the dock and has room, the first worker in line hands over one piece at a
+    /// time; an emptied worker leaves the line and flies back down.
+    /// </summary>
     private void CheckWait()
     {
+        while (canSubmit && waitList.Count > 0 && GetSpace() > 0)
+        {
+            WorkerProxy worker = waitList[0];
+            worker.AddCapacity(false);
+            AddCapacity(1);
+            if (worker.curCapacity <= 0)
+            {
+                waitList.RemoveAt(0);
+                worker.RefreshHand();
+                worker.SwitchState(WorkerState.DOWN);
+            }
+        }
     }
 
     public int GetSpace()
     {
-        return default;
+        return maxCapacity - curCapacity;
     }
 
+    /// <summary>
+    /// Full, the truck drives off (moveAction).
+    /// </summary>
     public void AddCapacity(int count)
     {
+        curCapacity += count;
+        refreshActon?.Invoke();
+        if (GetSpace() <= 0)
+        {
+            moveAction?.Invoke();
+        }
     }
 }

@@ -25,7 +25,9 @@ public class WorkerProxy : MonoBehaviour
 		}
 		ServingManagers.current.UploadData(this);
 		ObjectPool.Instance<WorkerProxy>().Recycle(this);
-		this.SwitchState(WorkerState.MOVEING);
+		this.state = WorkerState.IDLE;
+		base.transform.DOKill(false);
+		base.transform.Find("[MESH]").DOKill(false);
 		for (int i = 0; i < ServingManagers.current.workerQueue.Count; i++)
 		{
 			if (ServingManagers.current.workerQueue[i] == this)
@@ -48,24 +50,53 @@ public class WorkerProxy : MonoBehaviour
 
 	public void RefreshData()
 	{
-		// The start point is chosen before curCapacity is set to zero, so the index is the old
-		// capacity. It must be within waiterStartPointList.
-		base.transform.localPosition = MainModel.Instance.waiterStartPointList[this.curCapacity].localPosition;
-		base.transform.localRotation = MainModel.Instance.waiterStartPointList[this.curCapacity].localRotation;
+		// Start and end points are kept per truck, at the truck's index.
+		base.transform.localPosition = MainModel.Instance.waiterStartPointList[this.targetTruck.truckIndex].localPosition;
+		base.transform.localRotation = MainModel.Instance.waiterStartPointList[this.targetTruck.truckIndex].localRotation;
 		this.speedUpTrail.SetActive(false);
 		this.anim.SetFloat("MoveSpeed", 1.5f);
 		this.SwitchState(WorkerState.MOVEING);
 		this.curCapacity = 0;
 	}
 
-	public void Create()
+	/// <summary>
+	/// Delivery worker for that truck: it starts empty at the truck's start point.
+	/// </summary>
+	public void Create(TruckInfo truck)
 	{
+		this.targetTruck = truck;
+		this.speedUpTrail = base.transform.Find("speedUpTrail").gameObject;
+		this.flyPoint = base.transform.Find("flyPoint");
+		this.maxCapacity = int.Parse(Utils.GetConfig("truck")["workerCapacity"]);
+		this.CheckHand();
 		this.RefreshHand();
+		this.RefreshData();
 	}
 
+	/// <summary>
+	/// A move ends at the start point: with a load the worker sets down at its end point, empty it
+	/// waits there to be loaded.
+	/// </summary>
 	public void StartMove()
 	{
-		this.SwitchState(WorkerState.MOVEING);
+		if (this.curCapacity > 0)
+		{
+			this.SwitchState(WorkerState.SET);
+			return;
+		}
+		this.CheckHand();
+		this.SwitchState(WorkerState.IDLE);
+	}
+
+	/// <summary>
+	/// Delivery worker: once lifted (UP) or lowered (DOWN), it flies its path.
+	/// </summary>
+	private void Update()
+	{
+		if ((this.state == WorkerState.UP || this.state == WorkerState.DOWN) && !DOTween.IsTweening(base.transform))
+		{
+			this.SwitchState(WorkerState.MOVEING);
+		}
 	}
 
 	/// <summary>
@@ -120,7 +151,7 @@ public class WorkerProxy : MonoBehaviour
 						new Vector3(0f, 12.5f + num3, 61f + num3 * 5f),
 						new Vector3(0f, 12.5f + num3, 75f + num3 * 6f),
 						new Vector3(0f, 12.5f + num3, 92f + num3 * 8f),
-						MainModel.Instance.waiterStartPointList[this.curCapacity].localPosition
+						MainModel.Instance.waiterStartPointList[this.targetTruck.truckIndex].localPosition
 					}, 60f, PathType.Linear, PathMode.Ignore, 10, null).SetEase(Ease.Linear).OnComplete(new TweenCallback(this.StartMove));
 				}
 				else if (this.state == WorkerState.UP)
@@ -140,13 +171,13 @@ public class WorkerProxy : MonoBehaviour
 						new Vector3(0f, 10f + num4, 15f),
 						new Vector3(0f, 10f + num4, 8f + num4),
 						new Vector3(0f, 9f + num4, 1.5f + num4 * 2f),
-						MainModel.Instance.waiterStartPointList[this.curCapacity].localPosition
+						MainModel.Instance.waiterStartPointList[this.targetTruck.truckIndex].localPosition
 					}, 60f, PathType.Linear, PathMode.Ignore, 10, null).SetEase(Ease.Linear).OnComplete(new TweenCallback(this.StartMove));
 				}
 				else
 				{
 					base.transform.DOLocalRotate(new Vector3(0f, 120f, 0f), 0.2f, RotateMode.Fast).SetEase(Ease.Linear);
-					base.transform.DOLocalMove(MainModel.Instance.waiterStartPointList[this.curCapacity].localPosition, 0.2f, false).SetEase(Ease.Linear).OnComplete(new TweenCallback(this.StartMove));
+					base.transform.DOLocalMove(MainModel.Instance.waiterStartPointList[this.targetTruck.truckIndex].localPosition, 0.2f, false).SetEase(Ease.Linear).OnComplete(new TweenCallback(this.StartMove));
 				}
 				this.moveSpeed = 5f;
 				this.speedUpTrail.SetActive(true);
@@ -155,12 +186,12 @@ public class WorkerProxy : MonoBehaviour
 		else if (this.state != WorkerState.SET)
 		{
 			Transform transform = base.transform.Find("[MESH]");
-			// After the hop, the worker snaps to the end point and submits. SubmitFinish sets
-			// state to FINISH, and the line right after it then overwrites that with SET.
+			// After the hop, the worker snaps to the end point and submits. The hop ends after the
+			// last line has set SET, so SubmitFinish leaves the state at FINISH.
 			transform.DOLocalMove(new Vector3(0f, 3f, 0f), 0.05f, false).SetEase(Ease.OutQuart).SetLoops(2, LoopType.Yoyo).OnComplete(delegate
 			{
-				base.transform.localPosition = MainModel.Instance.waiterEndPointList[this.curCapacity].localPosition;
-				base.transform.localRotation = MainModel.Instance.waiterEndPointList[this.curCapacity].localRotation;
+				base.transform.localPosition = MainModel.Instance.waiterEndPointList[this.targetTruck.truckIndex].localPosition;
+				base.transform.localRotation = MainModel.Instance.waiterEndPointList[this.targetTruck.truckIndex].localRotation;
 				this.anim.SetFloat("MoveSpeed", 0f);
 				this.SubmitFinish();
 			});
@@ -272,13 +303,14 @@ public class WorkerProxy : MonoBehaviour
 
 	public void SubmitFinish()
 	{
-		// curCapacity is also the key into workerMap.
-		ServingManagers.current.workerMap.Remove(this.curCapacity);
+		// The truck's index is also the key into workerMap.
+		ServingManagers.current.workerMap.Remove(this.targetTruck.truckIndex);
 		for (int i = 0; i < MainModel.Instance.productionServingEntrance.Length; i++)
 		{
 			MainModel.Instance.productionServingEntrance[i].SetActive(false);
 		}
 		this.state = WorkerState.FINISH;
+		this.targetTruck.AddWait(this);
 	}
 
 	/// <summary>

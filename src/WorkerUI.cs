@@ -60,8 +60,7 @@ public class WorkerUI
 	{
 		if (UserInfo.money >= workerPrice)
 		{
-			// The price is deducted before Upgrade, so the player pays the current level's price.
-			UserInfo.money -= workerPrice;
+			// Upgrade takes the current level's price from the wallet.
 			info.Upgrade();
 			Refresh();
 			MsgCenter.SendMsg("Play_Music_Effect", "UpgradeOK");
@@ -86,7 +85,7 @@ public class WorkerUI
 			}
 			shaUpgrade.effectColor = new Color(1f, 1f, 1f, 1f);
 			shaUpgrade.DOFade(0f, 0.84f).SetUpdate(true);
-			imgUpgrade.DOFade(0f, 0.24f).SetDelay(0.4f).SetUpdate(true);
+			imgUpgrade.DOFade(0f, 0.2f).SetDelay(0.4f).SetUpdate(true);
 			DOTween.To(() => 0f, value =>
 			{ imgUpgrade.color = new Color(1f, 1f, 1f, value); }, 1f, 0f)
 				.SetUpdate(true).SetDelay(0.6f);
@@ -96,7 +95,8 @@ public class WorkerUI
 	// RVA: 0xD0664C Offset: 0xD0664C VA: 0xD0664C
 	public void Clear()
 	{
-		itemGO.transform.Find("backBtn").GetComponent<Button>().onClick.RemoveAllListeners();
+		btnUpgrade.onClick.RemoveAllListeners();
+		btnUpgrade.transform.DOKill(false);
 	}
 
 	// RVA: 0xD06060 Offset: 0xD06060 VA: 0xD06060
