@@ -150,7 +150,7 @@ public class RestaurantTests : GameTest
         PlayerPrefs.SetInt("Staff_WORKER_COUNT_0", 3);
         Open();
         Host.Run(4);
-        WorkerProxy[] cooks = Object.FindObjectsOfType<WorkerProxy>();
+        WorkerProxy[] cooks = Cooks();
         Assert.Equal(new[] { 8f, 10f, 12f }, cooks.Select(c => c.transform.position.x));
         MsgCenter.SendMsg(EventID.WORKER_MOVE, 0, 1);
         Host.Run(2);
@@ -166,7 +166,12 @@ public class RestaurantTests : GameTest
         PlayerPrefs.SetInt("Staff_WORKER_COUNT_0", 1);
         MsgCenter.SendMsg(MsgDefine.REFRESH_WORLD, null);
         Host.Run(0.1f);
-        Assert.Single(Object.FindObjectsOfType<WorkerProxy>());
+        Assert.Single(Cooks());
+    }
+
+    private static WorkerProxy[] Cooks()
+    {
+        return Object.FindObjectsOfType<WorkerProxy>().Where(w => w.name == "Worker").ToArray();
     }
 
     [Fact]

@@ -16,7 +16,7 @@ public class UpgradeTests : GameTest
     [Fact]
     public void UpgradesComeFromTableAndFeedStaffCountsAfterRestart()
     {
-        Assert.Equal(new[] { 26, 3004 }, UpgradeMgr.Instance.GetInfoList(UsingType.Worker).Select(i => i.refUpgrade.Index));
+        Assert.Equal(new[] { 26, 3004, 8243, 3049, 8247 }, UpgradeMgr.Instance.GetInfoList(UsingType.Worker).Select(i => i.refUpgrade.Index));
         Assert.Equal(new[] { 27, 28 }, UpgradeMgr.Instance.GetInfoList(UsingType.Waiter).Select(i => i.refUpgrade.Index));
 
         Cooks.Upgrade(false);
