@@ -4,13 +4,6 @@ using System;
 
 namespace GoogleMobileAds.Api
 {
-    public class InitializationStatus { }
-
-    public static class MobileAds
-    {
-        public static void Initialize(Action<InitializationStatus> initCompleteAction) => initCompleteAction?.Invoke(new InitializationStatus());
-    }
-
     public class AdRequest { }
 
     public class AdError
@@ -25,11 +18,7 @@ namespace GoogleMobileAds.Api
         public LoadAdError(string message) : base(message) { }
     }
 
-    public class Reward
-    {
-        public string Type { get; set; } = "Reward";
-        public double Amount { get; set; } = 1;
-    }
+    public class Reward { }
 
     public class RewardedAd
     {
@@ -48,8 +37,6 @@ namespace GoogleMobileAds.Api
             userRewardEarnedCallback?.Invoke(new Reward());
             OnAdFullScreenContentClosed?.Invoke();
         }
-
-        public void Destroy() => used = true;
     }
 
     public class InterstitialAd { }

@@ -61,8 +61,6 @@ namespace I2.Loc
             set { Load(); current = value; OnLocalizeEvent?.Invoke(); }
         }
 
-        public static List<string> GetAllLanguages() { Load(); return new List<string>(languages); }
-
         // The term's text in the current language; null for an unknown term, like I2.
         public static string GetTranslation(string Term)
         {

@@ -14,42 +14,27 @@ namespace DG.Tweening.Core
 namespace DG.Tweening
 {
     public delegate void TweenCallback();
-    public delegate void TweenCallback<in T>(T value);
 
-    public enum Ease
-    {
-        Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic,
-        InQuart, OutQuart, InOutQuart, InQuint, OutQuint, InOutQuint, InExpo, OutExpo, InOutExpo, InCirc, OutCirc,
-        InOutCirc, InElastic, OutElastic, InOutElastic, InBack, OutBack, InOutBack, InBounce, OutBounce, InOutBounce
-    }
-    public enum LoopType { Restart, Yoyo, Incremental }
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
-    public enum PathType { Linear, CatmullRom }
-    public enum PathMode { Ignore, Full3D, TopDown2D, Sidescroller2D }
-    public enum ShakeRandomnessMode { Full, Harmonic }
+    public enum Ease { Linear, InQuad, OutQuad, OutQuart, InBounce }
+    public enum LoopType { Restart, Yoyo }
+    public enum RotateMode { Fast, LocalAxisAdd }
+    public enum PathType { Linear }
+    public enum PathMode { Ignore, Full3D }
+    public enum ShakeRandomnessMode { Full }
 
     public static class DOTween
     {
         internal static readonly List<Tween> tweens = new List<Tween>();
 
-        static Tweener Make<T>(DOGetter<T> getter, DOSetter<T> setter, T end, float duration, Func<T, T, float, T> lerp, Func<T, T, T> add)
-            => new TweenerCore<T> { getter = getter, setter = setter, end = end, duration = duration, lerp = lerp, add = add };
+        static Tweener Make<T>(DOGetter<T> getter, DOSetter<T> setter, T end, float duration, Func<T, T, float, T> lerp)
+            => new TweenerCore<T> { getter = getter, setter = setter, end = end, duration = duration, lerp = lerp };
 
         public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
-            => Make(getter, setter, endValue, duration, (a, b, t) => a + (b - a) * t, (a, b) => a + b);
-        public static Tweener To(DOGetter<int> getter, DOSetter<int> setter, int endValue, float duration)
-            => Make(getter, setter, endValue, duration, (a, b, t) => (int)Math.Round(a + (b - a) * (double)t), (a, b) => a + b);
+            => Make(getter, setter, endValue, duration, (a, b, t) => a + (b - a) * t);
         public static Tweener To(DOGetter<long> getter, DOSetter<long> setter, long endValue, float duration)
-            => Make(getter, setter, endValue, duration, (a, b, t) => (long)Math.Round(a + (b - a) * (double)t), (a, b) => a + b);
-        public static Tweener To(DOGetter<double> getter, DOSetter<double> setter, double endValue, float duration)
-            => Make(getter, setter, endValue, duration, (a, b, t) => a + (b - a) * t, (a, b) => a + b);
-        public static Tweener To(DOGetter<Vector2> getter, DOSetter<Vector2> setter, Vector2 endValue, float duration)
-            => Make(getter, setter, endValue, duration, (a, b, t) => a + (b - a) * t, (a, b) => a + b);
+            => Make(getter, setter, endValue, duration, (a, b, t) => (long)Math.Round(a + (b - a) * (double)t));
         public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
-            => Make(getter, setter, endValue, duration, (a, b, t) => a + (b - a) * t, (a, b) => a + b);
-        public static Tweener To(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration)
-            => Make(getter, setter, endValue, duration,
-                (a, b, t) => new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t), (a, b) => a + b);
+            => Make(getter, setter, endValue, duration, (a, b, t) => a + (b - a) * t);
         // Virtual tween: no getter, the start value is given.
         public static Tweener To(DOSetter<float> setter, float startValue, float endValue, float duration)
             => To(() => startValue, setter, endValue, duration);
@@ -60,7 +45,7 @@ namespace DG.Tweening
         {
             int n = 0;
             foreach (var t in tweens.ToArray())
-                if (t.active && (targetOrId == null || Equals(t.target, targetOrId) || Equals(t.id, targetOrId)))
+                if (t.active && (targetOrId == null || Equals(t.target, targetOrId)))
                 {
                     action(t);
                     n++;
@@ -70,7 +55,6 @@ namespace DG.Tweening
 
         public static int Kill(object targetOrId, bool complete = false) => targetOrId == null ? 0 : Each(targetOrId, t => t.DoKill(complete));
         public static int KillAll(bool complete = false) => Each(null, t => t.DoKill(complete));
-        internal static int Complete(object targetOrId) => targetOrId == null ? 0 : Each(targetOrId, t => t.Finish());
         public static bool IsTweening(object targetOrId) => targetOrId != null && Each(targetOrId, t => { }) > 0;
 
         // Called by the engine's player loop once per tick. Tweens created during this call start at the next one.
@@ -78,7 +62,7 @@ namespace DG.Tweening
         {
             foreach (var t in tweens.ToArray())
             {
-                if (!t.active || !t.playing) continue;
+                if (!t.active) continue;
                 if (t.Dead) { t.Drop(); continue; }
                 t.elapsed += t.independent ? unscaledDeltaTime : deltaTime;
                 if (t.elapsed >= t.delay && t.Goto(t.elapsed - t.delay)) t.DoKill(false);
@@ -88,14 +72,14 @@ namespace DG.Tweening
 
     public abstract class Tween
     {
-        public object target, id;
+        public object target;
         internal float delay, duration, elapsed;
         internal int loops = 1, doneLoops;
         internal LoopType loopType;
         internal Ease ease = Ease.OutQuad;
         internal AnimationCurve curve;
-        internal bool independent, relative, active = true, playing = true, started, complete;
-        internal TweenCallback onComplete, onUpdate, onKill, onStart, onStepComplete;
+        internal bool independent, active = true, started, complete;
+        internal TweenCallback onComplete;
 
         internal Tween() { DOTween.tweens.Add(this); }
 
@@ -112,30 +96,18 @@ namespace DG.Tweening
             {
                 started = true;
                 Startup();
-                onStart?.Invoke();
             }
             bool done = duration <= 0 || loops >= 0 && pos >= duration * loops;
             int loop = done ? Math.Max(loops, 1) - 1 : (int)(pos / duration);
-            while (doneLoops < loop && active)
-            {
-                Render(duration, doneLoops++);
-                onStepComplete?.Invoke();
-            }
+            while (doneLoops < loop && active) Render(duration, doneLoops++);
             if (!active) return true;
             Render(done ? duration : pos - loop * duration, loop);
-            onUpdate?.Invoke();
             if (done && active && !complete)
             {
                 complete = true;
-                onStepComplete?.Invoke();
                 onComplete?.Invoke();
             }
             return done;
-        }
-
-        internal void Finish()
-        {
-            if (loops >= 0) DoKill(true);
         }
 
         internal void DoKill(bool complete)
@@ -144,7 +116,6 @@ namespace DG.Tweening
             if (complete && loops >= 0 && !this.complete) Goto(duration * loops);
             if (!active) return;
             Drop();
-            onKill?.Invoke();
         }
 
         // Stops the tween (and a sequence's children) without callbacks.
@@ -163,20 +134,14 @@ namespace DG.Tweening
         internal DOSetter<T> setter;
         internal T start, end;
         internal Func<T, T, float, T> lerp;
-        internal Func<T, T, T> add;
 
-        internal override void Startup()
-        {
-            start = getter();
-            if (relative) end = add(start, end);
-        }
+        internal override void Startup() => start = getter();
 
         internal override void Render(float local, int loop)
         {
             float t = duration > 0 ? local / duration : 1;
             if (loopType == LoopType.Yoyo && loop % 2 == 1) t = 1 - t;
             float e = E(t);
-            if (loopType == LoopType.Incremental) e += loop;
             setter(e == 1 ? end : e == 0 ? start : lerp(start, end, e));
         }
     }
@@ -184,17 +149,17 @@ namespace DG.Tweening
     public sealed class Sequence : Tween
     {
         readonly List<(float time, Tween tween, TweenCallback callback)> items = new List<(float, Tween, TweenCallback)>();
-        float lastStart, last = -1;
+        float last = -1;
         int curLoop;
 
         internal Sequence() { ease = Ease.Linear; }
 
-        Sequence Add(float time, Tween tween, TweenCallback callback)
+        // Adds at the end of the sequence.
+        Sequence Add(Tween tween, TweenCallback callback)
         {
             if (tween != null && (!tween.active || tween == this)) return this;
-            int i = items.FindIndex(x => x.time > time);
-            items.Insert(i < 0 ? items.Count : i, (time, tween, callback));
-            lastStart = time;
+            float time = duration;
+            items.Add((time, tween, callback));
             if (tween != null)
             {
                 DOTween.tweens.Remove(tween);
@@ -203,23 +168,11 @@ namespace DG.Tweening
             return this;
         }
 
-        public Sequence Append(Tween t) => Add(duration, t, null);
-        public Sequence Join(Tween t) => Add(lastStart, t, null);
-        public Sequence Insert(float atPosition, Tween t) => Add(atPosition, t, null);
-        public Sequence AppendCallback(TweenCallback callback) => Add(duration, null, callback);
-        public Sequence InsertCallback(float atPosition, TweenCallback callback) => Add(atPosition, null, callback);
+        public Sequence Append(Tween t) => Add(t, null);
+        public Sequence AppendCallback(TweenCallback callback) => Add(null, callback);
 
         public Sequence AppendInterval(float interval)
         {
-            lastStart = duration;
-            duration += interval;
-            return this;
-        }
-
-        public Sequence PrependInterval(float interval)
-        {
-            for (int i = 0; i < items.Count; i++) items[i] = (items[i].time + interval, items[i].tween, items[i].callback);
-            lastStart += interval;
             duration += interval;
             return this;
         }
@@ -260,27 +213,16 @@ namespace DG.Tweening
 
     static class Eases
     {
+        // Out curves mirror the In ones: Out(t) = 1 - In(1 - t).
         internal static float Get(Ease e, float t)
         {
-            if (e == Ease.Linear) return t;
-            if (e == Ease.Unset) e = Ease.OutQuad;
-            int f = (e - Ease.InSine) / 3, k = (e - Ease.InSine) % 3;
-            return k == 0 ? In(f, t) : k == 1 ? 1 - In(f, 1 - t) : t < 0.5f ? In(f, 2 * t) / 2 : 1 - In(f, 2 - 2 * t) / 2;
-        }
-
-        // The "In" curve of each family (Sine, Quad, Cubic, Quart, Quint, Expo, Circ, Elastic, Back, Bounce);
-        // Out and InOut are derived from it.
-        static float In(int f, float t)
-        {
-            switch (f)
+            switch (e)
             {
-                case 0: return 1 - (float)Math.Cos(t * Math.PI / 2);
-                case 5: return t == 0 ? 0 : (float)Math.Pow(2, 10 * t - 10);
-                case 6: return 1 - (float)Math.Sqrt(1 - t * t);
-                case 7: return t == 0 || t == 1 ? t : -(float)(Math.Pow(2, 10 * t - 10) * Math.Sin((10 * t - 10.75) * 2 * Math.PI / 3));
-                case 8: return t * t * (2.70158f * t - 1.70158f);
-                case 9: return 1 - BounceOut(1 - t);
-                default: return (float)Math.Pow(t, f + 1);
+                case Ease.Linear: return t;
+                case Ease.InQuad: return (float)Math.Pow(t, 2);
+                case Ease.OutQuart: return 1 - (float)Math.Pow(1 - t, 4);
+                case Ease.InBounce: return 1 - BounceOut(1 - t);
+                default: return 1 - (float)Math.Pow(1 - t, 2); // OutQuad
             }
         }
 

@@ -21,49 +21,23 @@ namespace DG.Tweening
 
         public static Tweener DOMove(this Transform t, Vector3 endValue, float duration, bool snapping = false)
             => Vec(t, () => t.position, p => t.position = p, endValue, duration, snapping);
-        public static Tweener DOMoveX(this Transform t, float endValue, float duration, bool snapping = false)
-            => Axis(t, () => t.position, p => t.position = p, 0, endValue, duration, snapping);
-        public static Tweener DOMoveY(this Transform t, float endValue, float duration, bool snapping = false)
-            => Axis(t, () => t.position, p => t.position = p, 1, endValue, duration, snapping);
-        public static Tweener DOMoveZ(this Transform t, float endValue, float duration, bool snapping = false)
-            => Axis(t, () => t.position, p => t.position = p, 2, endValue, duration, snapping);
         public static Tweener DOLocalMove(this Transform t, Vector3 endValue, float duration, bool snapping = false)
             => Vec(t, () => t.localPosition, p => t.localPosition = p, endValue, duration, snapping);
-        public static Tweener DOLocalMoveX(this Transform t, float endValue, float duration, bool snapping = false)
-            => Axis(t, () => t.localPosition, p => t.localPosition = p, 0, endValue, duration, snapping);
-        public static Tweener DOLocalMoveY(this Transform t, float endValue, float duration, bool snapping = false)
-            => Axis(t, () => t.localPosition, p => t.localPosition = p, 1, endValue, duration, snapping);
         public static Tweener DOLocalMoveZ(this Transform t, float endValue, float duration, bool snapping = false)
             => Axis(t, () => t.localPosition, p => t.localPosition = p, 2, endValue, duration, snapping);
         public static Tweener DOScale(this Transform t, Vector3 endValue, float duration)
             => Vec(t, () => t.localScale, s => t.localScale = s, endValue, duration);
         public static Tweener DOScale(this Transform t, float endValue, float duration) => t.DOScale(new Vector3(endValue, endValue, endValue), duration);
-        public static Tweener DOScaleX(this Transform t, float endValue, float duration)
-            => Axis(t, () => t.localScale, s => t.localScale = s, 0, endValue, duration);
-        public static Tweener DOScaleY(this Transform t, float endValue, float duration)
-            => Axis(t, () => t.localScale, s => t.localScale = s, 1, endValue, duration);
 
-        public static Tweener DORotate(this Transform t, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
-            => Rotate(t, false, endValue, duration, mode);
         public static Tweener DOLocalRotate(this Transform t, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
-            => Rotate(t, true, endValue, duration, mode);
-
-        static Tweener Rotate(Transform t, bool local, Vector3 end, float duration, RotateMode mode)
         {
-            Quaternion q0 = Quaternion.identity, q1 = Quaternion.Euler(end);
-            Func<Quaternion> get = () => local ? t.localRotation : t.rotation;
-            Action<Quaternion> set = q => { if (local) t.localRotation = q; else t.rotation = q; };
+            Quaternion q0 = Quaternion.identity, q1 = Quaternion.Euler(endValue);
             if (mode == RotateMode.Fast) // shortest way to the target angles
-                return DOTween.To(() => { q0 = get(); return 0f; }, p => set(p == 1 ? q1 : Quaternion.Slerp(q0, q1, p)), 1f, duration).SetTarget(t);
-            if (mode == RotateMode.FastBeyond360) // straight from the start euler angles to the target ones
-                return DOTween.To(() => local ? t.localEulerAngles : t.eulerAngles, v => set(Quaternion.Euler(v)), end, duration).SetTarget(t);
-            // WorldAxisAdd / LocalAxisAdd: the euler angles are added to the start rotation
-            return DOTween.To(() => { q0 = get(); return Vector3.zero; },
-                v => set(mode == RotateMode.LocalAxisAdd ? q0 * Quaternion.Euler(v) : Quaternion.Euler(v) * q0), end, duration).SetTarget(t);
+                return DOTween.To(() => { q0 = t.localRotation; return 0f; }, p => t.localRotation = p == 1 ? q1 : Quaternion.Slerp(q0, q1, p), 1f, duration).SetTarget(t);
+            // LocalAxisAdd: the euler angles are added to the start rotation
+            return DOTween.To(() => { q0 = t.localRotation; return Vector3.zero; }, v => t.localRotation = q0 * Quaternion.Euler(v), endValue, duration).SetTarget(t);
         }
 
-        public static Sequence DOJump(this Transform t, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping = false)
-            => Jump(t, () => t.position, p => t.position = p, endValue, jumpPower, numJumps, duration, snapping);
         public static Sequence DOLocalJump(this Transform t, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping = false)
             => Jump(t, () => t.localPosition, p => t.localPosition = p, endValue, jumpPower, numJumps, duration, snapping);
 
@@ -103,10 +77,6 @@ namespace DG.Tweening
             return pts[pts.Count - 1];
         }
 
-        public static Tweener DOShakePosition(this Transform t, float duration, float strength = 1, int vibrato = 10, float randomness = 90,
-            bool snapping = false, bool fadeOut = true, ShakeRandomnessMode randomnessMode = ShakeRandomnessMode.Full)
-            => t.DOShakePosition(duration, new Vector3(strength, strength, strength), vibrato, randomness, snapping, fadeOut, randomnessMode);
-
         // Jumps between random offsets (each roughly opposite to the previous one, spread by randomness) and returns to the start.
         public static Tweener DOShakePosition(this Transform t, float duration, Vector3 strength, int vibrato = 10, float randomness = 90,
             bool snapping = false, bool fadeOut = true, ShakeRandomnessMode randomnessMode = ShakeRandomnessMode.Full)
@@ -119,15 +89,6 @@ namespace DG.Tweening
                     dir = (-dir + UnityEngine.Random.insideUnitSphere * (randomness / 90f)).normalized;
                     o[i] = Vector3.Scale(dir, strength) * (fadeOut ? 1 - (i - 1f) / n : 1);
                 }
-                return o;
-            });
-
-        // Overshoots by punch, then swings back and forth (scaled by elasticity) to the start scale.
-        public static Tweener DOPunchScale(this Transform t, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1)
-            => Wave(t, () => t.localScale, s => t.localScale = s, duration, vibrato, n =>
-            {
-                var o = new Vector3[n + 1];
-                for (int i = 1; i < n; i++) o[i] = punch * ((1 - (i - 1f) / n) * (i % 2 == 1 ? 1 : -Mathf.Clamp01(elasticity)));
                 return o;
             });
 
@@ -144,27 +105,13 @@ namespace DG.Tweening
             }, 1f, duration).SetEase(Ease.Linear).SetTarget(t);
         }
 
-        public static Tweener DOAnchorPos(this RectTransform t, Vector2 endValue, float duration, bool snapping = false)
-            => DOTween.To(() => t.anchoredPosition, v => t.anchoredPosition = Snap(v, snapping), endValue, duration).SetTarget(t);
-        public static Tweener DOAnchorPosX(this RectTransform t, float endValue, float duration, bool snapping = false)
-            => DOTween.To(() => t.anchoredPosition.x, x => t.anchoredPosition = new Vector2(Snap(x, snapping), t.anchoredPosition.y), endValue, duration).SetTarget(t);
-        public static Tweener DOAnchorPosY(this RectTransform t, float endValue, float duration, bool snapping = false)
-            => DOTween.To(() => t.anchoredPosition.y, y => t.anchoredPosition = new Vector2(t.anchoredPosition.x, Snap(y, snapping)), endValue, duration).SetTarget(t);
-        public static Tweener DOSizeDelta(this RectTransform t, Vector2 endValue, float duration, bool snapping = false)
-            => DOTween.To(() => t.sizeDelta, v => t.sizeDelta = Snap(v, snapping), endValue, duration).SetTarget(t);
-
         public static int DOKill(this Component target, bool complete = false) => DOTween.Kill(target, complete);
-        public static int DOComplete(this Component target) => DOTween.Complete(target);
 
         static Color Alpha(Color c, float a) => new Color(c.r, c.g, c.b, a);
 
         public static Tweener DOFade(this Graphic target, float endValue, float duration)
             => DOTween.To(() => target.color.a, a => target.color = Alpha(target.color, a), endValue, duration).SetTarget(target);
-        public static Tweener DOColor(this Graphic target, Color endValue, float duration)
-            => DOTween.To(() => target.color, c => target.color = c, endValue, duration).SetTarget(target);
         public static Tweener DOFade(this Shadow target, float endValue, float duration)
             => DOTween.To(() => target.effectColor.a, a => target.effectColor = Alpha(target.effectColor, a), endValue, duration).SetTarget(target);
-        public static Tweener DOFade(this CanvasGroup target, float endValue, float duration)
-            => DOTween.To(() => target.alpha, a => target.alpha = a, endValue, duration).SetTarget(target);
     }
 }

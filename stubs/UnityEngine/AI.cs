@@ -8,14 +8,8 @@ namespace UnityEngine.AI
         Vector3 dest;
         public float speed { get; set; } = 3.5f;
         public float acceleration { get; set; } = 8;
-        public float angularSpeed { get; set; } = 120;
         public float stoppingDistance { get; set; }
-        public bool updateRotation { get; set; } = true;
         public bool hasPath { get; private set; }
-        public bool pathPending => false;
-        public bool isOnNavMesh => true;
-        public Vector3 velocity { get; set; }
-        public Vector3 destination { get => dest; set => SetDestination(value); }
         public float remainingDistance
         {
             get { if (!hasPath) return 0; var p = transform.position; return new Vector2(dest.x - p.x, dest.z - p.z).magnitude; }
@@ -41,21 +35,20 @@ namespace UnityEngine.AI
             dest = target; hasPath = true;
             return true;
         }
-        public void ResetPath() { if (Check("ResetPath")) { hasPath = false; velocity = Vector3.zero; } }
-        public bool Warp(Vector3 newPosition) { transform.position = newPosition; hasPath = false; velocity = Vector3.zero; return true; }
+        public void ResetPath() { if (Check("ResetPath")) hasPath = false; }
 
-        internal override void EngineOn(bool on) { if (!on) { hasPath = false; velocity = Vector3.zero; } }
-        internal override void Cloned() { hasPath = false; velocity = Vector3.zero; }
+        internal override void EngineOn(bool on) { if (!on) hasPath = false; }
+        internal override void Cloned() => hasPath = false;
 
         internal void Move(float dt)
         {
-            if (!running || !hasPath || stopped) { velocity = Vector3.zero; return; }
+            if (!running || !hasPath || stopped) return;
             var p = transform.position;
             var d = new Vector3(dest.x - p.x, 0, dest.z - p.z);
             float dist = d.magnitude, step = speed * dt;
-            if (dist <= step) { p.x = dest.x; p.z = dest.z; velocity = Vector3.zero; }
-            else { p += d / dist * step; velocity = d / dist * speed; }
-            if (updateRotation && dist > 1e-4f) transform.rotation = Quaternion.LookRotation(d);
+            if (dist <= step) { p.x = dest.x; p.z = dest.z; }
+            else p += d / dist * step;
+            if (dist > 1e-4f) transform.rotation = Quaternion.LookRotation(d);
             transform.position = p;
         }
     }

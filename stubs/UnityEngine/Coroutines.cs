@@ -13,12 +13,6 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForSecondsRealtime : YieldInstruction
-    {
-        internal readonly float seconds;
-        public WaitForSecondsRealtime(float time) { seconds = time; }
-    }
-
     // Yielded as a nested IEnumerator: it is asked once per frame until keepWaiting turns false.
     public abstract class CustomYieldInstruction : IEnumerator
     {
@@ -26,13 +20,6 @@ namespace UnityEngine
         public object Current => null;
         public bool MoveNext() => keepWaiting;
         public void Reset() { }
-    }
-
-    public sealed class WaitUntil : CustomYieldInstruction
-    {
-        readonly Func<bool> predicate;
-        public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-        public override bool keepWaiting => !predicate();
     }
 
     public sealed class WaitWhile : CustomYieldInstruction
@@ -82,7 +69,6 @@ namespace UnityEngine
                 wait = y;
                 frame = Time.frameCount;
                 if (y is WaitForSeconds s) until = Time.time + s.seconds;
-                else if (y is WaitForSecondsRealtime r) until = Time.unscaledTime + r.seconds;
                 return;
             }
             done = true;
@@ -93,7 +79,6 @@ namespace UnityEngine
         bool Ready => wait switch
         {
             WaitForSeconds _ => Time.time >= until - 1e-4f,
-            WaitForSecondsRealtime _ => Time.unscaledTime >= until - 1e-4f,
             Coroutine c => c.done,
             _ => true
         };

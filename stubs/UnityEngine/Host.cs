@@ -1,5 +1,5 @@
 // Stand-in for the Unity player: the scene roots, the player loop, message dispatch and input (Host is stub-only),
-// plus UnityEngine's Time, Screen, Application, SystemInfo and Debug (the engine is not available here).
+// plus UnityEngine's Time, Application, SystemInfo and Debug (the engine is not available here).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,27 +17,23 @@ namespace UnityEngine
         internal static readonly List<GameObject> roots = new List<GameObject>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<(Object obj, float due)> pending = new List<(Object, float)>();
-        internal static string folder;
         static PointerEventData gesture;
 
         public static GameObject[] Roots => roots.ToArray();
         public static bool AdvertisingTrackingEnabled { get; set; } = true;
         public static RuntimePlatform Platform { get; set; } = RuntimePlatform.LinuxPlayer;
-        /// <summary>Names of the audio clips played so far (AudioSource.Play/PlayOneShot/PlayClipAtPoint).</summary>
-        public static readonly List<string> Sounds = new List<string>();
 
         public static void Reset(string dataFolder)
         {
             DG.Tweening.DOTween.KillAll(false);
             foreach (var g in roots) Wipe(g);
-            roots.Clear(); coroutines.Clear(); pending.Clear(); Collider.touching.Clear(); Sounds.Clear();
+            roots.Clear(); coroutines.Clear(); pending.Clear(); Collider.touching.Clear();
             gesture = null;
-            Time.deltaTime = Time.unscaledDeltaTime = Time.time = Time.unscaledTime = 0;
+            Time.deltaTime = Time.time = 0;
             Time.timeScale = 1; Time.frameCount = 0;
-            SetScreenSize(1080, 1920);
             AdvertisingTrackingEnabled = true; Platform = RuntimePlatform.LinuxPlayer;
             Resources.cache.Clear();
-            folder = dataFolder ?? Environment.CurrentDirectory;
+            string folder = dataFolder ?? Environment.CurrentDirectory;
             Directory.CreateDirectory(folder);
             PlayerPrefs.Use(Path.Combine(folder, "PlayerPrefs.txt"));
         }
@@ -48,15 +44,11 @@ namespace UnityEngine
             foreach (var ch in g.tr.children) Wipe(ch.go);
         }
 
-        public static void SetScreenSize(int width, int height) { Screen.width = width; Screen.height = height; }
-
         public static void Tick(float dt)
         {
             Time.frameCount++;
-            Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
-            Time.unscaledTime += dt;
             var all = Live<MonoBehaviour>();
             foreach (var b in all) if (b.running && !b.started) { b.started = true; Send(b, "Start"); }
             foreach (var b in all) if (b.running && b.started) Send(b, "Update");
@@ -99,12 +91,11 @@ namespace UnityEngine
         {
             if (go == null || !go.Live) return false;
             var p = go.tr is RectTransform ? (Vector2)go.tr.position : Camera.main is Camera cam ? (Vector2)cam.WorldToScreenPoint(go.tr.position) : Vector2.zero;
-            var ray = new RaycastResult { gameObject = go, screenPosition = p, worldPosition = go.tr.position };
-            var e = new PointerEventData(EventSystem.current) { position = p, pressPosition = p, clickCount = 1, pointerPressRaycast = ray, pointerCurrentRaycast = ray };
+            var e = new PointerEventData { position = p, pointerPressRaycast = new RaycastResult { screenPosition = p } };
             bool hit = false;
             for (var t = go.tr; !(t is null) && !hit; t = t.parentField)
                 foreach (var c in t.go.comps.ToArray())
-                    if (c is IPointerClickHandler h && c.running) { e.pointerPress = t.go; h.OnPointerClick(e); hit = true; }
+                    if (c is IPointerClickHandler h && c.running) { h.OnPointerClick(e); hit = true; }
             foreach (var c in go.comps.ToArray())
                 if (c is MonoBehaviour && c.running && Msg(c.GetType(), "OnMouseUpAsButton", false) != null) { Send(c, "OnMouseUpAsButton"); hit = true; }
             return hit;
@@ -113,11 +104,7 @@ namespace UnityEngine
         public static void Press(float x, float y)
         {
             var p = new Vector2(x, y);
-            gesture = new PointerEventData(EventSystem.current)
-            {
-                position = p, pressPosition = p,
-                pointerPressRaycast = new RaycastResult { screenPosition = p }, pointerCurrentRaycast = new RaycastResult { screenPosition = p }
-            };
+            gesture = new PointerEventData { position = p, pointerPressRaycast = new RaycastResult { screenPosition = p } };
             foreach (var h in Handlers<IPointerDownHandler>()) h.OnPointerDown(gesture);
         }
 
@@ -125,14 +112,7 @@ namespace UnityEngine
         {
             if (gesture == null) Press(x, y);
             var p = new Vector2(x, y);
-            gesture.delta = p - gesture.position;
             gesture.position = p;
-            gesture.pointerCurrentRaycast = new RaycastResult { screenPosition = p };
-            if (!gesture.dragging)
-            {
-                gesture.dragging = true;
-                foreach (var h in Handlers<IBeginDragHandler>()) h.OnBeginDrag(gesture);
-            }
             foreach (var h in Handlers<IDragHandler>()) h.OnDrag(gesture);
         }
 
@@ -142,8 +122,6 @@ namespace UnityEngine
             if (e == null) return;
             gesture = null;
             foreach (var h in Handlers<IPointerUpHandler>()) h.OnPointerUp(e);
-            if (e.dragging) foreach (var h in Handlers<IEndDragHandler>()) h.OnEndDrag(e);
-            e.dragging = false;
         }
         static List<T> Handlers<T>() => Live<T>().Where(h => ((Component)(object)h).running).ToList();
 
@@ -224,15 +202,8 @@ namespace UnityEngine
             var r = m.Invoke(c, BindingFlags.DoNotWrapExceptions, null, arg == null ? null : new[] { arg }, null);
             if (r is IEnumerator e && c is MonoBehaviour b) b.StartCoroutine(e);
         }
-        internal static object Call(Component c, string method)
-        {
-            var m = Msg(c.GetType(), method, false);
-            if (m != null) return m.Invoke(c, BindingFlags.DoNotWrapExceptions, null, null, null);
-            Debug.LogError("Method '" + method + "' not found on " + c.GetType().Name);
-            return null;
-        }
 
-        static readonly Type[] rectTypes = { typeof(RectTransform), typeof(Graphic), typeof(Selectable), typeof(Canvas), typeof(CanvasScaler), typeof(GraphicRaycaster) };
+        static readonly Type[] rectTypes = { typeof(RectTransform), typeof(Graphic), typeof(Selectable), typeof(Canvas), typeof(CanvasScaler) };
         internal static bool NeedsRect(Type t) => rectTypes.Any(b => b.IsAssignableFrom(t));
 
         // Made up once per data folder and kept in PlayerPrefs.
@@ -247,32 +218,17 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float time { get; internal set; }
-        public static float unscaledTime { get; internal set; }
-        public static float realtimeSinceStartup => unscaledTime;
         public static float timeScale { get; set; } = 1;
         public static int frameCount { get; internal set; }
     }
 
-    public static class Screen
-    {
-        public static int width { get; internal set; } = 1080;
-        public static int height { get; internal set; } = 1920;
-    }
-
-    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor, WebGLPlayer }
+    public enum RuntimePlatform { IPhonePlayer, Android, LinuxPlayer }
 
     public static class Application
     {
         public delegate void AdvertisingIdentifierCallback(string advertisingId, bool trackingEnabled, string errorMsg);
         public static RuntimePlatform platform => Host.Platform;
-        public static bool isEditor => false;
-        public static bool isMobilePlatform => platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer;
-        public static int targetFrameRate { get; set; } = -1;
-        public static string persistentDataPath => Host.folder ?? Environment.CurrentDirectory;
-        public static string version => "1.0";
-        public static void Quit() => Host.Quit();
         public static bool RequestAdvertisingIdentifierAsync(AdvertisingIdentifierCallback callback)
         {
             callback?.Invoke(Host.MadeUpId(), Host.AdvertisingTrackingEnabled, "");
@@ -283,23 +239,16 @@ namespace UnityEngine
     public static class SystemInfo
     {
         public static Rendering.GraphicsDeviceType graphicsDeviceType => Rendering.GraphicsDeviceType.Null;
-        public static string deviceUniqueIdentifier => Host.MadeUpId();
     }
 
     public static class Debug
     {
         public static void Log(object message, Object context = null) => Console.Out.WriteLine(message);
-        public static void LogWarning(object message, Object context = null) => Console.Out.WriteLine("Warning: " + message);
         public static void LogError(object message, Object context = null) => Console.Out.WriteLine("Error: " + message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
-        public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
-        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
-        public static void LogException(Exception exception, Object context = null) =>
-            Console.Out.WriteLine("Exception: " + exception.GetType().Name + ": " + exception.Message);
     }
 }
 
 namespace UnityEngine.Rendering
 {
-    public enum GraphicsDeviceType { Null, Direct3D11, OpenGLCore, Metal, Vulkan }
+    public enum GraphicsDeviceType { Null, Metal }
 }

@@ -19,7 +19,6 @@ namespace UnityEngine
             get => this is Component c ? c.go.objName : objName;
             set { if (this is Component c) c.go.objName = value; else objName = value; }
         }
-        public int GetInstanceID() => id;
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
         // Unity's "fake null": a destroyed object equals null.
@@ -29,18 +28,14 @@ namespace UnityEngine
             return an || bn ? an && bn : ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => !(o is null) && !o.destroyed;
         public override bool Equals(object o) => o is null ? destroyed : ReferenceEquals(this, o);
         public override int GetHashCode() => id;
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, null, Quaternion.identity);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, false, null, Quaternion.identity);
-        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object =>
-            (T)Clone(original, parent, instantiateInWorldSpace, null, Quaternion.identity);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, false, position, rotation);
+        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, null, Quaternion.identity);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Clone(original, parent, null, Quaternion.identity);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, position, rotation);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
-            (T)Clone(original, parent, false, position, rotation);
-        public static Object Instantiate(Object original) => Clone(original, null, false, null, Quaternion.identity);
+            (T)Clone(original, parent, position, rotation);
 
         public static void Destroy(Object obj) => Destroy(obj, 0);
         public static void Destroy(Object obj, float t)
@@ -49,11 +44,10 @@ namespace UnityEngine
             Host.pending.Add((obj, t > 0 ? Time.time + t : float.NegativeInfinity));
         }
         public static void DestroyImmediate(Object obj) => Host.Kill(obj);
-        public static void DontDestroyOnLoad(Object target) { }
         public static T FindObjectOfType<T>() where T : Object => Host.Live<T>().FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object => Host.Live<T>().ToArray();
 
-        internal static Object Clone(Object orig, Transform parent, bool worldStays, Vector3? pos, Quaternion rot)
+        internal static Object Clone(Object orig, Transform parent, Vector3? pos, Quaternion rot)
         {
             if (orig is null || orig.destroyed) throw new ArgumentException("The Object you want to instantiate is null.");
             var src = orig as GameObject ?? (orig as Component)?.go;
@@ -70,7 +64,6 @@ namespace UnityEngine
             t.parentField = null;
             if (pos == null && parent is null) { t.localPosition = st.position; t.localRotation = st.rotation; }
             if (parent is null) Host.roots.Add(g); else { t.parentField = parent; parent.children.Add(t); }
-            if (worldStays && !(parent is null)) { t.position = st.position; t.rotation = st.rotation; }
             if (pos != null) { t.position = pos.Value; t.rotation = rot; }
             Host.Refresh(g);
             return map[orig];
@@ -134,7 +127,6 @@ namespace UnityEngine
         public int layer { get; set; }
 
         internal GameObject(bool raw) { }
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, new Type[0]) { }
         public GameObject(string name, params Type[] components)
         {
@@ -170,7 +162,6 @@ namespace UnityEngine
                 }
             }
         }
-        public GameObject gameObject => this;
 
         public void SetActive(bool value)
         {
@@ -178,21 +169,9 @@ namespace UnityEngine
             active = value;
             Host.Refresh(this);
         }
-        public bool CompareTag(string t) => tag == t;
-
-        public static GameObject Find(string name)
-        {
-            if (name.Contains('/'))
-            {
-                var g = Host.Find(name.TrimStart('/'));
-                return g != null && g.activeInHierarchy ? g : null;
-            }
-            return Host.Live<Transform>().FirstOrDefault(t => t.go.objName == name)?.go;
-        }
 
         public T GetComponent<T>() { foreach (var c in comps) if (c is T t) return t; return default; }
         public Component GetComponent(Type type) { foreach (var c in comps) if (type.IsInstanceOfType(c)) return c; return null; }
-        public T[] GetComponents<T>() => comps.OfType<T>().ToArray();
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
             var l = new List<T>();
@@ -242,11 +221,9 @@ namespace UnityEngine
 
         public GameObject gameObject => go;
         public Transform transform => go.tr;
-        public string tag { get => go.tag; set => go.tag = value; }
+        public string tag => go.tag;
         public bool CompareTag(string t) => go.tag == t;
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
-        public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>(bool includeInactive = false) => go.GetComponentInParent<T>(includeInactive);
@@ -267,13 +244,8 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) => Coroutine.Start(this, routine ?? throw new ArgumentNullException(nameof(routine)), null);
-        public Coroutine StartCoroutine(string methodName) => Coroutine.Start(this, (IEnumerator)Host.Call(this, methodName), methodName);
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
         public void StopCoroutine(IEnumerator routine) { foreach (var k in Host.coroutines) if (k.owner == this && k.root == routine) k.done = true; }
         public void StopCoroutine(string methodName) { foreach (var k in Host.coroutines) if (k.owner == this && k.method == methodName) k.done = true; }
-        public void StopAllCoroutines() { foreach (var k in Host.coroutines) if (k.owner == this) k.done = true; }
-        public void Invoke(string methodName, float time) => StartCoroutine(Later(methodName, time));
-        IEnumerator Later(string m, float t) { yield return new WaitForSeconds(t); Host.Call(this, m); }
-        public static void print(object message) => Debug.Log(message);
     }
 }

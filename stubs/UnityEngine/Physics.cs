@@ -17,10 +17,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
-        public float distance { get; set; }
-        public Collider collider { get; set; }
-        public Transform transform => collider?.transform;
     }
 
     public static class Physics
@@ -33,7 +29,7 @@ namespace UnityEngine
             if (Math.Abs(d.y) < 1e-8f) return false;
             float t = -ray.origin.y / d.y;
             if (t < 0 || t > maxDistance) return false;
-            hitInfo = new RaycastHit { point = ray.GetPoint(t), normal = Vector3.up, distance = t };
+            hitInfo = new RaycastHit { point = ray.GetPoint(t) };
             return true;
         }
     }
@@ -41,22 +37,21 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView { get; set; } = 60;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000;
-        public int pixelWidth => Screen.width;
-        public int pixelHeight => Screen.height;
-        public float aspect => (float)Screen.width / Screen.height;
+        // The screen is 1080 x 1920 pixels.
+        public int pixelWidth => 1080;
+        public int pixelHeight => 1920;
+        public float aspect => (float)pixelWidth / pixelHeight;
 
         public static Camera main => Host.Live<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
 
         float Tan => (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2);
 
-        // Perspective ray through the screen point, starting on the near plane.
+        // Perspective ray through the screen point, starting on the near plane (0.3 away).
         public Ray ScreenPointToRay(Vector3 p)
         {
             var local = new Vector3((p.x / pixelWidth * 2 - 1) * Tan * aspect, (p.y / pixelHeight * 2 - 1) * Tan, 1);
             var dir = transform.rotation * local;
-            return new Ray(transform.position + dir * nearClipPlane, dir);
+            return new Ray(transform.position + dir * 0.3f, dir);
         }
 
         public Vector3 WorldToScreenPoint(Vector3 p)
@@ -70,13 +65,10 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool isKinematic { get; set; }
-        public bool useGravity { get; set; } = true;
-        public Vector3 velocity { get; set; }
     }
 
     public class Collider : Component
     {
-        public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
         internal virtual Bounds Local => new Bounds(Vector3.zero, Vector3.zero);
         public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>(true);
@@ -101,7 +93,7 @@ namespace UnityEngine
         // (not two colliders of one object or of one Rigidbody).
         internal static void Step()
         {
-            var cols = Host.Live<Collider>().Where(c => c.enabled).Select(c => (c, rb: c.attachedRigidbody))
+            var cols = Host.Live<Collider>().Select(c => (c, rb: c.attachedRigidbody))
                 .OrderBy(x => x.c.isTrigger || x.rb != null ? 0 : 1).ToList();
             int active = cols.Count(x => x.c.isTrigger || x.rb != null); // a plain collider only pairs with one of these
             var bs = new Bounds?[cols.Count];
@@ -128,23 +120,7 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center { get; set; }
         public Vector3 size { get; set; } = Vector3.one;
-        internal override Bounds Local => new Bounds(center, size);
-    }
-
-    public class SphereCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
-        internal override Bounds Local => new Bounds(center, Vector3.one * (2 * radius));
-    }
-
-    public class CapsuleCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
-        public float height { get; set; } = 2;
-        internal override Bounds Local => new Bounds(center, new Vector3(2 * radius, Math.Max(height, 2 * radius), 2 * radius));
+        internal override Bounds Local => new Bounds(Vector3.zero, size);
     }
 }

@@ -29,31 +29,26 @@ namespace UnityEngine
                     var p = line.Split('\t');
                     if (p.Length != 3) continue;
                     string k = Unescape(p[1]), v = Unescape(p[2]);
-                    data[k] = p[0] == "i" ? int.Parse(v, CultureInfo.InvariantCulture)
-                        : p[0] == "f" ? float.Parse(v, CultureInfo.InvariantCulture) : (object)v;
+                    data[k] = p[0] == "i" ? int.Parse(v, CultureInfo.InvariantCulture) : (object)v;
                 }
                 return data;
             }
         }
 
         public static int GetInt(string key, int defaultValue = 0) => D.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0) => D.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => D.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static void SetInt(string key, int value) => Set(key, value);
-        public static void SetFloat(string key, float value) => Set(key, value);
         public static void SetString(string key, string value) => Set(key, value ?? "");
         static void Set(string key, object value) { D[key] = value; dirty = true; }
         public static bool HasKey(string key) => D.ContainsKey(key);
-        public static void DeleteKey(string key) { if (D.Remove(key)) dirty = true; }
-        public static void DeleteAll() { D.Clear(); dirty = true; }
 
         public static void Save()
         {
             var sb = new StringBuilder();
             foreach (var kv in D)
             {
-                string t = kv.Value is int ? "i" : kv.Value is float ? "f" : "s";
-                string v = kv.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
+                string t = kv.Value is int ? "i" : "s";
+                string v = Convert.ToString(kv.Value, CultureInfo.InvariantCulture);
                 sb.Append(t).Append('\t').Append(Escape(kv.Key)).Append('\t').Append(Escape(v)).Append('\n');
             }
             var dir = Path.GetDirectoryName(file);

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Resources and asset types (TextAsset, Sprite, Texture2D, Material), with a loader for
+// Stand-in for UnityEngine's Resources and asset types (TextAsset, Sprite, Material), with a loader for
 // prefabs/layouts written as text (the engine is not available here).
 using System;
 using System.Collections.Generic;
@@ -12,29 +12,12 @@ namespace UnityEngine
 {
     public class TextAsset : Object
     {
-        public TextAsset() : this("") { }
-        public TextAsset(string text) { this.text = text; bytes = Encoding.UTF8.GetBytes(text); }
-        internal TextAsset(byte[] data) { bytes = data; text = Encoding.UTF8.GetString(data); }
+        internal TextAsset(byte[] data) { text = Encoding.UTF8.GetString(data); }
         public string text { get; }
-        public byte[] bytes { get; }
-        public override string ToString() => text;
     }
 
     public class Sprite : Object { }
-    public class Texture : Object
-    {
-        public int width { get; protected set; } = 1;
-        public int height { get; protected set; } = 1;
-    }
-    public class Texture2D : Texture
-    {
-        internal Texture2D() { }
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-    }
-    public class Material : Object
-    {
-        public Color color { get; set; } = Color.white;
-    }
+    public class Material : Object { }
 
     public static class Resources
     {
@@ -42,11 +25,9 @@ namespace UnityEngine
         static string Root => Path.Combine(AppContext.BaseDirectory, "Resources");
 
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
-        public static Object Load(string path) => Load(path, typeof(Object));
         public static Object Load(string path, Type type)
         {
             string f = Path.Combine(Root, path);
-            if (type == typeof(Object)) type = File.Exists(f + ".prefab") ? typeof(GameObject) : typeof(TextAsset);
             if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
                 if (!cache.TryGetValue("prefab:" + path, out var o))
@@ -62,19 +43,18 @@ namespace UnityEngine
                     .FirstOrDefault(x => Path.GetFileNameWithoutExtension(x) == n && !x.EndsWith(".prefab")) : null;
                 return file == null ? null : new TextAsset(File.ReadAllBytes(file)) { objName = n };
             }
-            if (type == typeof(Sprite) || type == typeof(Texture2D) || type == typeof(Texture) || type == typeof(AudioClip) || type == typeof(Material))
+            if (type == typeof(Sprite) || type == typeof(AudioClip) || type == typeof(Material))
             {
                 string key = type.Name + ":" + path;
                 if (!cache.TryGetValue(key, out var o))
                 {
-                    cache[key] = o = (Object)Activator.CreateInstance(type == typeof(Texture) ? typeof(Texture2D) : type, true);
+                    cache[key] = o = (Object)Activator.CreateInstance(type);
                     o.objName = path.Substring(path.LastIndexOf('/') + 1);
                 }
                 return o;
             }
             return null;
         }
-        public static void UnloadAsset(Object assetToUnload) { }
     }
 
     // Text layouts: one line per object, "path: Type Type key=value ...", see ENGINE.md.
