@@ -109,6 +109,11 @@ public class WorldsTests : GameTest
         Host.Run(0.5f);
         Assert.True(cam.position.x > stopped.x);
         Host.Release();
+
+        Host.SetScreenSize(1080, 2400);
+        CameraMgr.Instance.Clear();
+        CameraMgr.Instance.Init();
+        Assert.Equal(75f, Camera.main.fieldOfView);
     }
 
     [Fact]

@@ -23,6 +23,10 @@ namespace UnityEngine
         public static bool AdvertisingTrackingEnabled { get; set; } = true;
         public static RuntimePlatform Platform { get; set; } = RuntimePlatform.LinuxPlayer;
 
+        internal static int screenWidth = 1080, screenHeight = 1920;
+
+        public static void SetScreenSize(int width, int height) { screenWidth = width; screenHeight = height; }
+
         public static void Reset(string dataFolder)
         {
             DG.Tweening.DOTween.KillAll(false);
@@ -32,6 +36,7 @@ namespace UnityEngine
             Time.deltaTime = Time.time = 0;
             Time.timeScale = 1; Time.frameCount = 0;
             AdvertisingTrackingEnabled = true; Platform = RuntimePlatform.LinuxPlayer;
+            SetScreenSize(1080, 1920);
             Resources.cache.Clear();
             string folder = dataFolder ?? Environment.CurrentDirectory;
             Directory.CreateDirectory(folder);

@@ -37,9 +37,9 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView { get; set; } = 60;
-        // The screen is 1080 x 1920 pixels.
-        public int pixelWidth => 1080;
-        public int pixelHeight => 1920;
+        // The screen's size, set through Host.SetScreenSize.
+        public int pixelWidth => Host.screenWidth;
+        public int pixelHeight => Host.screenHeight;
         public float aspect => (float)pixelWidth / pixelHeight;
 
         public static Camera main => Host.Live<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
