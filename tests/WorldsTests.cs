@@ -25,12 +25,13 @@ public class WorldsTests : GameTest
         Assert.False(Find(ROW1 + "/BtnBuy").activeSelf);
         Assert.True(WorldWindow.GetInstance().IsOpen);
 
-        // A tap on an unlocked world switches to it: the world is rebuilt and the wallet reloads.
-        PlayerPrefs.SetString("0_Gold", "777");
-        Tap("Canvas/WorldWindow/Root/Content/0");
+        // A tap on an unlocked world switches to it: the wallet and the factory follow.
+        Tap(ROW1);
         Assert.False(WorldWindow.GetInstance().IsOpen);
-        Assert.Equal(0, game.AtWorld);
-        Assert.Equal(777, CurrencyMgr.Instance.Gold);
+        Assert.Equal(1, game.AtWorld);
+        Assert.Equal(10000, CurrencyMgr.Instance.Gold);
+        Assert.Equal(5, game.factoryInfo.InfoList[0].refFloor.Index);
+        Assert.Equal("1150", TextAt("Canvas/FactoryPanel/Floor0/UpgradeUI/Upgrade/Cost"));
 
         Restart();
         Tap("Canvas/TopPanel/MapBtn");
