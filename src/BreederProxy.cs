@@ -178,12 +178,19 @@ public class BreederProxy : MonoBehaviour
     /// </summary>
     private void ChangeChicken()
     {
-        chickenRoot.gameObject.SetActive(state == BreederState.Get);
+        if (state == BreederState.Get)
+        {
+            GetChicken();
+        }
+        else
+        {
+            chickenRoot.gameObject.SetActive(false);
+        }
     }
 
     private void GetChicken()
     {
-
+        chickenRoot.gameObject.SetActive(true);
     }
 
     public void SwitchState(BreederState _state)
