@@ -99,7 +99,7 @@ public enum UsingType
 
 public enum UpgradeType
 {
-    Count, Speed, Capacity
+    Count, Capacity
 }
 
 public enum UnlockState

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Text;
 using LorraVia.Bundles.Internal;
 using UnityEngine;
 
@@ -27,16 +26,16 @@ public class RefManager : Singleton<RefManager>
             return;
         }
         string[] lines = Resources.Load<TextAsset>("Tables/" + typeof(T).Name).text.Split('\n');
-        List<string> header = SplitLine(lines[0]);
+        string[] header = lines[0].TrimEnd('\r').Split(',');
         for (int i = 1; i < lines.Length; i++)
         {
             if (lines[i].Trim() == string.Empty)
             {
                 continue;
             }
-            List<string> cells = SplitLine(lines[i]);
+            string[] cells = lines[i].TrimEnd('\r').Split(',');
             Dictionary<string, string> row = new Dictionary<string, string>();
-            for (int j = 0; j < header.Count && j < cells.Count; j++)
+            for (int j = 0; j < header.Length && j < cells.Length; j++)
             {
                 row[header[j]] = cells[j];
             }
@@ -44,39 +43,5 @@ public class RefManager : Singleton<RefManager>
             item.LoadByLine(row, i - 1);
             cacheMap[RefBase.GetInt(ref row, item.GetFirstKeyName())] = item;
         }
-    }
-
-    /// <summary>
-    /// Splits one CSV line; a quoted cell may hold commas and doubled quotes.
-    /// </summary>
-    private static List<string> SplitLine(string line)
-    {
-        List<string> cells = new List<string>();
-        StringBuilder cell = new StringBuilder();
-        bool quoted = false;
-        for (int i = 0; i < line.Length; i++)
-        {
-            char c = line[i];
-            if (quoted && c == '"' && i + 1 < line.Length && line[i + 1] == '"')
-            {
-                cell.Append('"');
-                i++;
-            }
-            else if (c == '"')
-            {
-                quoted = !quoted;
-            }
-            else if (c == ',' && !quoted)
-            {
-                cells.Add(cell.ToString());
-                cell.Clear();
-            }
-            else if (c != '\r')
-            {
-                cell.Append(c);
-            }
-        }
-        cells.Add(cell.ToString());
-        return cells;
     }
 }

@@ -27,11 +27,6 @@ public class ServingManagers : MonoBehaviour
     public Transform waiterHandRoot;
 
     /// <summary>
-    /// Goods handed back by carriers recycled with a load.
-    /// </summary>
-    public int backCount { get; private set; }
-
-    /// <summary>
     /// The current world's truck views and worker rows, dropped when the world is built again.
     /// </summary>
     private List<TruckView> viewList = new List<TruckView>();
@@ -121,14 +116,12 @@ public class ServingManagers : MonoBehaviour
                 workerMap.Remove(pair.Key);
             }
         }
-        backCount += target.curCapacity;
     }
 
     /// <summary>
-    /// A waiter leaves the line: its load comes back.
+    /// A waiter leaves the line; nothing keeps waiters by id.
     /// </summary>
     public void UploadData(WaiterProxy target)
     {
-        backCount += target.curCapacity;
     }
 }

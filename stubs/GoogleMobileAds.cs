@@ -23,7 +23,6 @@ namespace GoogleMobileAds.Api
     public class RewardedAd
     {
         bool used;
-        public event Action OnAdFullScreenContentClosed;
 
         public static void Load(string adUnitId, AdRequest request, Action<RewardedAd, LoadAdError> adLoadCallback)
             => adLoadCallback?.Invoke(new RewardedAd(), null);
@@ -35,7 +34,6 @@ namespace GoogleMobileAds.Api
             if (used) return;
             used = true;
             userRewardEarnedCallback?.Invoke(new Reward());
-            OnAdFullScreenContentClosed?.Invoke();
         }
     }
 

@@ -17,7 +17,7 @@ public class UpgradeTests : GameTest
     public void UpgradesComeFromTableAndFeedStaffCountsAfterRestart()
     {
         Assert.Equal(new[] { 26, 3004, 8243, 3049, 8247 }, UpgradeMgr.Instance.GetInfoList(UsingType.Worker).Select(i => i.refUpgrade.Index));
-        Assert.Equal(new[] { 27, 28 }, UpgradeMgr.Instance.GetInfoList(UsingType.Waiter).Select(i => i.refUpgrade.Index));
+        Assert.Equal(new[] { 27 }, UpgradeMgr.Instance.GetInfoList(UsingType.Waiter).Select(i => i.refUpgrade.Index));
 
         Cooks.Upgrade(false);
         Cooks.Upgrade(false);

@@ -57,7 +57,9 @@ namespace UnityEngine
         }
     }
 
-    // Text layouts: one line per object, "path: Type Type key=value ...", see ENGINE.md.
+    // Text layouts: one line per object, "path: Type Type key=value ...". The path is relative to the root ("." is
+    // the root), the types are components added to it, and each key sets the transform, tag, layer, active state,
+    // a nested prefab ("prefab=Path") or a public member of one of that line's components; "#" starts a comment.
     internal static class Layout
     {
         internal static GameObject Parse(string path, string[] lines)
