@@ -206,10 +206,10 @@ public class BreederProxy : MonoBehaviour
                 {
                     state = BreederState.Idle;
 
-                    // Disabling, resetting and re-enabling drops any pending path, so the agent
-                    // stands still instead of resuming its old route.
-                    nav.enabled = false;
+                    // Resetting the path while the agent is enabled, then disabling and re-enabling it,
+                    // drops any pending path, so the agent stands still instead of resuming its old route.
                     nav.ResetPath();
+                    nav.enabled = false;
                     nav.enabled = true;
                     anim.SetFloat("forward", 0);
                     anim.SetFloat("turn", 0);
@@ -232,8 +232,8 @@ public class BreederProxy : MonoBehaviour
                 {
                     state = BreederState.Get;
 
-                    nav.enabled = false;
                     nav.ResetPath();
+                    nav.enabled = false;
                     nav.enabled = true;
                     anim.SetFloat("forward", 0);
                     anim.SetFloat("turn", 0);

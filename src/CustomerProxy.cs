@@ -292,8 +292,8 @@ public class CustomerProxy : MonoBehaviour
                 {
                     state = CustomerState.Idle;
 
-                    nav.enabled = false;
                     nav.ResetPath();
+                    nav.enabled = false;
                     nav.enabled = true;
                     // Idle places the customer at spawnPos[1], not where the agent stopped.
                     transform.position = FarmSceneMgr.Instance().spawnPos[1].position;
@@ -322,8 +322,8 @@ public class CustomerProxy : MonoBehaviour
                 {
                     state = CustomerState.WaitFood;
 
-                    nav.enabled = false;
                     nav.ResetPath();
+                    nav.enabled = false;
                     nav.enabled = true;
                     anim.SetFloat("forward", 0);
                     anim.SetFloat("turn", 0);
@@ -372,8 +372,8 @@ public class CustomerProxy : MonoBehaviour
                     state = CustomerState.MoveOut;
                     // Frees the seat, so seatIndex must already be resolved; -1 throws here.
                     Utils.SeatPointList[seatIndex].GetComponent<SeatView>().SetHasGuest(false);
-                    nav.enabled = false;
                     nav.ResetPath();
+                    nav.enabled = false;
                     nav.enabled = true;
                     transform.position = FarmSceneMgr.Instance().spawnPos[1].position;
                     transform.rotation = FarmSceneMgr.Instance().spawnPos[1].rotation;
@@ -402,8 +402,8 @@ public class CustomerProxy : MonoBehaviour
                     // spawnPos[0], seat 19 to spawnPos[1].
                     transform.position = seatIndex >= 20 ? FarmSceneMgr.Instance().spawnPos[0].position : FarmSceneMgr.Instance().spawnPos[1].position;
 
-                    nav.enabled = false;
                     nav.ResetPath();
+                    nav.enabled = false;
                     nav.enabled = true;
                     anim.SetFloat("forward", 0);
                     anim.SetFloat("turn", 0);

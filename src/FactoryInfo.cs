@@ -199,7 +199,7 @@ public class FactoryInfo
     /// </summary>
     public double GetStartGain()
     {
-        return BASE_GAIN * StartLevel;
+        return BASE_GAIN * StartLevel * BoostMgr.Instance.GetTotalMul();
     }
 
     /// <summary>

@@ -54,6 +54,7 @@ public class GameMgr : SingletonMonoBehavior<GameMgr>
         RefManager.Instance.LoadTable(ref RefUpgrade.cacheMap);
         RefManager.Instance.LoadTable(ref RefWorld.cacheMap);
         MsgCenter.AddMsg("Play_Music_Effect", AudioMgr.OnPlayMsg);
+        EventMgr.Instance.AddListener(EventID.RESTAURANT_UNLOCK, ShowWaiterUI);
 
         // The scene comes first: the staff, customers and camera work on its objects.
         world = Instantiate(Resources.Load<GameObject>("Prefab/World"));
@@ -76,7 +77,11 @@ public class GameMgr : SingletonMonoBehavior<GameMgr>
     private void Update()
     {
         BoostMgr.Instance.Update();
-        CustomerMgr.Instance.Update();
+        // Customers come only while the current world's restaurant is open.
+        if (RestaurantMgr.Instance.GetInfo(AtWorld).IsUnlock)
+        {
+            CustomerMgr.Instance.Update();
+        }
         CameraMgr.Instance.Update();
         factoryInfo.Update();
     }
@@ -103,6 +108,7 @@ public class GameMgr : SingletonMonoBehavior<GameMgr>
         UpgradeMgr.Instance.Clear();
         CurrencyMgr.Instance.Clear();
         MsgCenter.RemoveMsg("Play_Music_Effect", AudioMgr.OnPlayMsg);
+        EventMgr.Instance.RemoveListener(EventID.RESTAURANT_UNLOCK, ShowWaiterUI);
     }
 
     /// <summary>
@@ -157,6 +163,7 @@ public class GameMgr : SingletonMonoBehavior<GameMgr>
         {
             factoryInfo.Clear();
             factoryInfo = new FactoryInfo(AtWorld);
+            ManufacturingManagers.current.Clear();
         }
         Transform factory = world.transform.Find("Factory");
         Transform line = factory.Find("Line");
@@ -258,13 +265,21 @@ public class GameMgr : SingletonMonoBehavior<GameMgr>
         Transform waiterItem = UICtrl.Root.Find("WaiterUI");
         RestaurantLockUI lockUI = new RestaurantLockUI();
         lockUI.SetData(lockItem != null ? lockItem.gameObject : AddUI("RestaurantLockUI"), info);
-        new WaiterUI().SetData(waiterItem != null ? waiterItem.gameObject : AddUI("WaiterUI"), info);
+        GameObject waiterGO = waiterItem != null ? waiterItem.gameObject : AddUI("WaiterUI");
+        new WaiterUI().SetData(waiterGO, info);
+        // Like a floor's upgrade button, the waiter item shows once the restaurant is bought.
+        waiterGO.SetActive(info.IsUnlock);
         if (info.IsUnlock)
         {
             // An open restaurant's staff come to work.
             lockUI.Clear();
             EventMgr.Instance.Fire(EventID.RESTAURANT_UNLOCK);
         }
+    }
+
+    private void ShowWaiterUI(object[] objs)
+    {
+        UICtrl.Root.Find("WaiterUI").gameObject.SetActive(true);
     }
 
     /// <summary>

@@ -49,6 +49,21 @@ public class ManufacturingManagers : MonoBehaviour
     }
 
     /// <summary>
+    /// A world change: the pieces still moving go back to the pool, so their gain stays with the old world.
+    /// </summary>
+    public void Clear()
+    {
+        foreach (ProductionProxy piece in GetComponentsInChildren<ProductionProxy>())
+        {
+            if (!piece.isCooked)
+            {
+                productionCount--;
+                piece.ResetData();
+            }
+        }
+    }
+
+    /// <summary>
     /// The end of the line is the pan: a piece that gets there while the line runs hops in and is
     /// cooked, which pays its gain; a cooked piece moves no further.
     /// </summary>

@@ -74,6 +74,19 @@ public class EconomyTests : GameTest
     }
 
     [Fact]
+    public void X2BoostDoublesAllFactoryIncome()
+    {
+        Host.Run(65);
+        double plain = CurrencyMgr.Instance.Gold - 10000;
+        Assert.True(plain > 0);
+        CurrencyMgr.Instance.Gold = 10000;
+        Restart();
+        Tap("Canvas/TopPanel/DoubleBtn");
+        Host.Run(65);
+        Assert.Equal(2 * plain, CurrencyMgr.Instance.Gold - 10000);
+    }
+
+    [Fact]
     public void BoostCountsDownToZeroAndMultipliesRunningBoosts()
     {
         BoostMgr boost = BoostMgr.Instance;

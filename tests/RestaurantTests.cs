@@ -26,16 +26,15 @@ public class RestaurantTests : GameTest
     }
 
     /// <summary>
-    /// Runs until the waiter takes a customer's order, hands the waiter a cooked piece when the belt has not
-    /// (the belt's part), and runs until that customer has eaten, checking the coins it pays.
+    /// Runs until the waiter takes a customer's order, puts a cooked piece on the belt for the waiting waiter,
+    /// and runs until that customer has eaten, checking the coins it pays.
     /// </summary>
     private CustomerProxy ServedCustomer()
     {
         Open();
         RunUntil(() => Customers(CustomerState.WaitFood).Length > 0);
         CustomerProxy customer = Customers(CustomerState.WaitFood)[0];
-        WaiterProxy waiter = Object.FindObjectOfType<WaiterProxy>();
-        if (waiter.curCapacity == 0) waiter.AddCapacity(true);
+        game.factoryInfo.AddSaveCapacity(true, Object.FindObjectOfType<WaiterProxy>().transform);
         double gold = 0;
         RunUntil(() =>
         {
@@ -50,29 +49,40 @@ public class RestaurantTests : GameTest
     [Fact]
     public void UnlockOpensTheRestaurantOnceTheFactoryAllowsAndGoldSuffices()
     {
+        // Locked, the restaurant gets no customers and sells no waiter levels.
+        Host.Run(10);
+        Assert.Empty(Object.FindObjectsOfType<CustomerProxy>());
+        Assert.False(Find("Canvas/WaiterUI").activeSelf);
+
         RestaurantInfo info = RestaurantMgr.Instance.GetInfo(0);
         Assert.Equal("5000", TextAt("Canvas/RestaurantLockUI/Unlock/Cost"));
         CurrencyMgr.Instance.Gold = 4999;
         Tap("Canvas/RestaurantLockUI/Unlock");
         Assert.Equal("Not enough gold", TextAt("Canvas/TopDataWindow/Tip"));
+        CurrencyMgr.Instance.Gold = 6000;
+        Tap("Canvas/RestaurantLockUI/Unlock");
+        Assert.Equal("Grow the factory to open the restaurant", TextAt("Canvas/TopDataWindow/Tip"));
         Assert.False(info.IsUnlock);
 
-        CurrencyMgr.Instance.Gold = 6000;
         game.factoryInfo.UnlockFloor(1);
-        bool allowed = game.factoryInfo.CheckRestaurantCanUnlock();
         Tap("Canvas/RestaurantLockUI/Unlock");
+        Assert.True(info.IsUnlock);
+        Assert.Equal(1000, CurrencyMgr.Instance.Gold);
         Host.Run(0.1f);
-        // The factory decides: either the restaurant opens, is paid and gets its waiters, or the tip says why not.
-        Assert.Equal(allowed, info.IsUnlock);
-        Assert.Equal(allowed ? 1000 : 6000, CurrencyMgr.Instance.Gold);
-        Assert.Equal(allowed ? 1 : 0, Object.FindObjectsOfType<WaiterProxy>().Length);
-        Assert.Equal(!allowed, Find("Canvas/RestaurantLockUI").activeSelf);
-        Assert.Equal(!allowed, TextAt("Canvas/TopDataWindow/Tip") == "Grow the factory to open the restaurant");
+        Assert.Single(Object.FindObjectsOfType<WaiterProxy>());
+        Assert.False(Find("Canvas/RestaurantLockUI").activeSelf);
+        Assert.True(Find("Canvas/WaiterUI").activeSelf);
+        Assert.NotEmpty(Object.FindObjectsOfType<CustomerProxy>());
+
+        // Another world's restaurant is still locked.
+        game.ChangeWorld(1);
+        Assert.False(Find("Canvas/WaiterUI").activeSelf);
     }
 
     [Fact]
     public void WaiterUpgradePaysRaisesTheSavedLevelAndRefusesWhenShort()
     {
+        Open();
         Assert.Equal("1", TextAt("Canvas/WaiterUI/Icon/Level"));
         CurrencyMgr.Instance.Gold = 250;
         Tap("Canvas/WaiterUI/Upgrade");
@@ -89,6 +99,7 @@ public class RestaurantTests : GameTest
     [Fact]
     public void CustomersSpawnEveryIntervalUpToTheSeatLimitWhichAnUnlockedSeatRaises()
     {
+        Open();
         Facade.SendNotification(MsgDefine.CUSTOMER_REFRESH_DURATION, 3f);
         Host.Run(4.5f);
         Assert.Equal(5, CustomerMgr.Instance.createCount);
@@ -130,18 +141,14 @@ public class RestaurantTests : GameTest
     [Fact]
     public void DoorOpensOnTheFirstEntryAndClosesWhenTheLastOneLeaves()
     {
+        Open();
         DoorProxy door = Object.FindObjectOfType<DoorProxy>();
-        RunUntil(() => Customers(CustomerState.Idle).Length > 0);
-        CustomerProxy inside = Customers(CustomerState.Idle)[0];
-        Vector3 outside = inside.transform.position;
+        Collider trigger = door.GetComponent<Collider>();
         Assert.False(door.isOpen);
         RunUntil(() => door.isOpen);
-        inside.transform.position = door.transform.position;
-        Host.Run(1.5f);
-        Assert.True(door.isOpen);
-        inside.transform.position = outside;
-        Host.Tick(0.05f);
-        Assert.False(door.isOpen);
+        Assert.Contains(Object.FindObjectsOfType<CustomerProxy>(), c => trigger.bounds.Intersects(c.GetComponent<Collider>().bounds));
+        RunUntil(() => !door.isOpen);
+        Assert.DoesNotContain(Object.FindObjectsOfType<CustomerProxy>(), c => trigger.bounds.Intersects(c.GetComponent<Collider>().bounds));
     }
 
     [Fact]

@@ -40,6 +40,17 @@ public class WorldsTests : GameTest
     }
 
     [Fact]
+    public void WorldChangeSendsTheLinesMovingPiecesBackSoTheirGainStaysBehind()
+    {
+        Host.Run(7);
+        Assert.Contains(Object.FindObjectsOfType<ProductionProxy>(), p => !p.isCooked && p.gain > 0);
+        game.ChangeWorld(1);
+        Host.Run(2);
+        Assert.Equal(10000, CurrencyMgr.Instance.Gold);
+        Assert.Equal(0, ManufacturingManagers.current.productionCount);
+    }
+
+    [Fact]
     public void ShopFromTipShowsEntriesAndUnpaidVipGrantsNothing()
     {
         CurrencyMgr.Instance.Diamond = 0;

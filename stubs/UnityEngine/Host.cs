@@ -91,10 +91,13 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>A tap: IPointerClickHandlers of the first object up the parent chain that has one, and OnMouseUpAsButton on the object.</summary>
+        /// <summary>A tap: IPointerClickHandlers of the first object up the parent chain that has one, and OnMouseUpAsButton on the object.
+        /// An object scaled to zero, or under one, is never hit.</summary>
         public static bool Click(GameObject go)
         {
             if (go == null || !go.Live) return false;
+            for (var t = go.tr; !(t is null); t = t.parentField)
+                if (t.localScale == Vector3.zero) return false;
             var p = go.tr is RectTransform ? (Vector2)go.tr.position : Camera.main is Camera cam ? (Vector2)cam.WorldToScreenPoint(go.tr.position) : Vector2.zero;
             var e = new PointerEventData { position = p, pointerPressRaycast = new RaycastResult { screenPosition = p } };
             bool hit = false;
