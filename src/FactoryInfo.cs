@@ -191,6 +191,7 @@ public class FactoryInfo
     {
         infoList[floorCurIndex].Upgrade();
         MissionMgr.Instance.CheckAddMissionRate(MissionType.UnlockLine, floorCurIndex);
+        Facade.SendNotification(MsgDefine.CAMERA_BORDER);
         unlockAction?.Invoke(floorCurIndex);
     }
 

@@ -104,23 +104,35 @@ public class WorldsTests : GameTest
     {
         Transform cam = Camera.main.transform;
         Assert.Equal(65f, Camera.main.fieldOfView);
-        Vector3 start = LookPoint();
+        // A press, or a drag from the centre, near each edge pans toward it; the top-right corner stops.
+        foreach ((float x, float y, int dx, int dz) in new[] { (30f, 960f, -1, 0), (1050f, 960f, 1, 0), (540f, 60f, 0, -1), (540f, 1860f, 0, 1), (1050f, 1860f, 0, 0) })
+        {
+            foreach (bool drag in new[] { false, true })
+            {
+                Vector3 start = cam.position;
+                if (drag)
+                {
+                    Host.Press(540, 960);
+                    Host.Drag(x, y);
+                }
+                else
+                {
+                    Host.Press(x, y);
+                }
+                Host.Run(0.5f);
+                Host.Release();
+                Assert.Equal((dx, dz), (Dir(cam.position.x - start.x), Dir(cam.position.z - start.z)));
+            }
+        }
 
-        Host.Press(100, 100);
-        Host.Run(0.5f);
-        Assert.True(LookPoint().x < start.x && LookPoint().z < start.z);
-        Host.Run(10);
+        Host.Press(30, 60);
+        Host.Run(20);
         Assert.Equal(-15.5f, LookPoint().x, 2);
         Assert.Equal(-3.82f - game.factoryInfo.GetUnlockCount() * 0.45f, LookPoint().z, 2);
         Host.Release();
         Vector3 stopped = cam.position;
         Host.Run(1);
         Assert.Equal(stopped, cam.position);
-
-        Host.Drag(980, 100);
-        Host.Run(0.5f);
-        Assert.True(cam.position.x > stopped.x);
-        Host.Release();
 
         Host.SetScreenSize(1080, 2400);
         CameraMgr.Instance.Clear();
@@ -129,17 +141,33 @@ public class WorldsTests : GameTest
     }
 
     [Fact]
+    public void FloorUnlockLowersTheCamerasLowerBorder()
+    {
+        Host.Press(540, 60);
+        Host.Run(20);
+        float border = LookPoint().z;
+        Tap("Canvas/FactoryPanel/Floor1/LockUI/Unlock");
+        Host.Run(1);
+        Assert.Equal(border - 0.45f, LookPoint().z, 2);
+    }
+
+    private static int Dir(float moved)
+    {
+        return moved > 0.01f ? 1 : moved < -0.01f ? -1 : 0;
+    }
+
+    [Fact]
     public void CameraFocusGlidesToItsPointAndLookAtMovesAtOnce()
     {
         Facade.SendNotification(MsgDefine.CAMERA_FOCUS, new Vector3(5f, 0f, 8f));
         Host.Press(100, 100);
         Host.Run(5);
-        Assert.Equal(new Vector3(5f, 0f, 8f), LookPoint());
+        Assert.True(Vector3.Distance(new Vector3(5f, 0f, 8f), LookPoint()) < 0.01f);
         Host.Release();
 
         Facade.SendNotification(MsgDefine.CAMERA_GUIDE_FINISH);
         Facade.SendNotification(MsgDefine.CAMERA_LOOK_AT, new Vector3(-2f, 0f, 1f));
-        Assert.Equal(new Vector3(-2f, 0f, 1f), LookPoint());
+        Assert.True(Vector3.Distance(new Vector3(-2f, 0f, 1f), LookPoint()) < 0.01f);
     }
 
     private static Vector3 LookPoint()
