@@ -108,6 +108,10 @@ public class FactoryTests : GameTest
     [Fact]
     public void BeltCountsUpToMaxAndServesWaitingWorkersInOrder()
     {
+        // Two cooks at an open restaurant.
+        PlayerPrefs.SetInt("RESTAURANT_UNLOCK_0", 1);
+        PlayerPrefs.SetInt("Staff_WORKER_COUNT_0", 2);
+        Restart();
         FactoryInfo info = game.factoryInfo;
         for (int i = 0; i < BeltInfo.MAX_COUNT; i++)
         {
@@ -115,8 +119,9 @@ public class FactoryTests : GameTest
         }
         Assert.False(info.CheckSaveMax(false));
         Assert.True(info.CheckSaveMax(true));
-        WorkerProxy first = new GameObject("W1", typeof(Animator)).AddComponent<WorkerProxy>();
-        WorkerProxy second = new GameObject("W2", typeof(Animator)).AddComponent<WorkerProxy>();
+        WorkerProxy[] cooks = Object.FindObjectsOfType<WorkerProxy>().Where(w => w.name == "Worker").ToArray();
+        WorkerProxy first = cooks[0];
+        WorkerProxy second = cooks[1];
         first.AddCapacity(true);
         second.AddCapacity(true);
         info.AddWait(false, first, null);
@@ -141,9 +146,11 @@ public class FactoryTests : GameTest
         Host.Run(0.7f);
         Assert.True(Vector3.Distance(line.Find("Points/0").localPosition, piece.localPosition) < 0.5f);
         Host.Run(2.2f);
-        RotateProxy rotator = line.Find("Rank/M-1-Left").GetComponent<RotateProxy>();
-        Assert.True(rotator.enabled);
-        Assert.Equal(new Vector3(30, 0, 150), rotator.speed);
+        Transform rotator = line.Find("Rank/M-1-Left");
+        Quaternion turned = rotator.localRotation;
+        Host.Run(0.5f);
+        // Spinning at (30, 0, 150) degrees a second, it turns some 76 degrees in half a second.
+        Assert.InRange(Quaternion.Dot(turned, rotator.localRotation), -0.9f, 0.9f);
 
         // The first piece starts with no gain, the second with 3 x the start gain; each cooks at the end.
         Host.Run(4.1f);

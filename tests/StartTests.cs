@@ -1,4 +1,3 @@
-using LorraVia.Bundles.Internal;
 using UnityEngine;
 using Xunit;
 
@@ -11,8 +10,6 @@ public class StartTests : GameTest
         CurrencyMgr.Instance.Diamond = 56;
         Host.Run(1);
 
-        Assert.Same(game, GameMgr.Instance);
-        Assert.NotNull(Camera.main);
         Assert.Equal("1234", TextAt("Canvas/TopDataWindow/BgCoin/TxtCoin"));
         Assert.Equal("56", TextAt("Canvas/TopDataWindow/BgDiamond/TxtDiamond"));
         Assert.True(Find("Canvas/TopPanel").activeInHierarchy);

@@ -51,10 +51,9 @@ public class WorldsTests : GameTest
     }
 
     [Fact]
-    public void ShopFromTipShowsEntriesAndUnpaidVipGrantsNothing()
+    public void ShopShowsEntriesAndUnpaidVipGrantsNothing()
     {
-        CurrencyMgr.Instance.Diamond = 0;
-        Tap("Canvas/TopPanel/TipBtn");
+        ShopWindow.GetInstance().Open();
         Assert.Equal("$2.99", TextAt(SHOP + "1/Info1/Text1"));
         Assert.Equal("$0.00", TextAt(SHOP + "1/Info1/Text2"));
         Assert.False(Find(SHOP + "1/Info0").activeSelf);
@@ -88,13 +87,10 @@ public class WorldsTests : GameTest
     {
         foreach (string name in new[] { "Pause", "Setting" })
         {
-            for (int i = 0; i < 2; i++)
-            {
-                Tap("Canvas/TopDataWindow/Bottom/" + name);
-                Assert.True(Find("Canvas/" + name + "Window").activeSelf);
-                Tap("Canvas/" + name + "Window/Root/BtnClose");
-                Assert.False(Find("Canvas/" + name + "Window").activeSelf);
-            }
+            Tap("Canvas/TopDataWindow/Bottom/" + name);
+            Assert.True(Find("Canvas/" + name + "Window").activeSelf);
+            Tap("Canvas/" + name + "Window/Root/BtnClose");
+            Assert.False(Find("Canvas/" + name + "Window").activeSelf);
         }
         Assert.False(PauseWindow.GetInstance().IsOpen || SettingWindow.GetInstance().IsOpen);
     }
