@@ -196,7 +196,7 @@ public class FactoryInfo
     }
 
     /// <summary>
-    /// 获取启动资金收益
+    /// 获取启动资金收益, with the running boosts
     /// </summary>
     public double GetStartGain()
     {

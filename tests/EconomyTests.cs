@@ -27,6 +27,7 @@ public class EconomyTests : GameTest
     [Fact]
     public void TopBarMovesGuideHandAndFliesCollectedCoins()
     {
+        Find("Canvas/TopDataWindow/Bottom/Worker").transform.position = new Vector3(300, 40, 0);
         MsgCenter.SendMsg("New_Guide_State", 3);
         Assert.True(Find("Canvas/TopDataWindow/Guide").activeSelf);
         Assert.Equal(Find("Canvas/TopDataWindow/Bottom/Worker").transform.position, Find("Canvas/TopDataWindow/Guide").transform.position);

@@ -21,6 +21,9 @@ public class PublisherTests : GameTest
         Assert.Same(game, GameMgr.Instance);
         CoDelegator delegator = CoDelegator.Instance;
         Assert.Same(delegator, Host.Find("CoDelegator").GetComponent<CoDelegator>());
+        CoDelegator extra = new GameObject("CoDelegator2").AddComponent<CoDelegator>();
+        Host.Run(0.1f);
+        Assert.True(extra == null);
         Assert.Same(delegator, CoDelegator.Instance);
     }
 

@@ -146,8 +146,9 @@ public class RestaurantTests : GameTest
         Collider trigger = door.GetComponent<Collider>();
         Assert.False(door.isOpen);
         RunUntil(() => door.isOpen);
-        Assert.Contains(Object.FindObjectsOfType<CustomerProxy>(), c => trigger.bounds.Intersects(c.GetComponent<Collider>().bounds));
+        CustomerProxy walker = Object.FindObjectsOfType<CustomerProxy>().First(c => trigger.bounds.Intersects(c.GetComponent<Collider>().bounds));
         RunUntil(() => !door.isOpen);
+        Assert.Equal(CustomerState.MoveToSeat, walker.state);
         Assert.DoesNotContain(Object.FindObjectsOfType<CustomerProxy>(), c => trigger.bounds.Intersects(c.GetComponent<Collider>().bounds));
     }
 
@@ -199,11 +200,16 @@ public class RestaurantTests : GameTest
         Host.Run(1);
         ItemFlyProxy itemFly = Object.FindObjectOfType<ItemFlyProxy>();
         CustomerProxy customer = Object.FindObjectOfType<CustomerProxy>();
-        itemFly.FlyTo(Vector3.zero, Object.FindObjectOfType<WorkerProxy>(), 2);
+        WorkerProxy cook = Object.FindObjectOfType<WorkerProxy>();
+        itemFly.FlyTo(Vector3.zero, cook, 2);
         itemFly.FlyTo(Vector3.zero, Object.FindObjectOfType<WaiterProxy>(), 1);
         itemFly.FlyToTable(Vector3.zero, customer.GetFoodPoint(), customer);
         Assert.Equal(4, itemFly.transform.childCount);
-        Host.Run(0.7f);
+        Transform icon = itemFly.transform.GetChild(0);
+        Host.Run(0.3f);
+        Vector3 end = cook.GetFlyPoint().position + new Vector3(0f, 3f, 0f);
+        Assert.True(Vector3.Distance(icon.position, end) < Vector3.Distance(Vector3.zero, end) * 0.6f);
+        Host.Run(0.4f);
         Assert.Equal(0, itemFly.transform.childCount);
         Assert.Equal("Burger", customer.GetFoodPoint().GetComponent<Image>().sprite.name);
     }

@@ -78,6 +78,11 @@ public class TruckTests : GameTest
         CurrencyMgr.Instance.Gold = 1000;
         Tap(ROW + "1/PayContent");
         Assert.Equal(900, CurrencyMgr.Instance.Gold);
+        // The old world's truck buttons are unbound: a tap buys this world's truck once.
+        CurrencyMgr.Instance.Gold = 5000;
+        Tap(TRUCK + "1/Lock/BtnUnlock");
+        Assert.Equal(3000, CurrencyMgr.Instance.Gold);
+        Assert.NotEqual(LocalizationManager.GetTranslation(MsgType.NoMoney.ToString()), TextAt("Canvas/TopDataWindow/Tip"));
     }
 
     [Fact]
