@@ -33,14 +33,14 @@ public partial class CustomerMgr : Singleton<CustomerMgr>
 		baseDuration = createDuration = GlobeVar.CREATE_BASE_DURATION;
 		RefreshWorld(null);
 		this.InitMsg();
-		// Only map 1 uses tiered limits. The first tier whose maxCount is at least SumGoods
+		// Only map 1 uses tiered limits. The smallest tier whose maxCount is at least SumGoods
 		// applies; beyond 8 the defaults remain (max 10, GlobeVar base duration).
 		if (1 == GameMgr.Instance.AtWorld)
 		{
 			CustomerDuration[] lvduration = new CustomerDuration[3]{
-				new CustomerDuration(){maxCount=8,baseDuration=12},
-				new CustomerDuration(){maxCount=7,baseDuration=9},
 				new CustomerDuration(){maxCount=6,baseDuration=6},
+				new CustomerDuration(){maxCount=7,baseDuration=9},
+				new CustomerDuration(){maxCount=8,baseDuration=12},
 			};
 			for (int i = 0; i < lvduration.Length; i++)
 			{

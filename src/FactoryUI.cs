@@ -43,9 +43,7 @@ public class FactoryUI
         upgradeFX.gameObject.SetActive(false);
 
         EventTriggerListener.Get(btnUpgrade.gameObject).onClick = TryUpgrade;
-        // SetData shows the bare level while Refresh adds "LV.", so level 3 reads "3" first and
-        // "LV.3" after a refresh.
-        txtLevel.text = info.StartLevel.ToString();
+        txtLevel.text = "LV." + info.StartLevel.ToString();
         txtCost.text = info.GetStartUpgradeCost().ToString();
         shaUpgrade.enabled = false;
         imgUpgrade.raycastTarget = false;

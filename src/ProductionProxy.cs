@@ -65,6 +65,7 @@ public class ProductionProxy : MonoBehaviour
 		}
 		this.isClear = false;
 		this.isLast = false;
+		this.isPack = false;
 		this.addList.Clear();
 		ObjectPool.Instance<ProductionProxy>().Recycle(this);
 	}

@@ -17,6 +17,7 @@ public class TopPanel
     private Text txtDouble;                                 //双倍文本
     private Button btnMap;                                  //地图按钮
     private Button btnTip;                                  //提示按钮
+    private bool iosOffset;                                 //iOS下移已做
 
     public TopPanel(GameObject itemGO)
     {
@@ -57,11 +58,12 @@ public class TopPanel
         // Called once directly with null, so RefreshWorld must cope with a null payload.
         RefreshWorld(null);
 
-        if (DeviceHelper.IsIOSDevice())
+        if (DeviceHelper.IsIOSDevice() && !iosOffset)
         {
+            iosOffset = true;
             RectTransform rt = itemGO.transform.GetComponent<RectTransform>();
-            // The offset is applied to the current anchored position, so each OnPreOpen on an iOS
-            // device moves the panel another 50 units down.
+            // The offset is applied once, so a panel opened again on an iOS device stays 50 units
+            // down.
             rt.anchoredPosition = new Vector2(rt.anchoredPosition.x, rt.anchoredPosition.y - 50);
         }
     }

@@ -36,9 +36,7 @@ public class WaiterUI
 
         // Assigning onClick replaces any earlier handler, so rebinding keeps a single listener.
         EventTriggerListener.Get(btnUpgrade.gameObject).onClick = TryUpgrade;
-        // SetData shows the bare level while Refresh adds "LV.", so waiterlevel 2 reads "2" and
-        // then "LV.2".
-        txtLevel.text = info.waiterlevel.ToString();
+        txtLevel.text = "LV." + info.waiterlevel.ToString();
         txtCost.text = info.waitupgradecost.ToString();
 
         // 199/255, 178/255 and 153/255 give a colour of about (0.78, 0.70, 0.60), fully opaque.

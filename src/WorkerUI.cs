@@ -58,6 +58,11 @@ public class WorkerUI
 	// RVA: 0xD065E0 Offset: 0xD065E0 VA: 0xD065E0
 	private void TryUpgrade()
 	{
+		// A price of 0 or less means the worker is maxed, and the button does nothing.
+		if (workerPrice <= 0L)
+		{
+			return;
+		}
 		if (UserInfo.money >= workerPrice)
 		{
 			// Upgrade takes the current level's price from the wallet.

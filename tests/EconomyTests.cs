@@ -1,3 +1,5 @@
+using System.Reflection;
+using LorraVia.Bundles.Internal;
 using UnityEngine;
 using Xunit;
 
@@ -90,7 +92,11 @@ public class EconomyTests : GameTest
     [Fact]
     public void BoostCountsDownToZeroAndMultipliesRunningBoosts()
     {
+        // As in a new process, the manager is made afresh: before any fly reward, boosts multiply from 1.
+        BoostMgr.Instance.Clear();
+        typeof(Singleton<BoostMgr>).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         BoostMgr boost = BoostMgr.Instance;
+        boost.Init();
         Assert.Equal(1f, boost.GetTotalMul());
         boost.AddBoost(3);
         boost.AddTime(BoostType.Boost_x2, 2);

@@ -156,5 +156,9 @@ public class FactoryTests : GameTest
         Host.Run(4.1f);
         Assert.Equal(3 * 20 + 3 * 20, CurrencyMgr.Instance.Gold);
         Assert.Equal(1, ManufacturingManagers.current.productionCount);
+
+        // A cooked piece back from the pool sets off afresh, and its next trip pays again.
+        Host.Run(3);
+        Assert.Equal(120 + 20 + 3 * 20, CurrencyMgr.Instance.Gold);
     }
 }

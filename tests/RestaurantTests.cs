@@ -83,7 +83,7 @@ public class RestaurantTests : GameTest
     public void WaiterUpgradePaysRaisesTheSavedLevelAndRefusesWhenShort()
     {
         Open();
-        Assert.Equal("1", TextAt("Canvas/WaiterUI/Icon/Level"));
+        Assert.Equal("LV.1", TextAt("Canvas/WaiterUI/Icon/Level"));
         CurrencyMgr.Instance.Gold = 250;
         Tap("Canvas/WaiterUI/Upgrade");
         Assert.Equal(50, CurrencyMgr.Instance.Gold);
@@ -93,7 +93,7 @@ public class RestaurantTests : GameTest
         Assert.Equal(50, CurrencyMgr.Instance.Gold);
         Assert.Equal("Not enough gold", TextAt("Canvas/TopDataWindow/Tip"));
         Restart();
-        Assert.Equal("2", TextAt("Canvas/WaiterUI/Icon/Level"));
+        Assert.Equal("LV.2", TextAt("Canvas/WaiterUI/Icon/Level"));
     }
 
     [Fact]
@@ -109,6 +109,15 @@ public class RestaurantTests : GameTest
         Facade.SendNotification(MsgDefine.CUSTOMER_UNLOCK_SEAT);
         Host.Run(1.5f);
         Assert.Equal(11, Object.FindObjectsOfType<CustomerProxy>().Length);
+
+        // World 1 with few floors starts on its smallest tier: 6 seats, one customer every 6 s.
+        game.AtWorld = 1;
+        PlayerPrefs.SetInt("RESTAURANT_UNLOCK_1", 1);
+        Restart();
+        Host.Run(13);
+        Assert.Equal(3, CustomerMgr.Instance.createCount);
+        Host.Run(90);
+        Assert.Equal(6, CustomerMgr.Instance.createCount);
     }
 
     [Fact]
@@ -171,10 +180,19 @@ public class RestaurantTests : GameTest
         Host.Run(0.1f);
         Assert.Equal(Mathf.CeilToInt(UpgradeMgr.Instance.GetValue(UsingType.Waiter, UpgradeType.Count)) + 1,
             Object.FindObjectsOfType<WaiterProxy>().Length);
-        PlayerPrefs.SetInt("Staff_WORKER_COUNT_0", 1);
-        MsgCenter.SendMsg(MsgDefine.REFRESH_WORLD, null);
-        Host.Run(0.1f);
-        Assert.Single(Cooks());
+        void Refresh(int cooks, int waiters)
+        {
+            PlayerPrefs.SetInt("Staff_WORKER_COUNT_0", cooks);
+            PlayerPrefs.SetInt("Staff_WAITER_COUNT_0", waiters);
+            MsgCenter.SendMsg(MsgDefine.REFRESH_WORLD, null);
+            Host.Run(0.1f);
+            Assert.Equal(cooks, Cooks().Length);
+            Assert.Equal(waiters, Object.FindObjectsOfType<WaiterProxy>().Length);
+        }
+        Refresh(1, 2);
+        // The removed staff have left the lists, so raised counts bring new staff.
+        Refresh(3, 1);
+        Refresh(3, 2);
     }
 
     private static WorkerProxy[] Cooks()

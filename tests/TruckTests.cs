@@ -218,5 +218,19 @@ public class TruckTests : GameTest
         Transform arrows = Find(ROW + "1/PayContent/arrow-up").transform;
         Assert.Equal(2, arrows.childCount);
         Assert.Equal("Arrow2Icon", arrows.GetChild(1).GetComponent<UnityEngine.UI.Image>().sprite.name);
+
+        // At max level the row shows "Max" and a tap does nothing.
+        for (int i = 5; i < 20; i++)
+        {
+            Tap(ROW + "1/PayContent");
+        }
+        Assert.Equal("Max", TextAt(ROW + "1/PayContent/Cost"));
+        ParticleSystem fx = Find(ROW + "1/upgradeFX").GetComponent<ParticleSystem>();
+        fx.Stop();
+        double gold = CurrencyMgr.Instance.Gold;
+        Tap(ROW + "1/PayContent");
+        Assert.Equal("Level 20", TextAt(ROW + "1/LevelTxt"));
+        Assert.False(fx.isEmitting);
+        Assert.Equal(gold, CurrencyMgr.Instance.Gold);
     }
 }
