@@ -7,11 +7,8 @@ using UnityEngine.UI;
 /// </summary>
 public class ShopItemView
 {
-	// RVA: 0x4000413 Offset: 0x8 VA: 0x8
 	private GameObject itemGo;
-	// RVA: 0x4000414 Offset: 0xC VA: 0xC
 	private ShopItemInfo shopItemInfo;
-	// RVA: 0x4000415 Offset: 0x10 VA: 0x10
 	private Button btnClick;
 
 	/// <summary>
@@ -23,7 +20,6 @@ public class ShopItemView
 		btnClick = itemGo.GetComponent<Button>();
 	}
 
-	// RVA: 0xCC393C Offset: 0xCC393C VA: 0xCC393C
 	public void SetData(ShopItemInfo itemInfo)
 	{
 		shopItemInfo = itemInfo;
@@ -38,7 +34,6 @@ public class ShopItemView
 		btnClick.onClick.AddListener(OnClick);
 	}
 
-	// RVA: 0xCC397C Offset: 0xCC397C VA: 0xCC397C
 	public void ClearData()
 	{
 		// The listener is detached before the references are dropped. After this call, SetData and
@@ -49,7 +44,6 @@ public class ShopItemView
 		btnClick = null;
 	}
 
-	// RVA: 0xCC3978 Offset: 0xCC3978 VA: 0xCC3978
 	private void Refresh()
 	{
 		if (shopItemInfo.giftType == 0)
@@ -98,7 +92,6 @@ public class ShopItemView
 		}
 	}
 
-	// RVA: 0xCC39C0 Offset: 0xCC39C0 VA: 0xCC39C0
 	private void OnClick()
 	{
 		MsgCenter.SendMsg("Play_Music_Effect", "Btn");

@@ -10,20 +10,13 @@ using UnityEngine.UI;
 /// </summary>
 public class TopDataWindow : BaseWindowWrapper<TopDataWindow>
 {
-	// RVA: 0x4000421 Offset: 0x24 VA: 0x24
 	private Text txtMoney;
-	// RVA: 0x4000422 Offset: 0x28 VA: 0x28
 	private Image imgMoney;
-	// RVA: 0x4000423 Offset: 0x2C VA: 0x2C
 	private Transform guide;
-	// RVA: 0x4000424 Offset: 0x30 VA: 0x30
 	private Text txtDiamond;
-	// RVA: 0x4000425 Offset: 0x34 VA: 0x34
 	private Image imgDiamond;
-	// RVA: 0x4000426 Offset: 0x38 VA: 0x38
 	private Transform flyHelp;
 
-	// RVA: 0xCF2754 Offset: 0xCF2754 VA: 0xCF2754 Slot: 4
 	protected override void InitCtrl()
 	{
 		txtMoney = transform.Find("BgCoin/TxtCoin").GetComponent<Text>();
@@ -34,14 +27,12 @@ public class TopDataWindow : BaseWindowWrapper<TopDataWindow>
 		flyHelp = transform.Find("FlyHelp");
 	}
 
-	// RVA: 0xCF2970 Offset: 0xCF2970 VA: 0xCF2970 Slot: 6
 	protected override void OnPreOpen()
 	{
 		base.OnPreOpen();
 		MsgCenter.SendMsg("Play_Music_Effect", "OpenScreen");
 	}
 
-	// RVA: 0xCF2C10 Offset: 0xCF2C10 VA: 0xCF2C10 Slot: 7
 	protected override void OnOpen()
 	{
 		// Sending Money_Change and Diamond_Change on open makes the counters tween from their
@@ -50,7 +41,6 @@ public class TopDataWindow : BaseWindowWrapper<TopDataWindow>
 		MsgCenter.SendMsg("Diamond_Change");
 	}
 
-	// RVA: 0xCF2C14 Offset: 0xCF2C14 VA: 0xCF2C14 Slot: 10
 	protected override void InitMsg()
 	{
 		// Every AddMsg here has a matching RemoveMsg in ClearMsg with the same handler. Keep both
@@ -61,7 +51,6 @@ public class TopDataWindow : BaseWindowWrapper<TopDataWindow>
 		MsgCenter.AddMsg("Show_Fly_Coin", ShowFlyCoin);
 	}
 
-	// RVA: 0xCF2D90 Offset: 0xCF2D90 VA: 0xCF2D90 Slot: 11
 	protected override void ClearMsg()
 	{
 		MsgCenter.RemoveMsg("Money_Change", GoldChange);
@@ -70,7 +59,6 @@ public class TopDataWindow : BaseWindowWrapper<TopDataWindow>
 		MsgCenter.RemoveMsg("Show_Fly_Coin", ShowFlyCoin);
 	}
 
-	// RVA: 0xCF2F0C Offset: 0xCF2F0C VA: 0xCF2F0C
 	private void DiamondChange(object[] _objs)
 	{
 		// The counter starts from the number currently shown, so the text must always parse as an
@@ -89,7 +77,6 @@ public class TopDataWindow : BaseWindowWrapper<TopDataWindow>
 			.SetUpdate(true);
 	}
 
-	// RVA: 0xCF3078 Offset: 0xCF3078 VA: 0xCF3078
 	private void SetGuide(object[] _objs)
 	{
 		// The hand is hidden first, so any step outside 1–6 leaves it hidden.
@@ -175,7 +162,6 @@ public class TopDataWindow : BaseWindowWrapper<TopDataWindow>
 		}
 	}
 
-	// RVA: 0xCF342C Offset: 0xCF342C VA: 0xCF342C
 	private void GoldChange(object[] _objs)
 	{
 		DOTween.To(
@@ -190,7 +176,6 @@ public class TopDataWindow : BaseWindowWrapper<TopDataWindow>
 			.SetUpdate(true);
 	}
 
-	// RVA: 0xCF3598 Offset: 0xCF3598 VA: 0xCF3598
 	// "Show_Fly_Coin" with a screen point and a coin amount (int): the icons fly from there to the coin counter.
 	private void ShowFlyCoin(object[] objs)
 	{
@@ -205,7 +190,6 @@ public class TopDataWindow : BaseWindowWrapper<TopDataWindow>
 		ShowFlyEffect((Vector3)objs[0], imgMoney.transform.position);
 	}
 
-	// RVA: 0xCF39A8 Offset: 0xCF39A8 VA: 0xCF39A8
 	private void ShowFlyEffect(Vector3 start, Vector3 final, int count = 15, string iconStr = "money2")
 	{
 		// GetChild(i) needs at least count children under flyHelp, but only an empty pool returns

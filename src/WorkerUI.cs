@@ -8,23 +8,14 @@ using UnityEngine.UI;
 /// </summary>
 public class WorkerUI
 {
-	// RVA: 0x40003FC Offset: 0x8 VA: 0x8
 	private GameObject itemGO;
-	// RVA: 0x40003FD Offset: 0xC VA: 0xC
 	private TruckInfo info;
-	// RVA: 0x40003FE Offset: 0x10 VA: 0x10
 	private Button btnUpgrade;
-	// RVA: 0x40003FF Offset: 0x14 VA: 0x14
 	private Text txtLevel;
-	// RVA: 0x4000400 Offset: 0x18 VA: 0x18
 	private Text txtCost;
-	// RVA: 0x4000401 Offset: 0x1C VA: 0x1C
 	private GameObject arrow;
-	// RVA: 0x4000402 Offset: 0x20 VA: 0x20
 	private Image imgUpgrade;
-	// RVA: 0x4000403 Offset: 0x24 VA: 0x24
 	private Shadow shaUpgrade;
-	// RVA: 0x4000404 Offset: 0x28 VA: 0x28
 	private ParticleSystem upgradeFX;
 	// Set while the affordable pulse runs.
 	private bool guide;
@@ -37,7 +28,6 @@ public class WorkerUI
 		get { return info.CheckMax() ? 0L : (long)info.GetUpgradeCost(); }
 	}
 
-	// RVA: 0xD05D30 Offset: 0xD05D30 VA: 0xD05D30
 	public void SetData(GameObject _itemGO, TruckInfo _info)
 	{
 		itemGO = _itemGO;
@@ -55,7 +45,6 @@ public class WorkerUI
 		btnUpgrade.onClick.AddListener(TryUpgrade);
 	}
 
-	// RVA: 0xD065E0 Offset: 0xD065E0 VA: 0xD065E0
 	private void TryUpgrade()
 	{
 		// A price of 0 or less means the worker is maxed, and the button does nothing.
@@ -97,14 +86,12 @@ public class WorkerUI
 		}
 	}
 
-	// RVA: 0xD0664C Offset: 0xD0664C VA: 0xD0664C
 	public void Clear()
 	{
 		btnUpgrade.onClick.RemoveAllListeners();
 		btnUpgrade.transform.DOKill(false);
 	}
 
-	// RVA: 0xD06060 Offset: 0xD06060 VA: 0xD06060
 	public void Refresh()
 	{
 		txtLevel.text = "Level " + info.Level;

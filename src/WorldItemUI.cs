@@ -8,21 +8,13 @@ using UnityEngine.UI;
 /// </summary>
 public class WorldItemUI
 {
-	// RVA: 0x4000405 Offset: 0x8 VA: 0x8
 	private GameObject itemGO;
-	// RVA: 0x4000406 Offset: 0xC VA: 0xC
 	private WorldInfo info;
-	// RVA: 0x4000407 Offset: 0x10 VA: 0x10
 	private Button btnChange;
-	// RVA: 0x4000408 Offset: 0x14 VA: 0x14
 	private Button btnBuy;
-	// RVA: 0x4000409 Offset: 0x18 VA: 0x18
 	private Image imgBuy;
-	// RVA: 0x400040A Offset: 0x1C VA: 0x1C
 	private Shadow shaBuy;
-	// RVA: 0x400040B Offset: 0x20 VA: 0x20
 	private Text txtCost;
-	// RVA: 0x400040C Offset: 0x24 VA: 0x24
 	private Outline otlChange;
 
 	/// <summary>
@@ -43,7 +35,6 @@ public class WorldItemUI
 		Refresh();
 	}
 
-	// RVA: 0xD07E18 Offset: 0xD07E18 VA: 0xD07E18
 	private void OnBuyClick()
 	{
 		if (UserInfo.money >= info.cost)
@@ -85,7 +76,6 @@ public class WorldItemUI
 			.SetDelay(0.6f);
 	}
 
-	// RVA: 0xD07E60 Offset: 0xD07E60 VA: 0xD07E60
 	private void OnChangeClick()
 	{
 		// Locked worlds ignore the click even if the button is still interactable.
@@ -95,7 +85,6 @@ public class WorldItemUI
 		MsgCenter.SendMsg("WorldItem_Click", info.index, false);
 	}
 
-	// RVA: 0xD07900 Offset: 0xD07900 VA: 0xD07900
 	public void Refresh()
 	{
 		btnChange.interactable = !info.isLock;
