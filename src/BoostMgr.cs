@@ -22,7 +22,7 @@ public class BoostTimer
         set { m_lastTime = value; }
     }
     public string iconStr;
-    public long OffestTime;
+    public long OffsetTime;
     public float multiple = 1;
     float curTime;
     float refreshTime;
@@ -317,7 +317,7 @@ public class BoostMgr : Singleton<BoostMgr>
         this.AddTime(info.BoostType, sec); 
         if (showTip)
         {
-            OpenTipMsg.OpenBoostSucess(info.BoostType);
+            OpenTipMsg.OpenBoostSuccess(info.BoostType);
         }
     }
 

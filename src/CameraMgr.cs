@@ -285,7 +285,7 @@ public class CameraMgr : Singleton<CameraMgr>
 		Vector3 look = this.GetLookPoint();
 		// The pan moves the view's centre by velocity, kept within the borders.
 		Vector3 next = look + this.velocity * (this.moveMul / this.smoothTime);
-		next.x = Mathf.Clamp(next.x, -RESRURANT_MAX_X, RESRURANT_MAX_X);
+		next.x = Mathf.Clamp(next.x, -RESTAURANT_MAX_X, RESTAURANT_MAX_X);
 		next.z = Mathf.Clamp(next.z, this.factory_min_z, FACTORY_MAX_Z);
 		this.targetPos = pos + next - look;
 		// The position snaps to targetPos with no smoothing, and only while canCtrl is set.
@@ -306,9 +306,9 @@ public class CameraMgr : Singleton<CameraMgr>
 
 	private const float FACTORY_MIN_Z = -3.82f;
 
-	private const float RESRURANT_MAX_X = 15.5f;
+	private const float RESTAURANT_MAX_X = 15.5f;
 
-	private const float RESRURANT_MAX_Z = -9.5f;
+	private const float RESTAURANT_MAX_Z = -9.5f;
 
 	private float moveMul;
 

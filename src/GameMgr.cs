@@ -244,7 +244,7 @@ public class GameMgr : SingletonMonoBehavior<GameMgr>
             WorkerUI row = new WorkerUI();
             row.SetData(rows.Find((i + 1).ToString()).gameObject, info);
             row.Refresh();
-            info.refreshActon += row.Refresh;
+            info.refreshAction += row.Refresh;
             model.waiterStartPointList.Add(truck.Find("StartPoint"));
             model.waiterEndPointList.Add(view.GetSubmitPoint());
             serving.AddTruck(info, view, row);

@@ -8,7 +8,7 @@ public static class OpenTipMsg
     /// <summary>
     /// "Boost xN started": N is the running multiple of that boost.
     /// </summary>
-    public static void OpenBoostSucess(BoostType type)
+    public static void OpenBoostSuccess(BoostType type)
     {
         FSGameTip.GetInstance().ShowTip(string.Format(LocalizationManager.GetTranslation("BoostSucess"), BoostMgr.Instance.GetTimer(type).multiple));
     }

@@ -56,7 +56,7 @@ public class TruckInfo
     /// assign with += to keep other listeners.
     /// </summary>
     public System.Action unlockAction;
-    public System.Action refreshActon;
+    public System.Action refreshAction;
     public System.Action moveAction;
 
     /// <summary>
@@ -96,7 +96,7 @@ public class TruckInfo
     public void Clear()
     {
         unlockAction = null;
-        refreshActon = null;
+        refreshAction = null;
         moveAction = null;
         waitList.Clear();
     }
@@ -145,7 +145,7 @@ public class TruckInfo
     public void ClearCapacity()
     {
         curCapacity = 0;
-        refreshActon?.Invoke();
+        refreshAction?.Invoke();
     }
 
     /// <summary>
@@ -160,7 +160,7 @@ public class TruckInfo
         Level++;
         RefreshData();
         MissionMgr.Instance.CheckAddMissionCount(MissionType.UpgradeCar, 1);
-        refreshActon?.Invoke();
+        refreshAction?.Invoke();
     }
 
     /// <summary>
@@ -214,7 +214,7 @@ public class TruckInfo
     public void AddCapacity(int count)
     {
         curCapacity += count;
-        refreshActon?.Invoke();
+        refreshAction?.Invoke();
         if (GetSpace() <= 0)
         {
             moveAction?.Invoke();

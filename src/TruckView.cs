@@ -44,7 +44,7 @@ public class TruckView
         waitZ = itemGO.transform.Find("Unlock/WaitPoint").localPosition.z;
 
         info.unlockAction += Unlock;
-        info.refreshActon += Refresh;
+        info.refreshAction += Refresh;
         info.moveAction += MoveOut;
         btnUnlock.onClick.AddListener(OnUnlockClick);
         btnUpgrade.onClick.AddListener(OnUpgradeClick);

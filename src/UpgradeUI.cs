@@ -15,7 +15,7 @@ public class UpgradeUI
     private Text txtLevel;              //等级显示
     private Button btnUpgrade;          //升级按钮
     private Text txtCost;               //花费
-    private ParticleSystem uprgadeFX;   //升级提示特效
+    private ParticleSystem upgradeFX;   //升级提示特效
     private Image imgUpgrade;           //升级按钮背景
     private Shadow shaUpgrade;          //升级按钮阴影
 
@@ -32,14 +32,14 @@ public class UpgradeUI
         txtLevel = itemGO.transform.Find("Icon/Level").GetComponent<Text>();
         btnUpgrade = this.itemGO.transform.Find("Upgrade").GetComponent<Button>();
         txtCost = this.itemGO.transform.Find("Upgrade/Cost").GetComponent<Text>();
-        uprgadeFX = itemGO.transform.Find("UpgradeFx").GetComponent<ParticleSystem>();
+        upgradeFX = itemGO.transform.Find("UpgradeFx").GetComponent<ParticleSystem>();
         imgUpgrade = this.itemGO.transform.Find("Upgrade").GetComponent<Image>();
         shaUpgrade = this.itemGO.transform.Find("Upgrade").GetComponent<Shadow>();
 
         // 199/255, 178/255 and 153/255 give a colour of about (0.78, 0.70, 0.60), fully opaque.
         txtLevel.color = new Color(199 / 255f, 178 / 255f, 153 / 255f, 1);
         arrow.SetActive(false);
-        uprgadeFX.gameObject.SetActive(false);
+        upgradeFX.gameObject.SetActive(false);
 
         // Assigning onClick replaces any earlier handler, so rebinding keeps a single listener.
         EventTriggerListener.Get(btnUpgrade.gameObject).onClick = TryUpgrade;

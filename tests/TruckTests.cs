@@ -127,7 +127,7 @@ public class TruckTests : GameTest
         WorkerProxy worker = ServingManagers.current.workerQueue[0];
         TruckInfo info = OpenTruck(0);
         Vector3 setPoint = Vector3.zero;
-        info.refreshActon += () => { if (worker.state == WorkerState.FINISH) setPoint = worker.transform.position; };
+        info.refreshAction += () => { if (worker.state == WorkerState.FINISH) setPoint = worker.transform.position; };
         // The factory's pieces load the worker; full, it goes up.
         for (int i = 0; i < 3000 && worker.state != WorkerState.UP; i++)
         {
