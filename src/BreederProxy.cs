@@ -66,7 +66,7 @@ public class BreederProxy : MonoBehaviour
                     // A target tagged "CusIndicator" is a final stop: the agent halts, and on the
                     // next frame the stopped branch zeroes the animation. No waypoint index
                     // advances.
-                    if (navTarget.transform.CompareTag("CusIndicator"))
+                    if (navTarget.CompareTag("CusIndicator"))
                     {
                         if (Vector3.Distance(transform.position, navTarget.position) < stopDis)
                         {

@@ -123,14 +123,14 @@ public class CameraMgr : Singleton<CameraMgr>
 		this.floorHeight = GameMgr.Instance.factoryInfo.GetUnlockCount();
 		// The lower z bound moves down 0.45 per floor: a height of 4 gives -3.82 - 1.8 =
 		// -5.62.
-		this.factory_min_z = -3.82f - (float)this.floorHeight * 0.45f;
+		this.factory_min_z = FACTORY_MIN_Z - this.floorHeight * 0.45f;
 	}
 
 	private void OnPointDown(object[] _objs)
 	{
 		this.canCtrl = true;
 		this.downPoint = ((PointerEventData)_objs[0]).pointerPressRaycast.screenPosition;
-		Ray ray = this.mainCamera.ScreenPointToRay((Vector3)this.downPoint);
+		Ray ray = this.mainCamera.ScreenPointToRay(this.downPoint);
 		RaycastHit raycastHit;
 		if (Physics.Raycast(ray, out raycastHit, 100f))
 		{
@@ -246,7 +246,7 @@ public class CameraMgr : Singleton<CameraMgr>
 	private void RefreshBorder(object[] _objs)
 	{
 		this.floorHeight = GameMgr.Instance.factoryInfo.GetUnlockCount();
-		this.factory_min_z = -3.82f - (float)this.floorHeight * 0.45f;
+		this.factory_min_z = FACTORY_MIN_Z - this.floorHeight * 0.45f;
 	}
 
 	private void LookAtTarget(object[] _objs)
@@ -266,7 +266,6 @@ public class CameraMgr : Singleton<CameraMgr>
 	{
 		yield return new WaitForSeconds(0.25f);
 		this.canCtrl = false;
-		yield break;
 	}
 
 	public void Update()

@@ -249,8 +249,7 @@ public class CustomerProxy : MonoBehaviour
     {
         // The integer Range excludes 100, giving 0 to 99. With reviewerPercent at 15, values 0 to
         // 14 hit, so 15 in 100. A setting of 0 never hits and 100 always does.
-        int _tem = UnityEngine.Random.Range(0, 100);
-        bool _isReviewer = _tem < reviewerPercent;
+        bool _isReviewer = UnityEngine.Random.Range(0, 100) < reviewerPercent;
 
         if (_isReviewer)
         {

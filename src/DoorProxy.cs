@@ -80,7 +80,7 @@ public class DoorProxy : MonoBehaviour
         {
             // The prefab is loaded from Resources on each use, parented to FarmSceneMgr, and
             // destroyed after 3 seconds.
-            Destroy(Instantiate(Resources.Load<GameObject>("Prefab/DoorEffect"), FarmSceneMgr.Instance().transform) as GameObject, 3f);
+            Destroy(Instantiate(Resources.Load<GameObject>("Prefab/DoorEffect"), FarmSceneMgr.Instance().transform), 3f);
         }
     }
 }

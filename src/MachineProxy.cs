@@ -24,12 +24,10 @@ public partial class MachineProxy : MonoBehaviour
 
     private void Awake()
     {
-        Animator componentInChildren = base.GetComponentInChildren<Animator>();
-        this.anim = componentInChildren;
+        this.anim = base.GetComponentInChildren<Animator>();
         // Awake needs an Animator in the children. AnimEventMgr goes on that Animator's object so
         // its animation events reach it.
-        AnimEventMgr animEventMgr = componentInChildren.gameObject.AddComponent<AnimEventMgr>();
-        this.eventMgr = animEventMgr;
+        this.eventMgr = this.anim.gameObject.AddComponent<AnimEventMgr>();
     }
 
     public void Clear()
@@ -50,10 +48,9 @@ public partial class MachineProxy : MonoBehaviour
 
     public void Create()
     {
-        Animator obj = this.anim;
-        if (obj != null)
+        if (this.anim != null)
         {
-            obj.SetBool("work", false);
+            this.anim.SetBool("work", false);
         }
         this.InitFood();
     }
@@ -73,10 +70,9 @@ public partial class MachineProxy : MonoBehaviour
         this.countTimer = 0f;
         // Clearing isWork first makes Hit run once per cycle.
         this.isWork = false;
-        Animator obj = this.anim;
-        if (obj != null)
+        if (this.anim != null)
         {
-            obj.SetBool("work", false);
+            this.anim.SetBool("work", false);
         }
         // Items are moved onto the product before Sell, and targetProduction must already be set.
         this.TakeProduction();
@@ -147,13 +143,12 @@ public partial class MachineProxy : MonoBehaviour
 
     public void RefreshAnimSpeed()
     {
-        Animator obj = this.anim;
-        if (obj != null)
+        if (this.anim != null)
         {
             // Speed is 1/duration truncated to three decimals, e.g. duration 3 gives 333/1000 =
             // 0.333. Duration must be positive.
             int speedMilli = (int)(1f / this.duration * 1000f);
-            obj.speed = speedMilli / 1000f;
+            this.anim.speed = speedMilli / 1000f;
         }
     }
 }

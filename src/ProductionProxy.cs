@@ -54,9 +54,8 @@ public class ProductionProxy : MonoBehaviour
 		this.moveTweener.Kill(false);
 		this.moveRank = 0;
 		this.moveIndex = 0;
-		foreach (object obj in this.steamFX.transform)
+		foreach (Transform transform in this.steamFX.transform)
 		{
-			Transform transform = (Transform)obj;
 			ParticleSystem component = transform.GetComponent<ParticleSystem>();
 			if (component != null)
 			{
@@ -94,14 +93,13 @@ public class ProductionProxy : MonoBehaviour
 				container.matSubType = MachiningType.KFC_BASE;
 			}
 			// Random.Range with ints excludes the upper bound, so pack speed is 80 to 99.
-			int num = UnityEngine.Random.Range(80, 100);
-			this.moveSpeed = (float)num;
+			this.moveSpeed = UnityEngine.Random.Range(80, 100);
 			this.gain = 0.0;
 			container.order = MainModel.Instance.selectProductionFormula.unique;
 			container.subType = this.pieceIndex;
 			// The factor is 0.75 * 0.25 = 0.1875, so an offsetGain of 2 gives an amount of 1 -
 			// 0.375 = 0.625. An offsetGain above about 5.33 makes the amount negative.
-			container.amount = 1.0 - offsetGain *(double)(3f / 4f) *(double)(1f / 4f);
+			container.amount = 1.0 - offsetGain * 0.75 * 0.25;
 			container.pack = true;
 			// num2 is 11 to 13, so progress starts between 1/13 and 1/11.
 			int num2 = UnityEngine.Random.Range(11, 14);
@@ -128,8 +126,7 @@ public class ProductionProxy : MonoBehaviour
 		else
 		{
 			// Gives a speed of 1 to 39, since the upper bound is exclusive.
-			int num3 = UnityEngine.Random.Range(1, 40);
-			this.moveSpeed = (float)num3;
+			this.moveSpeed = UnityEngine.Random.Range(1, 40);
 			this.gain = ((this.pieceIndex == 0) ? 0.0 : offsetGain*3.0);
 		}
 		this.isCooked = false;
@@ -191,9 +188,8 @@ public class ProductionProxy : MonoBehaviour
 	/// </summary>
 	private void Move()
 	{
-		foreach (object obj in this.steamFX.transform)
+		foreach (Transform transform in this.steamFX.transform)
 		{
-			Transform transform = (Transform)obj;
 			ParticleSystem component = transform.GetComponent<ParticleSystem>();
 			if (component != null)
 			{

@@ -10,10 +10,6 @@ public class TriggerProxy : MonoBehaviour
 	/// </summary>
 	private void OnMouseUpAsButton()
 	{
-		Action action = this.clickAction;
-		if (action != null)
-		{
-			action();
-		}
+		this.clickAction?.Invoke();
 	}
 }

@@ -224,9 +224,7 @@ public class WorkerMgr : Singleton<WorkerMgr>
             int count = GameMgr.Instance.AtWorld * DGame.Instance.Upgrade.WorkerMax + WorkerCount - GetGraphSlotCount();
             if (count <= 0)
                 return;
-            {
-                CreateWorker(false);
-            }
+            CreateWorker(false);
         }
     }
 

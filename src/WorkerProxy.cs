@@ -111,7 +111,7 @@ public class WorkerProxy : MonoBehaviour
 		{
 			if (this.state != WorkerState.UP)
 			{
-				float num = (float)Mathf.CeilToInt((float)ServingManagers.current.workerQueue.Count / 2f) * 0.25f;
+				float num = Mathf.CeilToInt(ServingManagers.current.workerQueue.Count / 2f) * 0.25f;
 				// The lift lasts half the extra height, but never less than 0.1 s.
 				base.transform.DOLocalMove(new Vector3(0f, 12.5f + num, 0f), Mathf.Max(0.1f, num / 2f), false).SetEase(Ease.Linear);
 				this.moveSpeed = 5f;
@@ -122,7 +122,7 @@ public class WorkerProxy : MonoBehaviour
 		{
 			if (this.state != WorkerState.DOWN)
 			{
-				float num2 = (float)Mathf.CeilToInt((float)ServingManagers.current.workerQueue.Count / 2f) * 0.25f;
+				float num2 = Mathf.CeilToInt(ServingManagers.current.workerQueue.Count / 2f) * 0.25f;
 				base.transform.DOLocalMove(new Vector3(0f, 9f + num2, 0f), Mathf.Max(0.1f, num2 / 2f), false).SetEase(Ease.Linear);
 				this.moveSpeed = 5f;
 				this.speedUpTrail.SetActive(true);
@@ -152,11 +152,11 @@ public class WorkerProxy : MonoBehaviour
 						new Vector3(0f, 12.5f + num3, 75f + num3 * 6f),
 						new Vector3(0f, 12.5f + num3, 92f + num3 * 8f),
 						MainModel.Instance.waiterStartPointList[this.targetTruck.truckIndex].localPosition
-					}, 60f, PathType.Linear, PathMode.Ignore, 10, null).SetEase(Ease.Linear).OnComplete(new TweenCallback(this.StartMove));
+					}, 60f, PathType.Linear, PathMode.Ignore, 10, null).SetEase(Ease.Linear).OnComplete(this.StartMove);
 				}
 				else if (this.state == WorkerState.UP)
 				{
-					float num4 = (float)Mathf.CeilToInt((float)ServingManagers.current.workerQueue.Count / 2f) * 0.25f;
+					float num4 = Mathf.CeilToInt(ServingManagers.current.workerQueue.Count / 2f) * 0.25f;
 					base.transform.DOPath(new Vector3[]
 					{
 						new Vector3(0f, 12.5f + num4, 92f + num4 * 5f),
@@ -172,12 +172,12 @@ public class WorkerProxy : MonoBehaviour
 						new Vector3(0f, 10f + num4, 8f + num4),
 						new Vector3(0f, 9f + num4, 1.5f + num4 * 2f),
 						MainModel.Instance.waiterStartPointList[this.targetTruck.truckIndex].localPosition
-					}, 60f, PathType.Linear, PathMode.Ignore, 10, null).SetEase(Ease.Linear).OnComplete(new TweenCallback(this.StartMove));
+					}, 60f, PathType.Linear, PathMode.Ignore, 10, null).SetEase(Ease.Linear).OnComplete(this.StartMove);
 				}
 				else
 				{
 					base.transform.DOLocalRotate(new Vector3(0f, 120f, 0f), 0.2f, RotateMode.Fast).SetEase(Ease.Linear);
-					base.transform.DOLocalMove(MainModel.Instance.waiterStartPointList[this.targetTruck.truckIndex].localPosition, 0.2f, false).SetEase(Ease.Linear).OnComplete(new TweenCallback(this.StartMove));
+					base.transform.DOLocalMove(MainModel.Instance.waiterStartPointList[this.targetTruck.truckIndex].localPosition, 0.2f, false).SetEase(Ease.Linear).OnComplete(this.StartMove);
 				}
 				this.moveSpeed = 5f;
 				this.speedUpTrail.SetActive(true);

@@ -149,7 +149,7 @@ public class WorkerUI
 			// lets the pulse restart later.
 			if (!guide)
 			{
-				if (!(btnUpgrade.transform.DOScale(1.1f, 0.5f) == null))
+				if (btnUpgrade.transform.DOScale(1.1f, 0.5f) != null)
 				{
 					btnUpgrade.transform.DOScale(1f, 0.5f).SetDelay(0.5f).SetUpdate(true).SetLoops(-1, LoopType.Restart);
 					guide = true;

@@ -10,8 +10,7 @@ namespace DG.Tweening
     {
         public static bool IsSameOrSubclassOf<T>(this UnityEngine.Component t)
         {
-            bool a = t is T;
-            return a;
+            return t is T;
         }
     }
 }
