@@ -184,15 +184,15 @@ public class BeltInfo
     /// <summary>
     /// 移除等待
     /// </summary>
-    public void RemoveWait(bool isCooked, WorkerProxy target, WaiterProxy target2)
+    public void RemoveWait(bool isCooked, WorkerProxy worker, WaiterProxy waiter)
     {
         if (isCooked)
         {
-            cookedWaitList.Remove(target2);
+            cookedWaitList.Remove(waiter);
         }
         else
         {
-            rawWaitList.Remove(target);
+            rawWaitList.Remove(worker);
         }
     }
 
@@ -214,15 +214,15 @@ public class BeltInfo
     /// <summary>
     /// 添加等待
     /// </summary>
-    public void AddWait(bool isCooked, WorkerProxy target, WaiterProxy target2)
+    public void AddWait(bool isCooked, WorkerProxy worker, WaiterProxy waiter)
     {
         if (isCooked)
         {
-            cookedWaitList.Add(target2);
+            cookedWaitList.Add(waiter);
         }
         else
         {
-            rawWaitList.Add(target);
+            rawWaitList.Add(worker);
         }
     }
 

@@ -261,9 +261,9 @@ public class FactoryInfo
     /// Both proxy types go through one entry point, and isCooked picks the queue. A caller may pass
     /// only the proxy relevant to that queue.
     /// </summary>
-    public void AddWait(bool isCooked, WorkerProxy target, WaiterProxy target2)
+    public void AddWait(bool isCooked, WorkerProxy worker, WaiterProxy waiter)
     {
-        beltInfo.AddWait(isCooked, target, target2);
+        beltInfo.AddWait(isCooked, worker, waiter);
     }
 
     public void CheckCookedWait()
@@ -279,9 +279,9 @@ public class FactoryInfo
     /// <summary>
     /// Mirrors AddWait. Use the same isCooked value as the matching add call.
     /// </summary>
-    public void RemoveWait(bool isCooked, WorkerProxy target, WaiterProxy target2)
+    public void RemoveWait(bool isCooked, WorkerProxy worker, WaiterProxy waiter)
     {
-        beltInfo.RemoveWait(isCooked, target, target2);
+        beltInfo.RemoveWait(isCooked, worker, waiter);
     }
 
     /// <summary>

@@ -7,7 +7,7 @@ public class LangProxy : MonoBehaviour
 {
     public string key;
 
-    private string langKey;
+    private string translatedText;
 
     private Text txt;
 
@@ -19,8 +19,8 @@ public class LangProxy : MonoBehaviour
         {
             this.key = this.txt.text;
         }
-        this.langKey = LocalizationManager.GetTranslation(this.key).Trim();
-        this.txt.text = this.langKey;
+        this.translatedText = LocalizationManager.GetTranslation(this.key).Trim();
+        this.txt.text = this.translatedText;
         LocalizationManager.OnLocalizeEvent += this.OnLangChange;
     }
 
@@ -32,7 +32,7 @@ public class LangProxy : MonoBehaviour
     private void OnLangChange()
     {
         // Re-reads the translation for the same key; Trim drops surrounding whitespace.
-        this.langKey = LocalizationManager.GetTranslation(this.key).Trim();
-        this.txt.text = this.langKey;
+        this.translatedText = LocalizationManager.GetTranslation(this.key).Trim();
+        this.txt.text = this.translatedText;
     }
 }

@@ -30,7 +30,7 @@ public class MissionView
 
 	private void OnGetClick()
 	{
-		if (!CheckAllFinish())
+		if (!CheckFinish())
 			return;
 		info.GetGain();
 		info.Finish();
@@ -67,7 +67,7 @@ public class MissionView
 		txtDesc.text = info.refMission.Desc;
 		txtRate.text = info.CurCount + "/" + info.refMission.TargetNum;
 		imgFill.fillAmount = (float)info.CurCount / info.refMission.TargetNum;
-		finish.SetActive(CheckAllFinish());
+		finish.SetActive(CheckFinish());
 	}
 
 	public Vector3 GetPos()
@@ -84,7 +84,7 @@ public class MissionView
 	/// <summary>
 	/// The slot's mission has reached its target and can be claimed.
 	/// </summary>
-	public bool CheckAllFinish()
+	public bool CheckFinish()
 	{
 		return info != null && info.CheckArriveTarget();
 	}

@@ -35,8 +35,8 @@ public class RefBoost : RefBase
         this.IconStr = this.GetString(_value, "IconStr", string.Empty, _line);
     }
 
-    public static RefBoost GetRef(int worldID)
+    public static RefBoost GetRef(int index)
     {
-        return RefManager.Instance.GetProperty<RefBoost>(worldID, ref RefBoost.cacheMap);
+        return RefManager.Instance.GetProperty<RefBoost>(index, ref RefBoost.cacheMap);
     }
 }

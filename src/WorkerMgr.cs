@@ -508,9 +508,9 @@ public class WorkerMgr : Singleton<WorkerMgr>
             waiterList.Add(newWorker);
 
             // 加载托盘
-            GameObject gun = GameObject.Instantiate(PoolMgr.Instance.GetPrefab("Waiter_Mt"),
+            GameObject tray = GameObject.Instantiate(PoolMgr.Instance.GetPrefab("Waiter_Mt"),
                 Vector3.zero, Quaternion.identity, newNew.transform.GetChild(0));
-            gun.transform.localPosition = new Vector3(0f, 1.03f, 0.33f);
+            tray.transform.localPosition = new Vector3(0f, 1.03f, 0.33f);
         }
     }
 

@@ -18,7 +18,7 @@ public class WorkerUI
 	private Shadow shaUpgrade;
 	private ParticleSystem upgradeFX;
 	// Set while the affordable pulse runs.
-	private bool guide;
+	private bool isPulsing;
 
 	/// <summary>
 	/// The truck's upgrade cost; 0 once it is at max level.
@@ -144,15 +144,15 @@ public class WorkerUI
 		txtCost.text = workerPrice.ToString();
 		if (workerPrice <= UserInfo.money)
 		{
-			// guide ensures the pulse starts only once, so repeated Refresh calls do not
+			// isPulsing ensures the pulse starts only once, so repeated Refresh calls do not
 			// stack looping tweens. It is cleared below when the price becomes unaffordable, which
 			// lets the pulse restart later.
-			if (!guide)
+			if (!isPulsing)
 			{
 				if (btnUpgrade.transform.DOScale(1.1f, 0.5f) != null)
 				{
 					btnUpgrade.transform.DOScale(1f, 0.5f).SetDelay(0.5f).SetUpdate(true).SetLoops(-1, LoopType.Restart);
-					guide = true;
+					isPulsing = true;
 					return;
 				}
 			}
@@ -161,7 +161,7 @@ public class WorkerUI
 		{
 			btnUpgrade.transform.DOKill(false);
 			btnUpgrade.transform.localScale = Vector3.one;
-			guide = false;
+			isPulsing = false;
 		}
 
 	}
