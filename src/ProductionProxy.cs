@@ -173,8 +173,8 @@ public class ProductionProxy : MonoBehaviour
 		}
 		// moveRank must be below the count of arrive points here. Move only calls this when
 		// moveRank is not equal to that count.
-		float num = Vector3.Distance(base.transform.localPosition, MainModel.Instance.selectPieceArriveTrans[this.moveRank].localPosition);
-		float duration = num / 5f;
+		float distance = Vector3.Distance(base.transform.localPosition, MainModel.Instance.selectPieceArriveTrans[this.moveRank].localPosition);
+		float duration = distance / 5f;
 		this.moveTweener = base.transform.DOLocalMove(MainModel.Instance.selectPieceArriveTrans[this.moveRank].localPosition, duration, false).SetEase(Ease.Linear).OnComplete(delegate
 		{
 			this.NextMoveRank();
@@ -202,13 +202,13 @@ public class ProductionProxy : MonoBehaviour
 			{
 				this.moveIndex++;
 				this.RefreshRank();
-				Transform transform2 = base.transform.Find("[MESH]");
-				transform2.DOLocalMove(new Vector3(0f, 3f, 0f), 0.05f, false).SetEase(Ease.OutQuart).SetLoops(2, LoopType.Yoyo).OnComplete(delegate
+				Transform mesh = base.transform.Find("[MESH]");
+				mesh.DOLocalMove(new Vector3(0f, 3f, 0f), 0.05f, false).SetEase(Ease.OutQuart).SetLoops(2, LoopType.Yoyo).OnComplete(delegate
 				{
 					this.moveRank = 0;
 					this.StartMove();
 				});
-				transform2.DOLocalRotate(new Vector3(0f, (float)(this.moveIndex % 2 * 180), 0f), 0.15f, RotateMode.Fast);
+				mesh.DOLocalRotate(new Vector3(0f, (float)(this.moveIndex % 2 * 180), 0f), 0.15f, RotateMode.Fast);
 			}
 			else
 			{

@@ -82,21 +82,21 @@ public class TopDataWindow : BaseWindowWrapper<TopDataWindow>
 		// The hand is hidden first, so any step outside 1–6 leaves it hidden.
 		guide.gameObject.SetActive(false);
 		// _objs[0] must be a boxed int, because unboxing any other type throws.
-		int num = (int)_objs[0];
+		int step = (int)_objs[0];
 		// Step targets: 1 and 6 point at build row 1's PayContent, 2 at Bottom/Car, 3 at
 		// Bottom/Worker, 4 at car row 1's PayContent and 5 at car row 1 itself. All paths are
 		// resolved from guide.parent.
-		if (num != 1)
+		if (step != 1)
 		{
-			if (num != 2)
+			if (step != 2)
 			{
-				if (num != 3)
+				if (step != 3)
 				{
-					if (num != 4)
+					if (step != 4)
 					{
-						if (num != 5)
+						if (step != 5)
 						{
-							if (num == 6)
+							if (step == 6)
 							{
 								if (guide.position != guide.parent.
 									Find("TopInfo/Top/BuildContent/BuildLayout/Scroll View/"

@@ -62,18 +62,18 @@ public class WaiterProxy : MonoBehaviour
 		base.transform.position = this.navTarget.transform.position + Vector3.up * 0.25f;
 		if (this.state == WorkerState.MOVEING)
 		{
-			float num = Vector3.Distance(base.transform.position, MainModel.Instance.deliverySetPoint.position);
-			AudioManager.Instance.WaiterMoveEffect(num);
+			float distance = Vector3.Distance(base.transform.position, MainModel.Instance.deliverySetPoint.position);
+			AudioManager.Instance.WaiterMoveEffect(distance);
 			this.navTarget.localRotation = base.transform.localRotation;
 			if (this.targetCustomer != null)
 			{
-				if (num <= 5f && this.targetCustomer.curWaiterCount >= 5)
+				if (distance <= 5f && this.targetCustomer.curWaiterCount >= 5)
 				{
 					this.state = WorkerState.WAITING;
 					this.navTarget.localRotation = Quaternion.Euler(0f, 45f, 0f);
 					return;
 				}
-				if (num < 0.1f)
+				if (distance < 0.1f)
 				{
 					this.state = WorkerState.WAITING;
 					this.navTarget.localRotation = Quaternion.Euler(0f, 45f, 0f);

@@ -465,17 +465,17 @@ public class WorkerMgr : Singleton<WorkerMgr>
             Restaurant restaurant = _objs[0] as Restaurant;
 
             // 员工放在池子外部
-            GameObject newNew = GameObject.Instantiate(PoolMgr.Instance.GetPrefab(WorkerModelPrefab.Instance.modelList[1]),
+            GameObject model = GameObject.Instantiate(PoolMgr.Instance.GetPrefab(WorkerModelPrefab.Instance.modelList[1]),
                 new Vector3(2f, 0.3f, -3.5f), Quaternion.identity);
-            newNew.name = "Worker";
-            NavMeshAgent nav = newNew.GetComponent<NavMeshAgent>();
-            WorkerAgent newAgent = newNew.AddComponent<WorkerAgent>();
+            model.name = "Worker";
+            NavMeshAgent nav = model.GetComponent<NavMeshAgent>();
+            WorkerAgent newAgent = model.AddComponent<WorkerAgent>();
             nav.speed = 3f;
             nav.acceleration = 200f;
 
             // The worker type and the position slot both use the list count before Add, so list
             // order matches restaurant slots; more cooks than stations share them in turn.
-            WorkerProxy newWorker = newNew.AddComponent<WorkerProxy>().Setup(WorkerProxy.GetWorkerType(workerList.Count),
+            WorkerProxy newWorker = model.AddComponent<WorkerProxy>().Setup(WorkerProxy.GetWorkerType(workerList.Count),
                 restaurant.workerPosList[workerList.Count % restaurant.workerPosList.Count], 1f, newAgent);
             restaurant.RunWorker(workerList.Count, newWorker);
             workerList.Add(newWorker);
@@ -485,7 +485,7 @@ public class WorkerMgr : Singleton<WorkerMgr>
             {
                 // Cooks are armed only when the recruit-worker flag has been saved as 1.
                 GameObject gun = GameObject.Instantiate(PoolMgr.Instance.GetPrefab(GunMgr.Instance.gunList[33]),
-                    Vector3.zero, Quaternion.identity, newNew.transform.GetChild(0));
+                    Vector3.zero, Quaternion.identity, model.transform.GetChild(0));
                 gun.transform.localPosition = new Vector3(0f, 0.95f, 0.18f);
             }
         }
@@ -494,22 +494,22 @@ public class WorkerMgr : Singleton<WorkerMgr>
             Restaurant restaurant = _objs[1] as Restaurant;
 
             // 服务员放在池子外部
-            GameObject newNew = GameObject.Instantiate(PoolMgr.Instance.GetPrefab(WorkerModelPrefab.Instance.modelList[3]),
+            GameObject model = GameObject.Instantiate(PoolMgr.Instance.GetPrefab(WorkerModelPrefab.Instance.modelList[3]),
                 new Vector3(2f, 0.3f, -3.5f), Quaternion.identity);
-            newNew.name = "Waiter";
-            NavMeshAgent nav = newNew.GetComponent<NavMeshAgent>();
+            model.name = "Waiter";
+            NavMeshAgent nav = model.GetComponent<NavMeshAgent>();
             nav.speed = 3f;
             nav.acceleration = 200f;
 
             // Each new waiter is bound to whichever client slot is currently free.
-            WaypointContent temp = ClientMgr.Instance.GetEmptyClient();
-            WaiterProxy newWorker = newNew.AddComponent<WaiterProxy>().Setup(temp, 1f, null, null, newNew.AddComponent<WaiterAgent>());
-            restaurant.RunWaiter(waiterList.Count, newWorker);
-            waiterList.Add(newWorker);
+            WaypointContent freeClient = ClientMgr.Instance.GetEmptyClient();
+            WaiterProxy newWaiter = model.AddComponent<WaiterProxy>().Setup(freeClient, 1f, null, null, model.AddComponent<WaiterAgent>());
+            restaurant.RunWaiter(waiterList.Count, newWaiter);
+            waiterList.Add(newWaiter);
 
             // 加载托盘
             GameObject tray = GameObject.Instantiate(PoolMgr.Instance.GetPrefab("Waiter_Mt"),
-                Vector3.zero, Quaternion.identity, newNew.transform.GetChild(0));
+                Vector3.zero, Quaternion.identity, model.transform.GetChild(0));
             tray.transform.localPosition = new Vector3(0f, 1.03f, 0.33f);
         }
     }

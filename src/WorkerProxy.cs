@@ -185,17 +185,17 @@ public class WorkerProxy : MonoBehaviour
 		}
 		else if (this.state != WorkerState.SET)
 		{
-			Transform transform = base.transform.Find("[MESH]");
+			Transform mesh = base.transform.Find("[MESH]");
 			// After the hop, the worker snaps to the end point and submits. The hop ends after the
 			// last line has set SET, so SubmitFinish leaves the state at FINISH.
-			transform.DOLocalMove(new Vector3(0f, 3f, 0f), 0.05f, false).SetEase(Ease.OutQuart).SetLoops(2, LoopType.Yoyo).OnComplete(delegate
+			mesh.DOLocalMove(new Vector3(0f, 3f, 0f), 0.05f, false).SetEase(Ease.OutQuart).SetLoops(2, LoopType.Yoyo).OnComplete(delegate
 			{
 				base.transform.localPosition = MainModel.Instance.waiterEndPointList[this.targetTruck.truckIndex].localPosition;
 				base.transform.localRotation = MainModel.Instance.waiterEndPointList[this.targetTruck.truckIndex].localRotation;
 				this.anim.SetFloat("MoveSpeed", 0f);
 				this.SubmitFinish();
 			});
-			transform.DOLocalRotate(Vector3.zero, 0.2f, RotateMode.Fast);
+			mesh.DOLocalRotate(Vector3.zero, 0.2f, RotateMode.Fast);
 			this.anim.SetFloat("MoveSpeed", 1.5f);
 		}
 		this.state = _state;

@@ -99,37 +99,37 @@ public class WorkerUI
 		// level 2 the arrows are left untouched.
 		if (info.Level >= 2)
 		{
-			int num = 1;
+			int arrowCount = 1;
 			if (info.Level >= 18)
 			{
 				arrow.transform.GetChild(0).GetComponent<Image>().sprite
 					= ResCenter.GetSprite("Arrow3Icon", false);
-				num = 3;
+				arrowCount = 3;
 			}
 			else if (info.Level >= 5)
 			{
 				arrow.transform.GetChild(0).GetComponent<Image>().sprite
 					= ResCenter.GetSprite("Arrow2Icon", false);
-				num = 2;
+				arrowCount = 2;
 			}
 			else 
 			{
 				arrow.transform.GetChild(0).GetComponent<Image>().sprite
 					= ResCenter.GetSprite("ArrowIcon", false);
 			}
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < arrowCount; i++)
 			{
 				// Missing arrow slots are cloned from child 0 after its sprite is set, so each new
 				// clone copies the current tier's sprite.
 				if (arrow.transform.GetChildCount() <= i)
 				{
-					Transform transform = GameObject.Instantiate(arrow.transform.GetChild(0));
-					transform.SetParent(arrow.transform);
-					transform.localScale = Vector3.one;
+					Transform arrowClone = GameObject.Instantiate(arrow.transform.GetChild(0));
+					arrowClone.SetParent(arrow.transform);
+					arrowClone.localScale = Vector3.one;
 				}
 				arrow.transform.GetChild(i).gameObject.SetActive(true);
 			}
-			for (int j = num; j < arrow.transform.GetChildCount(); j++)
+			for (int j = arrowCount; j < arrow.transform.GetChildCount(); j++)
 			{
 				arrow.transform.GetChild(j).gameObject.SetActive(false);
 			}
