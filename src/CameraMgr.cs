@@ -8,7 +8,7 @@ public class CameraMgr : Singleton<CameraMgr>
 	public void Init()
 	{
 		this.mainCamera = Camera.main;
-		this.lastPos = new Vector3((float)this.mainCamera.pixelWidth * 0.5f, (float)this.mainCamera.pixelHeight * 0.5f);
+		this.screenCenter = new Vector3((float)this.mainCamera.pixelWidth * 0.5f, (float)this.mainCamera.pixelHeight * 0.5f);
 		this.moveMul = 0.0025f;
 		this.smoothTime = 0.025f;
 		this.InitFOV();
@@ -120,10 +120,10 @@ public class CameraMgr : Singleton<CameraMgr>
 
 	private void RefreshWorld(object[] _objs)
 	{
-		this.floorHeight = GameMgr.Instance.factoryInfo.GetUnlockCount();
-		// The lower z bound moves down 0.45 per floor: a height of 4 gives -3.82 - 1.8 =
+		this.floorCount = GameMgr.Instance.factoryInfo.GetUnlockCount();
+		// The lower z bound moves down 0.45 per floor: 4 floors give -3.82 - 1.8 =
 		// -5.62.
-		this.factory_min_z = FACTORY_MIN_Z - this.floorHeight * 0.45f;
+		this.factory_min_z = FACTORY_MIN_Z - this.floorCount * 0.45f;
 	}
 
 	private void OnPointDown(object[] _objs)
@@ -245,8 +245,8 @@ public class CameraMgr : Singleton<CameraMgr>
 
 	private void RefreshBorder(object[] _objs)
 	{
-		this.floorHeight = GameMgr.Instance.factoryInfo.GetUnlockCount();
-		this.factory_min_z = FACTORY_MIN_Z - this.floorHeight * 0.45f;
+		this.floorCount = GameMgr.Instance.factoryInfo.GetUnlockCount();
+		this.factory_min_z = FACTORY_MIN_Z - this.floorCount * 0.45f;
 	}
 
 	private void LookAtTarget(object[] _objs)
@@ -297,7 +297,7 @@ public class CameraMgr : Singleton<CameraMgr>
 	private Vector3 GetLookPoint()
 	{
 		RaycastHit raycastHit;
-		Physics.Raycast(this.mainCamera.ScreenPointToRay(this.lastPos), out raycastHit, 100f);
+		Physics.Raycast(this.mainCamera.ScreenPointToRay(this.screenCenter), out raycastHit, 100f);
 		return raycastHit.point;
 	}
 
@@ -317,11 +317,11 @@ public class CameraMgr : Singleton<CameraMgr>
 
 	private Vector2 downPoint;
 
-	private Vector3 lastPos;
+	private Vector3 screenCenter;
 
 	private Vector3 targetPos;
 
-	private int floorHeight;
+	private int floorCount;
 
 	private Vector3 velocity;
 

@@ -135,26 +135,26 @@ public class ProductionProxy : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Places pieces in pairs. Even indices (num2 = 0) face forward and odd ones are turned 180°.
-	/// The pair number num decides whether the piece sits at 0/5 or at ±2.5. For example, index 2
-	/// gives num = 2 (even pair) and num2 = 0, so the piece is at x = 0.
+	/// Places pieces in pairs. Even indices (side = 0) face forward and odd ones are turned 180°.
+	/// The pair number decides whether the piece sits at 0/5 or at ±2.5. For example, index 2
+	/// gives pair = 2 (even pair) and side = 0, so the piece is at x = 0.
 	/// </summary>
 	private void RefreshRank()
 	{
-		int num = Mathf.CeilToInt((float)(this.pieceIndex + 1) / 2f);
-		int num2 = (this.pieceIndex % 2 == 0) ? 0 : 1;
-		if (num % 2 == 0)
+		int pair = Mathf.CeilToInt((this.pieceIndex + 1) / 2f);
+		int side = (this.pieceIndex % 2 == 0) ? 0 : 1;
+		if (pair % 2 == 0)
 		{
-			this.curPieceRoot.localPosition = new Vector3((float)num2 * 5f, 0f, 0f);
-			this.curPointRoot.localPosition = new Vector3((num2 == 0) ? 5f : (-5f), 0f, 0f);
+			this.curPieceRoot.localPosition = new Vector3(side * 5f, 0f, 0f);
+			this.curPointRoot.localPosition = new Vector3((side == 0) ? 5f : (-5f), 0f, 0f);
 		}
 		else
 		{
-			this.curPieceRoot.localPosition = new Vector3((num2 == 0) ? 2.5f : (-2.5f), 0f, 0f);
-			this.curPointRoot.localPosition = new Vector3((num2 == 0) ? 5f : (-5f), 0f, 0f);
+			this.curPieceRoot.localPosition = new Vector3((side == 0) ? 2.5f : (-2.5f), 0f, 0f);
+			this.curPointRoot.localPosition = new Vector3((side == 0) ? 5f : (-5f), 0f, 0f);
 		}
-		this.curPieceRoot.localRotation = Quaternion.Euler(0f, (float)(num2 * 180), 0f);
-		this.curPointRoot.localRotation = Quaternion.Euler(0f, (float)(num2 * 180), 0f);
+		this.curPieceRoot.localRotation = Quaternion.Euler(0f, side * 180, 0f);
+		this.curPointRoot.localRotation = Quaternion.Euler(0f, side * 180, 0f);
 	}
 
 	/// <summary>
