@@ -2,8 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The serving line: the flying workers in line and at their end points, the helper hands, and the
-/// goods that recycled carriers hand back.
+/// The serving line: the flying workers in line and at their end points, and the helper hands.
 /// </summary>
 public class ServingManagers : MonoBehaviour
 {
@@ -105,7 +104,7 @@ public class ServingManagers : MonoBehaviour
     }
 
     /// <summary>
-    /// A worker leaves the line: its end point is free and its load comes back.
+    /// A worker leaves the line: its end point is free.
     /// </summary>
     public void UploadData(WorkerProxy target)
     {
