@@ -10,7 +10,7 @@ public class ManufacturingManagers : MonoBehaviour
     /// <summary>
     /// Pieces in one round of the plates (G0..G29).
     /// </summary>
-    private const int PIECE_COUNT = 30;
+    public const int PIECE_COUNT = 30;
 
     public static ManufacturingManagers current;
 

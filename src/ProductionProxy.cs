@@ -322,7 +322,7 @@ public class ProductionProxy : MonoBehaviour
 			int num = 0;
 			// Only one of the two loops runs, depending on isPack. Each one expects children G0 to
 			// G29 with a Root.
-			while (num < 30 && !this.isPack)
+			while (num < ManufacturingManagers.PIECE_COUNT && !this.isPack)
 			{
 				MainModel.Instance.selectPlateModel.Find("G" + num + "/Root").DOLocalMove(new Vector3(0f, 20f, 0f), 0.45f, false).SetEase(Ease.InBounce);
 				MainModel.Instance.selectPlateModel.Find("G" + num + "/Root").DOLocalRotate(new Vector3(0f, 90f, 0f), 0.45f, RotateMode.LocalAxisAdd);
@@ -330,7 +330,7 @@ public class ProductionProxy : MonoBehaviour
 				num++;
 			}
 			int num2 = 0;
-			while (num2 < 30 && this.isPack)
+			while (num2 < ManufacturingManagers.PIECE_COUNT && this.isPack)
 			{
 				MainModel.Instance.selectPackModel.Find("G" + num2 + "/Root").DOLocalMove(new Vector3(0f, 20f, 0f), 0.45f, false).SetEase(Ease.InBounce);
 				MainModel.Instance.selectPackModel.Find("G" + num2 + "/Root").DOLocalRotate(new Vector3(0f, 90f, 0f), 0.45f, RotateMode.LocalAxisAdd);
@@ -343,7 +343,7 @@ public class ProductionProxy : MonoBehaviour
 	public void ClearOffset()
 	{
 		int num = 0;
-		while (num < 30 && !this.isPack)
+		while (num < ManufacturingManagers.PIECE_COUNT && !this.isPack)
 		{
 			if (MainModel.Instance.selectPlateModel.Find("G" + num + "/Root").GetComponent<OffsetTool>() != null)
 			{
@@ -352,7 +352,7 @@ public class ProductionProxy : MonoBehaviour
 			num++;
 		}
 		int num2 = 0;
-		while (num2 < 30 && this.isPack)
+		while (num2 < ManufacturingManagers.PIECE_COUNT && this.isPack)
 		{
 			if (MainModel.Instance.selectPackModel.Find("G" + num2 + "/Root").GetComponent<OffsetTool>() != null)
 			{
